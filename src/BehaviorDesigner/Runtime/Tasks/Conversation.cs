@@ -1,0 +1,67 @@
+using UnityEngine;
+using BehaviorDesigner.Runtime;
+using BehaviorDesigner.Runtime.Tasks;
+using NetManagertoLua;
+using TaskLogic;
+using IxneLix;
+using IxneLix.Common.Log;
+using IxneLix.Common.Config;
+using IxneLix.Common.ClientEvents;
+using IxneLix.Common.Game;
+using IxneLix.Common.Utility;
+using IxneLix.Common;
+using UnityEngine.UI;
+using CString;
+
+namespace BehaviorDesigner.Runtime.Tasks
+{
+	[TaskCategory("--Aniland--")]
+	public class Conversation : PersistentAction
+	{
+		[Tooltip("对话内容")]
+		public DialogNode m_ConversationData;
+
+		private bool _end;
+
+		public override bool IsSaveOnFinish
+		{
+			get { return true; }
+		}
+
+		public override void OnAwake()
+		{
+			_end = false;
+		}
+
+		public override void OnStartAction()
+		{
+			MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_CONVERSATION, FinishConversation);
+			MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(GameEventID.E_Task_StartConversation, true, 0f, TaskId, m_ConversationData);
+		}
+
+		public override TaskStatus OnUpdateAction()
+		{
+			if (_end)
+				return TaskStatus.Success;
+			return TaskStatus.Running;
+		}
+
+		public override void OnEnd()
+		{
+			MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEvent.DES_CONVERSATION, FinishConversation, true);
+		}
+
+		public override void PreExport()
+		{
+		}
+
+		public void FinishConversation(IxneLix.Common.ClientEvents.ClientEvent evt)
+		{
+			int dialogId = (int)evt.GetParameter<int>(0);
+			if(dialogId != m_ConversationData.GetDialogId())
+				return;
+
+			_end = true;
+		}
+	}
+}

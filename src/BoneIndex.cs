@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BoneIndex : MonoBehaviour
+{
+    public string mBoneIndex;
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+using IxneLix.Common.Config;
+
+namespace DefaultNamespace
+{
+    public class XmlFormat
+    {
+        public XmlFormat()
+        {
+        }
+    }
+}

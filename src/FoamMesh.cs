@@ -1,0 +1,23 @@
+using IxneLix.Common;
+using UnityEngine;
+using UnityEngine.Rendering;
+using Spine.Unity;
+using Spine;
+using IxneLix.Common.Utility;
+
+public class FoamMesh : MonoBehaviour
+{
+    public FoamMesh() { }
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,6 @@
+namespace IxneLix.Common.Config
+{
+    using global::System;
+    using ProtoBuf;
+    using System.Xml.Serialization;
+}

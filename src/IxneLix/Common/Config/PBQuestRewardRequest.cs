@@ -1,0 +1,17 @@
+namespace IxneLix.Common.Config
+{
+  using ProtoBuf;
+  using System;
+  using System.ComponentModel;
+  using System.Xml.Serialization;
+  
+  [Serializable, ProtoContract(Name="PBQuestRewardRequest")]
+  [XmlType(TypeName="PBQuestRewardRequest")]
+  public class PBQuestRewardRequest
+  {
+    
+    [XmlAttribute("quest_id"), DefaultValue(0)]
+    [ProtoMember(1, IsRequired=false, Name="quest_id", DataFormat=DataFormat.TwosComplement)]
+    public int quest_id = 0;
+  }
+}

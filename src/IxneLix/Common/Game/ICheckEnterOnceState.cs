@@ -1,0 +1,8 @@
+namespace IxneLix.Common.Game
+{
+    public interface ICheckEnterOnceState
+    {
+        bool Entered { get; set; }
+    }
+
+}

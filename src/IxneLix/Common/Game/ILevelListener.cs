@@ -1,0 +1,13 @@
+namespace IxneLix.Common.Game
+{
+    public interface ILevelListener
+    {
+        void Setup();
+        void Start();
+        void Pause();
+        void Resume();
+        void Stop();
+
+    }
+
+}

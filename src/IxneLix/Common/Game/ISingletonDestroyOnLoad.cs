@@ -1,0 +1,10 @@
+namespace IxneLix.Common.Game
+{
+    public interface ISingletonDestroyOnLoad
+    {
+        void ClearBinder();
+
+        void OnDestroy();
+    }
+
+}

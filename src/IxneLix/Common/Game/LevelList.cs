@@ -1,0 +1,18 @@
+using UnityEngine;
+
+namespace IxneLix.Common.Game
+{
+    public class LevelList : MonoBehaviour
+    {
+        void Start()
+        {
+            
+        }
+
+        void Update()
+        {
+        
+        }
+    }
+
+}

@@ -1,0 +1,8 @@
+namespace IxneLix.Common.Game
+{
+    public struct ParamSpawnChip : IParameters
+    {
+        public eSpawnType type;
+    }
+
+}

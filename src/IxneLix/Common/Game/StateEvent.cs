@@ -1,0 +1,4 @@
+namespace IxneLix.Common.Game
+{
+    public delegate void StateEvent();
+}

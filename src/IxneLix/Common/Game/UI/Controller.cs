@@ -1,0 +1,6 @@
+namespace IxneLix.Common.Game.UI
+{
+    public abstract class Controller
+    {
+    }
+}

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace IxneLix.Common.Game.UI
+{
+    public abstract class Panel : MonoBehaviour
+    {
+        private static Dictionary<string, Panel> dictAll = new Dictionary<string, Panel>();
+
+        // Use this for initialization
+        private void Start()
+        {
+            dictAll.Add(this.name, this);
+        }
+
+        private void OnDestroy()
+        {
+            dictAll.Remove(this.name);
+        }
+    }
+}

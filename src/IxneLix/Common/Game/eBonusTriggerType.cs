@@ -1,0 +1,16 @@
+namespace IxneLix.Common.Game
+{
+    public enum eBonusTriggerType
+    {
+        None,
+        Swap,
+        Kite,
+        Bomb,
+        HRocket,
+        VRocket,
+        Rainbow,
+        KiteFly,
+        KiteFlyTake
+    }
+
+}

@@ -1,0 +1,10 @@
+namespace IxneLix.Common.Game
+{
+    public enum eCellLockType
+    {
+        Swap,
+        Matching,
+        Bonus,
+    }
+
+}

@@ -1,0 +1,13 @@
+namespace IxneLix.Common.Game
+{
+    public enum eUIState
+    {
+        None,
+        Closed,
+        Opening,
+        Opened,
+        Closing,
+        WaitForClose
+    }
+
+}

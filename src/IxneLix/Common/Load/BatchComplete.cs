@@ -1,0 +1,4 @@
+namespace IxneLix.Common.Load
+{
+    public delegate void BatchComplete(LoaderBatch batch);
+}

@@ -1,0 +1,4 @@
+namespace IxneLix.Common.Load
+{
+    public delegate void LoaderComplete(Loader loader);
+}

@@ -1,0 +1,33 @@
+using IxneLix.Common.Config;
+using TaskLogic;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace IxneLix.Match3
+{
+    public class OptionalDialogUIPanel : UIPanelBase
+    {
+        OptionSelectNode m_DialogData;
+
+        void OnEnable()
+        {
+            object data = LogicSingleton<UIPanelManager>.GetInstance().GetLastParam();
+            if (null == data)
+            {
+                return;
+            }
+
+            SetDialogData(data as OptionSelectNode);
+        }
+
+        void OnDisable()
+        {
+            m_DialogData = null;
+        }
+
+        public void SetDialogData(OptionSelectNode data)
+        {
+            m_DialogData = data;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace IxneLix.MetaGame
+{
+    public enum eNodeSavedStatus
+    {
+        InActive,
+        Running,
+        End
+    }
+
+}

@@ -1,0 +1,7 @@
+namespace LuaFramework
+{
+    public interface ITimerBehaviour
+    {
+        void TimerUpdate();
+    }
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+using MatchGame;
+using MatchUI;
+using Localization = IxneLix.Common.LocUtil.Localization;
+using IxneLix.Common.Utility;
+using SimpleJSON;
+
+namespace MatchGame.MatchEditor
+{
+    public class EditorLocalizationManager : SingletonBase<EditorLocalizationManager>, IEditorManagerBase
+    {
+
+        public EditorLocalizationManager()
+        {
+
+
+        }
+
+        #region IEditorManagerBase
+
+        public void Clear()
+        {
+        }
+
+        public void Initialize()
+        {
+           
+        }
+        public string Str(string key)
+        {
+
+
+            return string.Empty;
+        }
+        public void Update()
+        {
+
+        }
+
+        public void LoadDefault()
+        {
+        }
+
+        #endregion
+    }
+}

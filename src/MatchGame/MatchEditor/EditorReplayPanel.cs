@@ -1,0 +1,31 @@
+using DragonU3DSDK.Network.API.ILProtocol;
+using DragonU3DSDK.Network.API.Protocol;
+using IxneLix;
+using ProtoBuf;
+using IxneLix.Common;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace MatchGame.MatchEditor
+{
+    public class EditorReplayPanel : UIBase
+    {
+        public GameObject[] RecordBtns = null;
+        public Text[] RecordNames = null;
+
+        private void OnEnable()
+        {
+        }
+
+        private void OnDisable()
+        {
+        }
+
+        public void OnClickClose()
+        {
+            SingletonBase<EditorUIMgr>.GetInstance().HideUI("UIReplayPanel",
+                                                            false,
+                                                            false);
+        }
+    }
+}

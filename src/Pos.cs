@@ -1,0 +1,39 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using IxneLix.Common.ClientEvents;
+using IxneLix.Common.Utility;
+using IxneLix.Common.Config;
+using IxneLix.Common.Resource;
+using UnityEngine.SceneManagement;
+using MatchGame.Resource;
+using IxneLix.Common;
+using Config;
+using IxneLix;
+using dbconfig;
+
+public struct Pos
+{
+    public int x;
+    public int y;
+
+    public Pos(int x, int y)
+    {
+        this.x = x;
+        this.y = y;
+    }
+
+    public bool Equal(Pos p_pos)
+    {
+        if (p_pos.x == x && p_pos.y == y)
+        {
+            return true;
+        }
+        return false;
+    }
+
+    public override string ToString()
+    {
+        return string.Format("{0}{1}", x, y);
+    }
+}
