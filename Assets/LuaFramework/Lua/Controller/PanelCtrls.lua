@@ -1,0 +1,12 @@
+-- Stand-ins for the game's Lua panel controllers, with the functions the C# code calls; each only logs.
+StandIn("p_scoreCtrl", { "Show", "SetScore", "ShowAddScore" })
+StandIn("p_continueCtrl", { "Show" })
+StandIn("p_taskCtrl", { "AddItem", "RemoveItem", "SetSlider", "SetMilestone", "SetFinishState", "StartBuilding", "CancelTask", "CloseTaskTimer" })
+StandIn("p_conversationCtrl", { "ShowNextbutton" })
+StandIn("p_editModeCtrl", { "InitAppearanceIcons", "OpenProgress", "SetProgressValue", "SetProgressPos", "CloseProgress", "Cancel" })
+StandIn("p_timerCtrl", { "OpenTimerPanel", "SetTimerPos", "CloseTimerPanel" })
+StandIn("p_bubbleCtrl", { "ShowBubble", "CloseBubble", "SetBubblePos" })
+StandIn("p_popupCtrl", { "SetTypeValue" })
+StandIn("p_gameViewCtrl", { "ChangeGold", "ChangeDye", "ChangeStar", "SetPower", "PlayCloseAnim" })
+StandIn("p_townHallCtrl", { "ShowTips", "ChangeTips", "ChangeIntro", "ChangeResident", "SetTipsPos" })
+StandIn("p_heropowerCtrl", { "InitShow" })

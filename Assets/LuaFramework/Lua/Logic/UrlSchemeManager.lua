@@ -1,0 +1,2 @@
+-- Stand-in for the game's Lua UrlSchemeManager: logs the URL it is handed.
+StandIn("UrlSchemeManager", { "HandleUriScheme" })
