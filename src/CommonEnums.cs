@@ -82,11 +82,3 @@ public enum MoveDirection
     Up = 0,
     Down = 1,
 }
-
-public enum TestEnum
-{
-    first = 0,
-    second = 1,
-    third = 2,
-    forth = 3,
-}

@@ -5,29 +5,6 @@ using System;
 using IxneLix.Common;
 
 using UnityEngine.Events;
-public enum EAttachMode
-{
-    /// <summary>
-    /// 除了人怪之外的实体类型
-    /// </summary>
-    Spawn = 0,
-    /// <summary>
-    /// 以Bone名为挂点
-    /// </summary>
-    UserBone,
-    /// <summary>
-    /// 跟随骨骼运动,跟随绑定骨骼变换
-    /// </summary>
-    Follow,
-    /// <summary>
-    /// 粗暴的Attach,把特效放到bone骨骼上面,跟随绑定骨骼变换
-    /// </summary>
-    AttachWeapon,
-    /// <summary>
-    /// 以自定义骨骼为挂点
-    /// </summary>
-    BoneUnFollow,
-}
 public abstract class EntityBase
 {
     protected List<long> m_AttachFxIDList = new List<long>();

@@ -6,10 +6,9 @@ public delegate void CallbackOnChanged(SpecialElement tile);
 /// For example, a DraggingCallback takes a single Vector2 position.
 /// </summary>
 public delegate void DraggingCallback(UnityEngine.Vector2 pos);
-public delegate void CallbackOnRemove(WeedBase weed);
+public delegate void CallbackOnRemove(IxneLix.Match3.WeedBase weed);
 public delegate void CheckBuildingCallback(int time, int duration);
 public delegate void DoneBuildingCallback();
 public delegate void DragCallback();
 public delegate void LoadTextureCallback(UnityEngine.Texture2D texture);
-public delegate void CallbackOnCameraMove();
 public delegate void SetLayerDelegate();

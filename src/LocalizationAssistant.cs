@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = IxneLix.Debugger;
-using IxneLix.Standard.CString;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Config;
 

@@ -7,7 +7,6 @@ using UnityEngine.UI;
 using IxneLix.Common.Config;
 using NetManagertoLua;
 
-using AreaData = System.Collections.Generic.KeyValuePair<int, IxneLix.Common.Config.PBArea>;
 using Config = IxneLix.Common.Config;
 
 public class PermitSeatElement:MonoBehaviour

@@ -418,7 +418,7 @@ namespace LuaFramework
                 loginCheckAccount.version = BIHelper.StrLocalVersion;
                 loginCheckAccount.accountName = BIHelper.DeviceIdentifier;
                 loginCheckAccount.accountId = BIHelper.DeviceIdentifier;
-                loginCheckAccount.deviceInfo = new DeviceInfo();
+                loginCheckAccount.deviceInfo = new IxneLix.Common.Config.DeviceInfo();
                 loginCheckAccount.deviceInfo.uniqID = BIHelper.DeviceIdentifier;
                 loginCheckAccount.deviceInfo.deviceName = BIHelper.DeviceModel;
                 loginCheckAccount.deviceInfo.operatingSystem = BIHelper.DeviceOS;

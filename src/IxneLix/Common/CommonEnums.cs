@@ -167,6 +167,14 @@ namespace IxneLix.Common.BI
         Failed,
         Succeed
     }
+
+    /// <summary>
+    /// How free lives were gained (the actionDetail of a lives record).
+    /// </summary>
+    public enum eBILiveFreeGetType
+    {
+        Time = 1
+    }
 }
 
 namespace IxneLix.Common.Config
@@ -417,7 +425,9 @@ namespace IxneLix.Common.Config
         Collect_AnimThenFly = 2,
         [ProtoEnum(Name = "Collect_Custom", Value = 3)]
         [XmlEnum("Collect_Custom")]
-        Collect_Custom = 3
+        Collect_Custom = 3,
+        // what a chip without a PBChipCollect entry gets: the plain fly
+        Collect_ImmediateFly = Collect_Fly
     }
 
     /// <summary>

@@ -165,7 +165,7 @@ namespace IxneLix.Match3
                     
                     if (rewardCount > 0)
                     {
-                        BIManager.instance.LogCostLives(rewardCount, 1, (int) eBILiveFreeGetType.Time);
+                        BIManager.instance.LogCostLives(rewardCount, 1, (int) eBILiveFreeGetType.Time, 0);
                     }
                     
                     int curTimeCost = (int)(timeCost % UpdateTime);

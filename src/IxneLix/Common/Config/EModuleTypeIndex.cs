@@ -652,6 +652,8 @@ namespace IxneLix.Common.Config
 		[ProtoEnum(Name=@"PF_ActiveNewbiesQuest", Value=4)]
 		[XmlEnum("PF_ActiveNewbiesQuest")]
 		PF_ActiveNewbiesQuest = 4,
+
+		Flag_NewPlayerTaskActived = PF_ActiveNewbiesQuest,
 	}
 
 	

@@ -317,6 +317,8 @@ namespace IxneLix.Common.Config
 		[ProtoEnum(Name = "Item_Dye", Value = 4)]
 		[XmlEnumAttribute("Item_Dye")]
 		Item_Dye = 4,
+		// a pack of no known item type
+		Item_Unknown = Item_None,
 	}
 
 	/// <summary>

@@ -382,6 +382,9 @@ namespace IxneLix.Common.Config
 
         [global::ProtoBuf.ProtoEnum(Name = @"TS_Click", Value = 1)]
         TS_Click = 1,
+
+        [global::ProtoBuf.ProtoEnum(Name = @"TS_EnoughSteps", Value = 2)]
+        TS_EnoughSteps = 2,
     }
 
     /// <summary>

@@ -2,11 +2,9 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using IxneLix.Aniland.MetaGame;
-using BehaviorDesigner.Runtime;
 using IxneLix;
 using IxneLix.Common.Resource;
 using IxneLix.MetaGame;
-using BehaviorDesigner.Runtime.Tasks;
 using IxneLix.Common.Config;
 
 namespace IxneLix.Common.Config
