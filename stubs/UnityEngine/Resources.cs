@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: Resources reading the project's Assets/Resources folder - text files as TextAsset,
 // view files (*.prefab, see Views.cs) as GameObjects, art as blank placeholders - and AssetBundle over a folder.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -40,7 +41,26 @@ namespace UnityEngine
     {
         static readonly string[] TextExtensions = { ".txt", ".xml", ".json", ".bytes", ".csv", ".lua", ".html", ".htm", ".yaml", ".fnt", ".md", ".pb", ".dat", ".map", ".status", ".nav" };
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-        internal static void Reset() { s_Cache.Clear(); }
+        static readonly Dictionary<string, Object> s_Assets = new Dictionary<string, Object>();
+        internal static void Reset() { s_Cache.Clear(); s_Assets.Clear(); }
+
+        /// <summary>The object of that name and type held by an asset's serialized fields (a sub-asset, e.g. a graph's node).</summary>
+        static Object FindSubAsset(object owner, string name, Type type, int depth)
+        {
+            if (owner == null || depth > 4) return null;
+            foreach (var f in Serializer.SerializedFields(owner.GetType()))
+            {
+                var v = f.GetValue(owner);
+                foreach (var x in v is IList list ? list.Cast<object>() : new[] { v })
+                {
+                    if (x is Object o && o.name == name && type.IsInstanceOfType(o)) return o;
+                    if (x == null || x is string || x.GetType().IsPrimitive || x is Object && !(x is ScriptableObject)) continue;
+                    var found = FindSubAsset(x, name, type, depth + 1);
+                    if (found != null) return found;
+                }
+            }
+            return null;
+        }
 
         internal static string Root => Path.Combine(Application.dataPath, "Resources");
 
@@ -69,6 +89,8 @@ namespace UnityEngine
         internal static Object LoadFrom(string root, string path, Type type)
         {
             if (path == null) return null;
+            int sub = path.IndexOf('#');
+            if (sub > 0) return FindSubAsset(LoadFrom(root, path.Substring(0, sub), typeof(ScriptableObject)), path.Substring(sub + 1), type, 0);
             string key = root + "|" + path + "|" + type.FullName;
             if (s_Cache.TryGetValue(key, out var cached) && cached) return cached;
             Object result = null;
@@ -85,10 +107,12 @@ namespace UnityEngine
                 if (f != null) result = new TextAsset(File.ReadAllBytes(f), Path.GetFileNameWithoutExtension(f));
             }
             if (result == null && IsArt(type)) result = Placeholders.Create(type, Path.GetFileName(path));
-            if (result == null && typeof(ScriptableObject).IsAssignableFrom(type))
+            if (result == null && (typeof(ScriptableObject).IsAssignableFrom(type) || type == typeof(Object)))
             {
+                // one object per asset file, whatever type it is asked for as
                 string f = FindFile(root, path, e => e == ".asset");
-                if (f != null) result = Views.LoadScriptable(f, type);
+                if (f != null && !s_Assets.TryGetValue(f, out result)) s_Assets[f] = result = Views.LoadScriptable(f, type == typeof(Object) ? typeof(ScriptableObject) : type);
+                if (result != null && !type.IsInstanceOfType(result)) result = null;
             }
             if (result != null) s_Cache[key] = result;
             return result;

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using BehaviorDesigner.Runtime.Integrations;
 using DragonU3DSDK;
 using DragonU3DSDK.Network.API.Protocol;
 using IxneLix;
