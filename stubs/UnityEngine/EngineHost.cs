@@ -111,6 +111,7 @@ namespace UnityEngine
                 Engine.RunStarts();
                 Engine.Broadcast("LateUpdate");
                 foreach (var op in Engine.PendingOperations.ToArray()) if (op.Poll()) Engine.PendingOperations.Remove(op);
+                Canvas.SendWillRenderCanvases();
                 Engine.Broadcast("OnGUI");
                 Coroutines.Resume(1);
                 Engine.ProcessDestroyQueue(true);

@@ -1,7 +1,6 @@
 using IxneLix.Common.Config;
 using System;
 using System.Collections.Generic;
-using UnityEditor;
 using UnityEngine;
 
 namespace MatchGame.MatchEditor

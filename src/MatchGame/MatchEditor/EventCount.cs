@@ -20,7 +20,6 @@ using UnityObject = UnityEngine.Object;
 using BehaviorDesigner.Runtime.Tasks.UnityUI;
 using UnityEngine.UI;
 using IxneLix.Common.ClientEvents;
-using UnityEngine.UI.Extensions;
 using UProperties;
 using FPHotfixHub;
 using Zip;
