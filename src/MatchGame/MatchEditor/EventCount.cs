@@ -17,7 +17,6 @@ using UnityEngine.SceneManagement;
 using UnityObject = UnityEngine.Object;
 using UnityEngine.UI;
 using IxneLix.Common.ClientEvents;
-using UnityEngine.UI.Extensions;
 using UProperties;
 using FPHotfixHub;
 using Zip;
