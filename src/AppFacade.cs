@@ -2,7 +2,6 @@
  * Lazily creates the single facade, whose framework setup registers StartUpCommand under the name
  * StartUp.
  */
-using IxneLix.Common.AssetsManage;
 using UnityEngine;
 
 /// <summary>

@@ -10,7 +10,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LuaInterface;
-using IxneLix.Shader;
 using IxneLix.Match3;
 
 public class Facade

@@ -3,7 +3,7 @@ using IxneLix.Common.Utility;
 using IxneLix.MetaGame;
 using LuaFramework;
 using MetaGame;
-using NetManagertoLua;
+using static NetManagertoLua;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

@@ -178,6 +178,9 @@ public class NetManagertoLua : Manager {
         E_Task_DialogAnim = 4016,
 
         E_Task_UnlockTownHall = 4017,
+        E_Player_Unlock_Townhall = E_Task_UnlockTownHall,
+        E_Task_Building_Start_Construct = E_Task_Building,
+        UI_Quest_StartConversation = E_Task_StartAction,
         #endregion
 
         /// <summary>
@@ -241,16 +244,23 @@ public class NetManagertoLua : Manager {
         /// 许可证界面
         /// </summary>
         E_Permit_Open = 7001,
+        E_Permit_Show = E_Permit_Open,
         #endregion
 
         #region PublicEdit 公共建筑编辑
         E_PublicEdit_Complete = 8000,
+        E_PublicComplete = 8001,
+        ShowDecorateFurnitureEditStars = 8002,
+        HidenDecorateFurnitureEditStars = 8003,
+        HidenDecorateFurnitureEdit = 8004,
         #endregion
 
         #region Road 道路
         E_Road_Name = 9000,
         E_Road_Complete = 9001,
         #endregion
+
+        E_NetMessage_NewCharacter = 10000,
     }
 
     private string m_ServerHost;

@@ -5,7 +5,7 @@ using IxneLix.Common.ClientEvents;
 using UnityEngine;
 using UnityEngine.UI;
 using IxneLix.Common.Config;
-using NetManagertoLua;
+using static NetManagertoLua;
 
 using Config = IxneLix.Common.Config;
 

@@ -8,7 +8,7 @@ using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using IxneLix.Common.Task;
 using IxneLix.Common.Utility;
-using NetManagertoLua;
+using static NetManagertoLua;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 public class PublicTrigger : BuildingBase

@@ -1,7 +1,7 @@
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Utility;
 using IxneLix.Match3;
-using NetManagertoLua;
+using static NetManagertoLua;
 using UnityEngine;
 
 /// <summary>

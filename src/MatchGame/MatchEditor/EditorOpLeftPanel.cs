@@ -11,7 +11,7 @@ using IxneLix.Common.Match3;
 using IxneLix.Common.Config;
 using IxnelixGame.Gameplay.UI;
 using LitJson;
-using NetManagertoLua;
+using static NetManagertoLua;
 using ProtoBuf;
 using UnityEngine;
 using UnityEngine.Networking;

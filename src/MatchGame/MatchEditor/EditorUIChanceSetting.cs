@@ -1,7 +1,7 @@
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
-using NetManagertoLua;
+using static NetManagertoLua;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -9,7 +9,7 @@ using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
 using Framework;
 using MatchGame.MatchEditor;
-using NetManagertoLua;
+using static NetManagertoLua;
 using OSNet;
 using UIWidgets;
 using UnityEngine;

@@ -6,7 +6,7 @@ using System.IO;
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
 using IxneLix.Common.ClientEvents;
-using NetManagertoLua;
+using static NetManagertoLua;
 
 namespace MatchGame.MatchEditor
 {

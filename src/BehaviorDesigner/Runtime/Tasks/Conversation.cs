@@ -1,7 +1,7 @@
 using UnityEngine;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
-using NetManagertoLua;
+using static NetManagertoLua;
 using TaskLogic;
 using IxneLix;
 using IxneLix.Common.Log;

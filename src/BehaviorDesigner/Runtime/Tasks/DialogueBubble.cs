@@ -3,7 +3,7 @@ using IxneLix.Common.ClientEvents;
 using IxneLix.Common.ConfigData;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
-using NetManagertoLua;
+using static NetManagertoLua;
 using IxneLix.Match3;
 using IxneLix.Common.Utility;
 using CString;

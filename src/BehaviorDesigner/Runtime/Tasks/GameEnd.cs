@@ -1,7 +1,7 @@
 using UnityEngine;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
-using NetManagertoLua;
+using static NetManagertoLua;
 using IxneLix.Match3;
 using IxneLix.Common.Game;
 using IxneLix.Common.Utility;

@@ -10,7 +10,7 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Log;
 using IxneLix.Match3;
-using NetManagertoLua;
+using static NetManagertoLua;
 using TaskLogic;
 using UnityEngine;
 using UGUITool;

@@ -4,7 +4,7 @@ using IxneLix.Common.ConfigData;
 using IxneLix.Common.Event;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
-using NetManagertoLua;
+using static NetManagertoLua;
 using IxneLix.Match3;
 using CString;
 

@@ -3,7 +3,7 @@ using IxneLix.Common.ClientEvents;
 using IxneLix.Common.ConfigData;
 using IxneLix.Common.Event;
 using BehaviorDesigner.Runtime.Tasks;
-using NetManagertoLua;
+using static NetManagertoLua;
 using TaskLogic;
 using IxneLix.MetaGame;
 using IxneLix.Match3;

@@ -6,7 +6,7 @@ using IxneLix.Common.Event;
 using BehaviorDesigner;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
-using NetManagertoLua;
+using static NetManagertoLua;
 using IxneLix.Match3;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Config;

@@ -4,7 +4,7 @@ using System.Linq;
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
 using IxneLix.Common.ClientEvents;
-using NetManagertoLua;
+using static NetManagertoLua;
 using UnityEngine;
 
 namespace IxneLix.Common.Game

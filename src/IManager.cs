@@ -1,0 +1,6 @@
+/// <summary>
+/// Marker of the managers the facade keeps.
+/// </summary>
+public interface IManager
+{
+}
