@@ -1,9 +1,10 @@
 // Stand-in for the DOTween tweening library: DOTweenAnimation, the component a view sets up with one tween of its own
-// object (type, end value, duration, delay, ease, loops) that plays on start or when the code asks.
+// object (move, rotate, scale, or fade of a CanvasGroup, UI graphic or sprite), played on start or when the code asks.
 using System;
 using DG.Tweening.Core;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.UI;
 
 namespace DG.Tweening
 {
@@ -69,6 +70,10 @@ namespace DG.Tweening
                 case DOTweenAnimationType.Scale:
                     return V3(() => t.localScale, x => t.localScale = x, to => t.DOScale(to, duration));
                 case DOTweenAnimationType.Fade:
+                    var group = GetComponent<CanvasGroup>();
+                    if (group != null) return Fade(() => new Color(0f, 0f, 0f, group.alpha), x => group.alpha = x.a, group);
+                    var graphic = GetComponent<Graphic>();
+                    if (graphic != null) return Fade(() => graphic.color, x => graphic.color = x, graphic);
                     var sprite = GetComponent<SpriteRenderer>();
                     if (sprite != null) return Fade(() => sprite.color, x => sprite.color = x, sprite);
                     var renderer = GetComponent<Renderer>();
