@@ -1,8 +1,6 @@
 using IxneLix.Common;
 using UnityEngine;
 using UnityEngine.Rendering;
-using Spine.Unity;
-using Spine;
 using IxneLix.Common.Utility;
 
 public class FoamMesh : MonoBehaviour

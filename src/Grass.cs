@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Spine.Unity;
-using Spine;
 using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
 

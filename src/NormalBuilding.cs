@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using Spine.Unity;
-using Spine;
 using UnityEngine.EventSystems;
 using IxneLix.Base;
 using IxneLix.Base.TimeAPI;

@@ -245,6 +245,10 @@ namespace UnityEngine
             t = Type.GetType(name);
             if (t == null)
             {
+                // a view may name a type of an assembly that no code has touched yet: load what the loaded ones reference
+                foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (var r in a.GetReferencedAssemblies())
+                        try { Assembly.Load(r); } catch (Exception) { }
                 var asms = AppDomain.CurrentDomain.GetAssemblies();
                 foreach (var a in asms) { t = a.GetType(name); if (t != null) break; }
                 if (t == null)

@@ -2,7 +2,6 @@ using DG.Tweening;
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
 using GameLogic.UIControl;
-using Spine;
 using Spine.Unity;
 using System.Collections;
 using System.Collections.Generic;

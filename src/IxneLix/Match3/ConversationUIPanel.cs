@@ -9,7 +9,6 @@ using UnityEngine.UI;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.BI;
 using DG.Tweening;
-using Spine.Unity;
 
 namespace IxneLix.Match3
 {

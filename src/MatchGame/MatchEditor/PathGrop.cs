@@ -4,7 +4,6 @@ using IxneLix.Common.Config;
 using Common.Log;
 using UnityEngine.UI;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.EventSystems;
 namespace MatchGame.MatchEditor {
     public class PathGrop : System.IComparable {

@@ -7,7 +7,6 @@
  */
 using System;
 using System.IO;
-using UnityEngine.Recorder.FrameSinks;
 using UnityEngine.Recorder.Input;
 
 namespace UnityEngine.Recorder

@@ -1,7 +1,6 @@
 using DG.Tweening;
 using IxneLix.Common.Utility;
 using IxneLix.UI;
-using Spine;
 using System;
 using UnityEngine;
 

@@ -7,7 +7,6 @@ using IxneLix.Common.Utility;
 using UnityEngine;
 using UnityEngine.UI;
 using Debugger;
-using Spine.Unity;
 using LuaFramework;
 
 namespace IxneLix.Common.Game.Display

@@ -3,7 +3,6 @@ namespace IxneLix.Common.Game.Display
     using IxneLix.Common.Config;
     using IxneLix.Common.Game.Logic;
     using IxneLix.Common.Utility;
-    using Spine;
     using UnityEngine;
     using DG.Tweening;
     using LuaFramework;

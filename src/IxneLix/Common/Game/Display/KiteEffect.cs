@@ -6,7 +6,6 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Game.AI;
 using IxneLix.Common.Utility;
 using DG.Tweening;
-using Spine.Unity;
 using UnityEngine;
 using Spine;
 using AnimationState = Spine.AnimationState;
