@@ -1,5 +1,5 @@
-// Stand-in for Spine-Unity (namespace Spine.Unity): the skeleton data asset, the SkeletonAnimation component, the
-// skeleton utility bones and the coroutine wait, with the members the game calls. Nothing is drawn; a
+// Stand-in for Spine-Unity (namespace Spine.Unity): the skeleton data asset, the SkeletonAnimation and SkeletonGraphic
+// components, the skeleton utility bones and the coroutine wait, with the members the game calls. Nothing is drawn; a
 // SkeletonAnimation builds its Skeleton and AnimationState from its SkeletonDataAsset when it awakes (or on
 // Initialize) and moves the state on by Time.deltaTime * timeScale each Update (see stubs/Spine/Runtime.cs).
 //
@@ -119,6 +119,45 @@ namespace Spine.Unity
         }
 
         public virtual void Awake() { Initialize(false); }
+
+        protected virtual void Update()
+        {
+            if (valid) state.Update(Time.deltaTime * timeScale);
+        }
+    }
+
+    /// <summary>A skeleton shown on a UI canvas: like SkeletonAnimation, starting with startingAnimation.</summary>
+    public class SkeletonGraphic : UnityEngine.UI.MaskableGraphic
+    {
+        public SkeletonDataAsset skeletonDataAsset;
+        public string startingAnimation;
+        public bool startingLoop;
+        public float timeScale = 1;
+        [NonSerialized] public Skeleton skeleton;
+        [NonSerialized] public AnimationState state;
+        [NonSerialized] bool valid;
+
+        public Skeleton Skeleton { get { Initialize(false); return skeleton; } }
+        public SkeletonData SkeletonData => Skeleton?.Data;
+        public AnimationState AnimationState { get { Initialize(false); return state; } }
+        public bool IsValid => skeleton != null;
+
+        /// <summary>Builds the skeleton and the animation state from the data asset (again, if overwrite).</summary>
+        public void Initialize(bool overwrite)
+        {
+            if (valid && !overwrite) return;
+            valid = false;
+            skeleton = null;
+            state = null;
+            if (skeletonDataAsset == null) return;
+            var data = skeletonDataAsset.GetSkeletonData(false);
+            skeleton = new Skeleton(data);
+            state = new AnimationState(data);
+            valid = true;
+            if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, startingLoop);
+        }
+
+        protected virtual void Awake() { Initialize(false); }
 
         protected virtual void Update()
         {
