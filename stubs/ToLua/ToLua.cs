@@ -184,7 +184,8 @@ namespace LuaInterface
             if (t == typeof(bool)) return lt == LuaType.Boolean;
             if (t.IsPrimitive) return lt == LuaType.Number;
             if (lt == LuaType.Nil) return !t.IsValueType;
-            if (t == typeof(string) || t == typeof(LuaByteBuffer)) return lt == LuaType.String;
+            if (t == typeof(string)) return lt == LuaType.String || lt == LuaType.Number;
+            if (t == typeof(LuaByteBuffer)) return lt == LuaType.String;
             if (t == typeof(LuaFunction)) return lt == LuaType.Function;
             if (t == typeof(LuaTable)) return lt == LuaType.Table;
             return lt == LuaType.UserData && t.IsInstanceOfType(ToLua.ToObject(L, pos));
