@@ -17,9 +17,9 @@ namespace UnityEngine
         [SerializeField] int m_CullingMask = -1;
         [SerializeField] CameraClearFlags m_ClearFlags = CameraClearFlags.Skybox;
 
-        public static Camera main => Object.FindObjectsOfType<Camera>().Where(c => c.CompareTag("MainCamera")).OrderByDescending(c => c.m_Depth).FirstOrDefault();
+        public static Camera main => Object.FindObjectsOfType<Camera>().Where(c => c.enabled && c.CompareTag("MainCamera")).OrderByDescending(c => c.m_Depth).FirstOrDefault();
         public static Camera current => main;
-        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>();
+        public static Camera[] allCameras => Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray();
         public static int allCamerasCount => allCameras.Length;
         public static int GetAllCameras(Camera[] cameras) { var a = allCameras; for (int i = 0; i < a.Length && i < cameras.Length; i++) cameras[i] = a[i]; return a.Length; }
 

@@ -235,7 +235,7 @@ namespace UnityEngine
                 {
                     if (type == typeof(GameObject)) { yield return go; continue; }
                     foreach (var c in go.m_Components.ToArray())
-                        if (!c.m_Destroyed && type.IsInstanceOfType(c) && (includeInactive || !(c is Behaviour b) || b.m_Enabled)) yield return c;
+                        if (!c.m_Destroyed && type.IsInstanceOfType(c)) yield return c;
                 }
         }
 
