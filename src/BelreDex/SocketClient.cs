@@ -129,9 +129,6 @@ namespace BelreDex
 					return false;
 				}
 				m_Socket.SendTimeout = SOCK_TIMEOUT;
-				m_Socket.SendTimeout = SOCK_TIMEOUT;
-				// If you set the associated socket to be in blocking mode, its synchronous method calls will block until the requested operation is successful or an error is thrown.
-				m_Socket.Blocking = false;
 			}
 			catch (Exception ex)
 			{
@@ -240,6 +237,8 @@ namespace BelreDex
 			try
 			{
 				m_Socket.Connect(m_Host, m_Port);
+				// If you set the associated socket to be in blocking mode, its synchronous method calls will block until the requested operation is successful or an error is thrown.
+				m_Socket.Blocking = false;
 			}
 			catch (Exception ex)
 			{
