@@ -425,6 +425,7 @@ public class UpdateRes : MonoBehaviour
 		if(complete)
 		{
 			m_CurDownloadCount++;
+			m_CurDownloadSize += resNode.Size;
             
             // 更新本地文件信息数据，用作记录
             DataInfo sourceFile = UpdateController.instance.LocalDataListInfo.AddDataInfo(resNode.DataPath, resNode.CRC, 0);

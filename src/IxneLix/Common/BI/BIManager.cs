@@ -223,7 +223,7 @@ namespace IxneLix.Common.BI
                 }
                 _createFileTime = DateTime.Now;
             }
-            using (FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.Write))
+            using (FileStream fs = new FileStream(filePath, FileMode.Append, FileAccess.Write))
             {
                 using (StreamWriter sw = new StreamWriter(fs, Encoding.UTF8))
                 {

@@ -1,0 +1,176 @@
+// Stand-in for the game's servers, on one process: an HTTP port (login/save at /login, the analytics upload at /bi,
+// the level server at /, files for the resource update from a folder) and the socket gateway. What it is sent it keeps
+// in memory, and it answers from that.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+namespace GameServer
+{
+    public class Server : IDisposable
+    {
+        public string Address = "127.0.0.1";
+        /// <summary>Ports to listen on; 0 takes a free one (read back after Start).</summary>
+        public int HttpPort = 13001;
+        public int SocketPort = 13002;
+        /// <summary>Folder served to GET requests (the update control and the resource files); none if null.</summary>
+        public string FilesRoot;
+
+        public readonly LoginService Login = new LoginService();
+        public readonly LevelService Levels = new LevelService();
+        /// <summary>Analytics files received: name and content, in order.</summary>
+        public readonly List<KeyValuePair<string, byte[]>> Analytics = new List<KeyValuePair<string, byte[]>>();
+        public Gateway Gateway { get; private set; }
+
+        HttpListener m_Http;
+        Thread m_HttpThread;
+
+        public void Start()
+        {
+            if (HttpPort == 0)
+            {
+                var probe = new System.Net.Sockets.TcpListener(IPAddress.Parse(Address), 0);
+                probe.Start();
+                HttpPort = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+            }
+            m_Http = new HttpListener();
+            m_Http.Prefixes.Add(string.Format("http://{0}:{1}/", Address, HttpPort));
+            m_Http.Start();
+            m_HttpThread = new Thread(Serve) { IsBackground = true, Name = "GameServer http" };
+            m_HttpThread.Start();
+            Gateway = new Gateway(IPAddress.Parse(Address), SocketPort);
+            SocketPort = Gateway.Port;
+        }
+
+        public void Dispose()
+        {
+            try { m_Http?.Close(); } catch (ObjectDisposedException) { }
+            Gateway?.Dispose();
+        }
+
+        void Serve()
+        {
+            while (m_Http.IsListening)
+            {
+                HttpListenerContext ctx;
+                try { ctx = m_Http.GetContext(); }
+                catch (Exception) { return; }
+                ThreadPool.QueueUserWorkItem(_ => Handle(ctx));
+            }
+        }
+
+        void Handle(HttpListenerContext ctx)
+        {
+            var req = ctx.Request;
+            int status = 200;
+            byte[] reply;
+            string type = "application/octet-stream";
+            try
+            {
+                byte[] body;
+                using (var ms = new MemoryStream()) { req.InputStream.CopyTo(ms); body = ms.ToArray(); }
+                string path = req.Url.AbsolutePath;
+                if (req.HttpMethod == "POST" && path == "/login")
+                    reply = Login.Handle(body);
+                else if (req.HttpMethod == "POST" && path == "/bi")
+                {
+                    type = "application/json";
+                    var file = Multipart.Parse(req.ContentType, body, "file");
+                    if (file.Value == null) reply = Encoding.UTF8.GetBytes("{\"code\":400}");
+                    else
+                    {
+                        lock (Analytics) Analytics.Add(file);
+                        reply = Encoding.UTF8.GetBytes("{\"code\":200}");
+                    }
+                }
+                else if (req.HttpMethod == "POST")
+                {
+                    var head = Multipart.Parse(req.ContentType, body, "head");
+                    if (head.Value == null) { status = 400; reply = new byte[0]; }
+                    else reply = Levels.Handle(head.Value);
+                }
+                else
+                {
+                    string file = FilesRoot == null ? null : Path.GetFullPath(Path.Combine(FilesRoot, Uri.UnescapeDataString(path).TrimStart('/')));
+                    if (file != null && file.StartsWith(Path.GetFullPath(FilesRoot), StringComparison.Ordinal) && File.Exists(file))
+                        reply = File.ReadAllBytes(file);
+                    else { status = 404; reply = Encoding.UTF8.GetBytes("not found"); }
+                }
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("GameServer: " + req.Url + ": " + e);
+                status = 500;
+                reply = Encoding.UTF8.GetBytes(e.Message);
+            }
+            try
+            {
+                ctx.Response.StatusCode = status;
+                ctx.Response.ContentType = type;
+                ctx.Response.ContentLength64 = reply.Length;
+                ctx.Response.OutputStream.Write(reply, 0, reply.Length);
+                ctx.Response.Close();
+            }
+            catch (Exception) { }
+        }
+    }
+
+    /// <summary>Reads one part of a multipart/form-data body.</summary>
+    static class Multipart
+    {
+        /// <summary>The named part: its file name (or the name) and content; a null content if there is none.</summary>
+        public static KeyValuePair<string, byte[]> Parse(string contentType, byte[] body, string name)
+        {
+            int b = contentType == null ? -1 : contentType.IndexOf("boundary=", StringComparison.OrdinalIgnoreCase);
+            if (b < 0) return default(KeyValuePair<string, byte[]>);
+            string boundary = contentType.Substring(b + 9).Split(';')[0].Trim().Trim('"');
+            byte[] delim = Encoding.ASCII.GetBytes("--" + boundary);
+            int pos = IndexOf(body, delim, 0);
+            while (pos >= 0)
+            {
+                int start = pos + delim.Length;
+                if (start + 2 <= body.Length && body[start] == '-' && body[start + 1] == '-') break;
+                int next = IndexOf(body, delim, start);
+                if (next < 0) break;
+                int headEnd = IndexOf(body, Encoding.ASCII.GetBytes("\r\n\r\n"), start);
+                if (headEnd < 0 || headEnd > next) break;
+                string head = Encoding.UTF8.GetString(body, start, headEnd - start);
+                int end = next;
+                if (end >= 2 && body[end - 2] == '\r' && body[end - 1] == '\n') end -= 2;
+                if (Param(head, "name") == name)
+                {
+                    var data = new byte[end - headEnd - 4];
+                    Array.Copy(body, headEnd + 4, data, 0, data.Length);
+                    return new KeyValuePair<string, byte[]>(Param(head, "filename") ?? name, data);
+                }
+                pos = next;
+            }
+            return default(KeyValuePair<string, byte[]>);
+        }
+
+        static string Param(string head, string key)
+        {
+            foreach (var piece in head.Split(';', '\r', '\n'))
+            {
+                var p = piece.Trim();
+                if (p.StartsWith(key + "=", StringComparison.OrdinalIgnoreCase)) return p.Substring(key.Length + 1).Trim('"');
+            }
+            return null;
+        }
+
+        static int IndexOf(byte[] data, byte[] what, int from)
+        {
+            for (int i = from; i <= data.Length - what.Length; i++)
+            {
+                int j = 0;
+                while (j < what.Length && data[i + j] == what[j]) j++;
+                if (j == what.Length) return i;
+            }
+            return -1;
+        }
+    }
+}
