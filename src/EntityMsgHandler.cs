@@ -1,5 +1,6 @@
 using JALDATIX;
 using IxneLix.MsgHandle;
+using BelreDex;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -9,6 +10,15 @@ public class EntityMsgHandler : MsgHandlerBase
 
     public override void RegisterMessageHandler()
     {
+        NetManager net = NetManager.GetInstance();
+        net.Register<PBSceneStateNotice>((int)EMessageId.MSG_SceneState_Notice, OnEntityChangeScene);
+        net.Register<PBTeleportResponse>((int)EMessageId.MSG_TP_Response, OnTeleportResponse);
+        net.Register<PBPlayerAdjustNotice>((int)EMessageId.MSG_EntityAdjust_Notice, OnEntityAdjustPosition);
+        net.Register<PBVisionInNotice>((int)EMessageId.MSG_VisionIn_Notice, OnEntityInVision);
+        net.Register<PBVisionOutNotice>((int)EMessageId.MSG_VisionOut_Notice, OnEntityOutVision);
+        net.Register<PBEntityDeltaSyncNotice>((int)EMessageId.MSG_EntityDeltaSync_Notice, OnEntityUpdateBehavior);
+        net.Register<PBSwitchLineResponse>((int)EMessageId.MSG_SwitchLine_Response, OnSwitchLineResponse);
+        net.Register<PBLineStateNotice>((int)EMessageId.MSG_LineState_Notice, OnLineStateNotice);
     }
 
     #region 消息响应

@@ -14,7 +14,6 @@ using LuaInterface;
 using UnityEngine;
 using ProtoBuf;
 using JALDATIX;
-using IxneLix.Common.Chat;
 
 namespace BelreDex
 {
