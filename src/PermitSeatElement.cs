@@ -5,9 +5,8 @@ using IxneLix.Common.ClientEvents;
 using UnityEngine;
 using UnityEngine.UI;
 using IxneLix.Common.Config;
-using NetManagertoLua;
+using static NetManagertoLua;
 
-using AreaData = System.Collections.Generic.KeyValuePair<int, IxneLix.Common.Config.PBArea>;
 using Config = IxneLix.Common.Config;
 
 public class PermitSeatElement:MonoBehaviour

@@ -207,7 +207,8 @@ namespace UnityEngine
                 if (!mb.m_StartPending || mb.m_Destroyed || !mb.m_Enabled || !mb.gameObject.activeInHierarchy) continue;
                 mb.m_StartPending = false;
                 mb.m_Started = true;
-                Messages.Call(mb, "Start");
+                var start = Messages.Find(mb.GetType(), "Start", 0);
+                if (start != null && Messages.Invoke(mb, start, null) is IEnumerator routine) mb.StartCoroutine(routine);
             }
         }
 
@@ -245,6 +246,10 @@ namespace UnityEngine
             t = Type.GetType(name);
             if (t == null)
             {
+                // a view may name a type of an assembly that no code has touched yet: load what the loaded ones reference
+                foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
+                    foreach (var r in a.GetReferencedAssemblies())
+                        try { Assembly.Load(r); } catch (Exception) { }
                 var asms = AppDomain.CurrentDomain.GetAssemblies();
                 foreach (var a in asms) { t = a.GetType(name); if (t != null) break; }
                 if (t == null)
