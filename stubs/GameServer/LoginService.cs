@@ -12,6 +12,9 @@ namespace GameServer
 {
     public class LoginService
     {
+        /// <summary>The error of a request the server can't serve (an unknown message or account); OK is 0.</summary>
+        public const int Refused = 1;
+
         public class Account
         {
             public PBUserAccount info;
@@ -36,7 +39,7 @@ namespace GameServer
                 else if (request.msgid == (int)EMsgCID.CS_SAVE_PLAYER_DATA && m_ById.TryGetValue((uint)request.accountId, out var account))
                     response.msg = ToBytes(Save(account, Serializer.Deserialize<CSSavePlayerData>(new MemoryStream(request.msg))));
                 else
-                    response.error = (int)EMsgSID.OK + 1;
+                    response.error = Refused;
             }
             return ToBytes(response);
         }
