@@ -4,7 +4,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using IxneLix.Com;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using IxneLix.Common.Utility;

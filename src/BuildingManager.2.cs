@@ -4,7 +4,6 @@
 using System;
 using UnityEngine;
 
-using Architecture;
 using IxneLix.Common.Config;
 
 public enum HoldBuildingType

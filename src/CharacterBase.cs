@@ -7,7 +7,6 @@ using IxneLix.Common.Utility;
 using IxneLix.Match3;
 using UnityEngine;
 using System;
-using IxneLix.Common.Character;
 using IxneLix.Common.ClientEvents;
 using TaskLogic;
 

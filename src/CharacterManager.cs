@@ -1,5 +1,6 @@
 using IxneLix.Common.Config;
 using IxneLix.Match3;
+using IxneLix.Common.Utility;
 using IxneLix.Common.ClientEvents;
 using System.Collections.Generic;
 using TaskLogic;

@@ -133,7 +133,7 @@ public abstract class EntityBase
     {
         if (mInstance != null)
         {
-            Transform t = mInstance.GetBoneByIndex(CK_ActorInstance.Stick_Bones.head, false);
+            Transform t = mInstance.GetBoneByIndex((int)IxneLix.Common.Config.EStickBone.head, false);
             if (t != null)
             {
                 return t.position;

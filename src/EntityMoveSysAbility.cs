@@ -32,7 +32,7 @@ public class EntityMoveSysAbility
 		mSendTime = 0.0f;
 	}
 
-    public void SetSynDir(Vector3 synDir, bool sendMsg)
+    public void SetSynDir(Vector3 synDir, bool sendMsg = true)
     {
         // 未被客户端占有，并且参数没有目标值的情况下，不影响同步角度值
         bool stopStatus = (synDir == Vector3.zero);

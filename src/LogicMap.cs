@@ -2,7 +2,6 @@
  * Enums that describe map cells: drawing layer, real or virtual plane, cell kind, level limit mode
  * and building construction stage.
  */
-using Architecture;
 using JALDATIX;
 
 public enum MapElementLayer

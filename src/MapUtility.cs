@@ -9,7 +9,6 @@ using UnityEngine;
 using IxneLix.Common.Config;
 using ProtoBuf;
 
-using IxneLix.Tools.Editor;
 
 [System.Serializable]
 public class RoadManifest{

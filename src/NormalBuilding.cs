@@ -11,7 +11,6 @@ using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
 using IxneLix.Match3;
 using System.Collections.Generic;
-using IxneLix.Com;
 using LuaFramework;
 
 public class NormalBuilding : BuildingBase

@@ -6,7 +6,6 @@ using IxneLix.Common;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
-using IxneLix.Common.Task;
 using IxneLix.Common.Utility;
 using static NetManagertoLua;
 using UnityEngine.EventSystems;

@@ -1,6 +1,7 @@
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Utility;
 using IxneLix.Match3;
+using IxneLix.Common.Game;
 using static NetManagertoLua;
 using UnityEngine;
 

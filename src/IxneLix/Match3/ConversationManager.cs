@@ -12,7 +12,7 @@ namespace IxneLix.Match3
 
         public override void InitLogic()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int) ClientEventID.START_CONVERSATION, StartConversation);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int) ClientEventId.START_CONVERSATION, StartConversation);
         }
 
         private void StartConversation(ClientEvent eve)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using IxneLix.Common.Net;
 using IxneLix.Common.Config;
 
 namespace IxneLix.Match3

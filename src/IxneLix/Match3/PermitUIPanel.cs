@@ -105,7 +105,7 @@ namespace IxneLix.Match3
         #region 签署许可
         void InitSign()
         {
-            Util.PlayEffSound("construction_permit_open");
+            LuaFramework.Util.PlayEffSound("construction_permit_open");
             signPanel.transform.localPosition = (Vector3.zero);
             scroll.content.localPosition = contentPos;
             MonoBehaviourSingle<UIManager>.GetInstance().GetUI<UIGameView>("GameView").PlayAllCloseAnim(true);
@@ -174,7 +174,7 @@ namespace IxneLix.Match3
             }
             else
             {
-                Util.PlayEffSound("construction_permit_stamp");
+                LuaFramework.Util.PlayEffSound("construction_permit_stamp");
                 stamp.DOFade(1, 0.2f);
                 stampDate.DOFade(1, 0.2f);
                 stampMask.DOFade(1, 0.2f);
@@ -188,7 +188,7 @@ namespace IxneLix.Match3
             {
                 permit = AppFacade.Instance.gameConfigManager.GetISheetById<PBPermit>(id);
             }
-            Util.PlayEffSound("construction_permit_open");
+            LuaFramework.Util.PlayEffSound("construction_permit_open");
             InitSign();
         }
 
@@ -243,7 +243,7 @@ namespace IxneLix.Match3
 
         public override void ClosePanel()
         {
-            Util.PlayEffSound("UI_move_out");
+            LuaFramework.Util.PlayEffSound("UI_move_out");
             switch (openType)
             {
                 case PermitOpenType.FromSign:

@@ -49,7 +49,7 @@ namespace IxneLix.Match3
             if (m_NewbiesConfig != null)
                 return m_NewbiesConfig;
 
-            string content = Resources.Load("xml/newbies_data").ToString();
+            string content = UnityEngine.Resources.Load("xml/newbies_data").ToString();
             m_NewbiesConfig = ProtoBufUtility.LoadPbFromXmlString<PBNewbiesConfig>(content);
 
             return m_NewbiesConfig;

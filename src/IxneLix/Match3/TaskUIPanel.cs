@@ -70,13 +70,13 @@ public class TaskUIPanel : UIPanelBase
 		tog_Task.onValueChanged.AddListener((a) =>
 		{
 			panel_Task.SetActive(a);
-			Util.PlayEffSound("button_click");
+			LuaFramework.Util.PlayEffSound("button_click");
 		});
 		
 		tog_Permit.onValueChanged.AddListener((a) =>
 		{
 			panel_Permit.SetActive(a);
-			Util.PlayEffSound("button_click");
+			LuaFramework.Util.PlayEffSound("button_click");
 		});
 
 		IxneLix.Common.Utility.MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.UI_Quest_StartConversation, OnStartBehaviorTree);
@@ -91,7 +91,7 @@ public class TaskUIPanel : UIPanelBase
 		tog_Task.gameObject.SetActive(LogicSingleton<PlayerLogic>.GetInstance().MapLogic.HasPermitData());
 		tog_Permit.gameObject.SetActive(LogicSingleton<PlayerLogic>.GetInstance().MapLogic.HasPermitData());
 
-		Util.PlayEffSound("panel_open");
+		LuaFramework.Util.PlayEffSound("panel_open");
 		
 		MonoBehaviourSingle<UIManager>.GetInstance().GetUI<UIGameView>("GameView").PlayAllCloseAnimExStar(true);
 		MonoBehaviourSingle<UIManager>.GetInstance().GetUI<UIGameView>("GameView").PlayCloseSetting(true);
@@ -142,7 +142,7 @@ public class TaskUIPanel : UIPanelBase
 		}
 
 		MonoBehaviourSingle<UIManager>.GetInstance().CloseUI("p_bluePrintPanel");
-		Util.PlayEffSound("panel_close");        
+		LuaFramework.Util.PlayEffSound("panel_close");        
 		StartCoroutine(CloseCoroutine());
 	}
 

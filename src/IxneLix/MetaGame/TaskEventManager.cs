@@ -74,7 +74,7 @@ namespace IxneLix.MetaGame
             Debug.Log("................................................" + taskId + " " + actionId);
 
             var behaviorName = string.Format("TaskEvents/{0}", actionId);
-            var obj = Resources.Load(behaviorName) as GameObject;
+            var obj = UnityEngine.Resources.Load(behaviorName) as GameObject;
             // With no resource under TaskEvents/actionId, or no BehaviorTree on it, nothing is
             // started or tracked.
             if (obj == null)

@@ -103,6 +103,9 @@ namespace UnityEngine
         float m_Alpha = 1f;
         public void SetAlpha(float alpha) => m_Alpha = alpha;
         public float GetAlpha() => m_Alpha;
+        Color m_Color = Color.white;
+        public void SetColor(Color color) => m_Color = color;
+        public Color GetColor() => m_Color;
     }
 
     public static class RectTransformUtility

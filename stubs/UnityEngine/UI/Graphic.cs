@@ -25,6 +25,12 @@ namespace UnityEngine.UI
         public Canvas canvas => GetComponentInParent<Canvas>();
         public CanvasRenderer canvasRenderer => GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>();
 
+        /// <summary>Tints the canvas renderer (not `color`); nothing is drawn, so the fade ends at once.</summary>
+        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
+        {
+            canvasRenderer.SetColor(useAlpha ? targetColor : new Color(targetColor.r, targetColor.g, targetColor.b, canvasRenderer.GetColor().a));
+        }
+
         /// <summary>Whether the screen point hits this graphic: inside its rect and let through by the filters above it
         /// (CanvasGroup.blocksRaycasts, Mask rects, ...).</summary>
         public bool Raycast(Vector2 sp, Camera eventCamera)

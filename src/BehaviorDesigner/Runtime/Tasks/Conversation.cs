@@ -4,14 +4,12 @@ using BehaviorDesigner.Runtime.Tasks;
 using static NetManagertoLua;
 using TaskLogic;
 using IxneLix;
-using IxneLix.Common.Log;
 using IxneLix.Common.Config;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
 using IxneLix.Common;
 using UnityEngine.UI;
-using CString;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
@@ -35,7 +33,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
 		public override void OnStartAction()
 		{
-			MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_CONVERSATION, FinishConversation);
+			MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEventID.E_Task_FinishConversation, FinishConversation);
 			MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(GameEventID.E_Task_StartConversation, true, 0f, TaskId, m_ConversationData);
 		}
 
@@ -48,7 +46,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
 		public override void OnEnd()
 		{
-			MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEvent.DES_CONVERSATION, FinishConversation, true);
+			MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Task_FinishConversation, FinishConversation, true);
 		}
 
 		public override void PreExport()

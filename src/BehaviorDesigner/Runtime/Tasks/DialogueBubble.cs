@@ -1,12 +1,10 @@
 using UnityEngine;
 using IxneLix.Common.ClientEvents;
-using IxneLix.Common.ConfigData;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
 using static NetManagertoLua;
 using IxneLix.Match3;
 using IxneLix.Common.Utility;
-using CString;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {
@@ -62,8 +60,8 @@ namespace BehaviorDesigner.Runtime.Tasks
             }
             else if (_bubbleType.Value == 1)
             {
-                MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_SHOW_CG, ShowImageBubble);
-                MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_CONVERSATION, FinishConversation);
+                MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEventID.E_Task_SetConversionBubble, ShowImageBubble);
+                MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEventID.E_Task_FinishConversation, FinishConversation);
             }
         }
 

@@ -1,20 +1,15 @@
-using Debugger;
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using IxneLix;
 using IxneLix.MetaGame;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
-using IxneLix.Common.Event;
 using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
-using IxneLix.Common.Log;
 using IxneLix.Match3;
 using static NetManagertoLua;
 using TaskLogic;
 using UnityEngine;
-using UGUITool;
-using CString;
 namespace BehaviorDesigner.Runtime.Tasks
 {
     [TaskCategory("--Aniland--")]

@@ -1,12 +1,10 @@
 using UnityEngine;
 using IxneLix.Common.ClientEvents;
-using IxneLix.Common.ConfigData;
-using IxneLix.Common.Event;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
 using static NetManagertoLua;
 using IxneLix.Match3;
-using CString;
+using IxneLix.Common.Utility;
 
 namespace BehaviorDesigner.Runtime.Tasks
 {

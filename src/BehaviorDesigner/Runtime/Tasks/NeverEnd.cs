@@ -1,7 +1,5 @@
 using UnityEngine;
 using IxneLix.Common.ClientEvents;
-using IxneLix.Common.ConfigData;
-using IxneLix.Common.Event;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
 

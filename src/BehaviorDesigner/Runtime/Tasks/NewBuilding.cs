@@ -1,8 +1,6 @@
 using System.Collections;
 using UnityEngine;
 using IxneLix.Common.ClientEvents;
-using IxneLix.Common.ConfigData;
-using IxneLix.Common.Event;
 using BehaviorDesigner;
 using BehaviorDesigner.Runtime.Tasks;
 using TaskLogic;
@@ -49,9 +47,9 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
             LogicSingleton<PlayerLogic>.GetInstance().CharacterLogic.SetFlag(EPlayerFlag.PF_UnderConstruction);
             //建筑外观取消/完成事件注册
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_BUILDING_APPEARANCE_CANCEL, CancelBuildingAppearanceEvent);
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_BUILDING_APPEARANCE_FINISHED, FinishBuildingAppearanceEvent);
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEvent.DES_BUILDING, CompleteConstruct);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEventID.E_Task_Building_Cancel_Appearance, CancelBuildingAppearanceEvent);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEventID.E_Task_Building_Finish_Appearance, FinishBuildingAppearanceEvent);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)GameEventID.E_Task_FinishBuilding, CompleteConstruct);
 
             PBBuildingConfig buildingData = AppFacade.Instance.BuildingManager.GetBuildingConfig(_buildId.Value);
             if (null == buildingData)
@@ -115,9 +113,9 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override void OnEnd()
         {
             LogicSingleton<PlayerLogic>.GetInstance().CharacterLogic.RemoveFlag(EPlayerFlag.PF_UnderConstruction);
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEvent.DES_BUILDING_APPEARANCE_CANCEL, CancelBuildingAppearanceEvent, true);
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEvent.DES_BUILDING_APPEARANCE_FINISHED, FinishBuildingAppearanceEvent, true);
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEvent.DES_BUILDING, CompleteConstruct, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Task_Building_Cancel_Appearance, CancelBuildingAppearanceEvent, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Task_Building_Finish_Appearance, FinishBuildingAppearanceEvent, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Task_FinishBuilding, CompleteConstruct, true);
         }
 
         public override void PreExport()

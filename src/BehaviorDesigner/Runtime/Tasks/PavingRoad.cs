@@ -6,6 +6,7 @@ namespace BehaviorDesigner.Runtime.Tasks
     using IxneLix.Common.Config;
     using IxneLix.Common.Game;
     using IxneLix.Common.Utility;
+    using IxneLix.Match3;
     using UnityEngine;
 
     [TaskCategory("--Aniland--")]

@@ -4,6 +4,7 @@ namespace BehaviorDesigner.Runtime.Tasks
     using System.Collections.Generic;
     using IxneLix.Common.Config;
     using IxneLix.Common.Utility;
+    using IxneLix.Match3;
     using UnityEngine;
 
     [TaskCategory("--Aniland--")]

@@ -6,6 +6,7 @@
  * reports Running until then and Success after.
  */
 using IxneLix.Common.Utility;
+using IxneLix.Match3;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -44,6 +44,8 @@ namespace IxneLix.Common.ClientEvents
     public enum ClientEventId
     {
         LUA_SKIN_PLAY_ANIM = 20002,
+        /// <summary>The Conversation task asks for its dialog: [taskId, DialogNode].</summary>
+        START_CONVERSATION = 4010, // = GameEventID.E_Task_StartConversation
     }
 
     /// <summary>Argument positions of pushed events.</summary>
