@@ -2,7 +2,6 @@ using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Utility;
 using IxneLix.MetaGame;
 using LuaFramework;
-using MetaGame;
 using static NetManagertoLua;
 using System;
 using UnityEngine;

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Config;
+using LuaFramework;
 
 
 public class LocalizationAssistant : MonoBehaviourSingle<LocalizationAssistant>

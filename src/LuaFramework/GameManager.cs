@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using IxneLix.Common.Hotfix;
 using IxneLix.Common.Utility;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,7 +15,6 @@ using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using IxneLix.Common.IconAtlas;
 using IxneLix.Common.BI;
-using IxneLix.Common.Debugger;
 using IxneLix.Match3;
 
 namespace LuaFramework
@@ -166,7 +164,7 @@ namespace LuaFramework
             this.loadMetaGameEnd = false;
             MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.GetInstance()
                 .RegisterEvent(4100, HandleLoadMetaGameFinished);
-                var loader = AppFacade.Instance.SceneLoaderManager.LoadScene("MetaGame");
+                var loader = AppFacade.Instance.SceneLoaderManager.LoadScene("MetaGame", true);
                 UIMetaGameLoading.loader = loader;
                 yield return loader;
 
@@ -351,7 +349,7 @@ namespace LuaFramework
             this.loadMetaGameEnd = false;
             MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.GetInstance()
                 .RegisterEvent(4100, HandleLoadMetaGameFinished);
-            var loader = AppFacade.Instance.SceneLoaderManager.LoadScene("MetaGame");
+            var loader = AppFacade.Instance.SceneLoaderManager.LoadScene("MetaGame", true);
             Util.PlayBgMusic("meta_background_music");
             UIMetaGameLoading.loader = loader;
             yield return loader;

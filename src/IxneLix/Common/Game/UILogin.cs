@@ -39,7 +39,7 @@ namespace IxneLix.Common.Game
 
         private void OnClickLoginBtn()
         {
-            Util.PlayEffSound("button_click");
+            LuaFramework.Util.PlayEffSound("button_click");
             AppFacade.Instance.GameManager.Login();
         }
 

@@ -94,22 +94,22 @@ namespace IxneLix.Common.Game
                 return !OpenYield.notLoad;
             }
 
-            void EndLoad(GameObject prefab, UIManager manager)
+            void EndLoad(GameObject uiObj, UIManager manager)
             {
-                if(prefab == null)
+                if(uiObj == null)
                 {
+                    manager._loadingUI.Remove(UIName);
+                    OpenYield.notLoad = false;
                     return;
                 }
 
-                GameObject uiObj = GameObject.Instantiate<GameObject>(prefab, manager._rootCanvas.transform);
-                if(uiObj == null)
-                {
-                    return;
-                }
-                UIBase uibase = uiObj.GetComponentInChildren<UIBase>();
+                uiObj.transform.SetParent(manager._rootCanvas.transform, false);
+                UIBase uibase = uiObj.GetComponentInChildren<UIBase>(true);
                 if(uibase == null)
                 {
                     GameObject.Destroy(uiObj);
+                    manager._loadingUI.Remove(UIName);
+                    OpenYield.notLoad = false;
                     return;
                 }
 

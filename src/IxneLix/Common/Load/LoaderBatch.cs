@@ -10,6 +10,7 @@ using UnityEngine;
 using System.Collections;
 using System;
 using System.Collections.Generic;
+using IxneLix.Common.Utility;
 
 namespace IxneLix.Common.Load
 {

@@ -211,19 +211,14 @@ namespace IxneLix.Common.Load
             {
                 return;
             }
-            // The comparison puts left first (-1) when its resType is greater, otherwise when its
-            // nPRI is greater; every other pair returns 1.
+            // Higher resType first, then higher nPRI (the later request).
             m_LoaderWating.Sort((Loader left, Loader right) =>
             {
-                if (left.resType > right.resType)
+                if (left.resType != right.resType)
                 {
-                    return -1;
+                    return left.resType > right.resType ? -1 : 1;
                 }
-                if (left.nPRI > right.nPRI)
-                {
-                    return -1;
-                }
-                return 1;
+                return right.nPRI.CompareTo(left.nPRI);
             });
             // One waiting loader starts for each loader that finishes, so the running count stays
             // at the limit while loaders are waiting.

@@ -7,7 +7,6 @@
 using UnityEngine;
 using IxneLix.Common.Load;
 using IxneLix.Common.Utility;
-using IxneLix.Core; 
 
 namespace IxneLix.Common.Resource {
     class ActorAnimResMgr : ActorResMgr<ActorAnimResMgr> {

@@ -11,7 +11,6 @@ using System.Collections;
 using System.Collections.Generic;
 using IxneLix.Common.Load;
 using IxneLix.Common.Utility;
-using IxneLix.Core;
 using IxneLix.Resources;
 
 namespace IxneLix.Common.Resource {

@@ -11,11 +11,8 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using IxneLix.Common.Utility;
-using IxneLix.Game;
 using IxneLix.Common.Config;
-using IxneLix.Common.Gameplay;
 using IxneLix.Common.Load;
-using IxneLix.Game.MainGame;
 
 namespace IxneLix.Common.Resource
 {
@@ -90,14 +87,14 @@ namespace IxneLix.Common.Resource
             // resource set was passed in.
             for (int i = 0; i < m_actpart.Count; i++) {
                 if (m_actpart [i] != null) {
-                    DestroyImmediate (m_actpart [i]);
+                    UnityEngine.Object.DestroyImmediate (m_actpart [i]);
                     m_actpart [i] = null;
                 }
             }
             m_actpart.Clear();
             // Passing false keeps the skeleton object so OnGenerate can reuse it.
             if (isClearObj) {
-                DestroyImmediate (m_ActorObj);
+                UnityEngine.Object.DestroyImmediate (m_ActorObj);
                 m_ActorObj = null;
             }
 

@@ -86,14 +86,14 @@ namespace IxneLix.Common.Resource
             {
                 // In bundle mode the path list comes from the dependency manager, with the
                 // prefab's own asset expected first. In local mode it is a single path, so "Fire"
-                // becomes "{PrefabFxFolder}/Fire.prefab".
+                // becomes "{PrefabFxFolder}/Fire".
                 case ELoaderType.LoaderType_AssetBundle:
                     {
                         return BundleDependciesMgr.GetInstance().GetParticleRes(name);
                     }
                 case ELoaderType.LoaderType_Local:
                     {
-                        return new string[1] { string.Format("{0}/{1}.prefab", ResourcesSetting.PrefabFxFolder, name) };
+                        return new string[1] { string.Format("{0}/{1}", ResourcesSetting.PrefabFxFolder, name) };
                     }
             }
             return null;

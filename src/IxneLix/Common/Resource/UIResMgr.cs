@@ -456,7 +456,7 @@ namespace IxneLix.Common.Resource
                     this.mTempTextureList.Remove(texName);
                 }
             }
-            rs = Resources.Load<Texture>(texName);
+            rs = UnityEngine.Resources.Load<Texture>(texName);
             if (rs != null)
             {
                 this.mTempTextureList.Add(texName, rs);
@@ -503,6 +503,13 @@ namespace IxneLix.Common.Resource
 
             if (batchList.TryGetValue(name, out batch))
             {
+                if (callBack != null)
+                {
+                    if (batch.isDone)
+                        this.OnUILoadComplete(batch, callBack);
+                    else
+                        batch.completeHandler += (LoaderBatch loaderBatch) => { this.OnUILoadComplete(loaderBatch, callBack); };
+                }
                 return batch;
             }
 
@@ -549,7 +556,7 @@ namespace IxneLix.Common.Resource
                 case ELoaderType.LoaderType_AssetBundle:
                     return BundleDependciesMgr.GetInstance().GetPanelRes(name);
                 case ELoaderType.LoaderType_Local:
-                    return new string[] { string.Format("{0}/{1}.prefab", ResourcesSetting.PrefabUIFolder, name) };
+                    return new string[] { string.Format("{0}/{1}", ResourcesSetting.PrefabUIFolder, name) };
             }
             return null;
         }
@@ -626,6 +633,7 @@ namespace IxneLix.Common.Resource
             GameObject gObj = loader.Instantiate<GameObject>();
             if (gObj == null)
             {
+                this.OnUIInstantiate(eUIType, name, null, callBack);
                 return;
             }
 
@@ -816,7 +824,7 @@ namespace IxneLix.Common.Resource
                     this.mTempSpineList.Remove(spinePath);
                 }
             }
-            rs = Resources.Load<SkeletonDataAsset>(spinePath);
+            rs = UnityEngine.Resources.Load<SkeletonDataAsset>(spinePath);
             if (rs != null)
             {
                 this.mTempSpineList.Add(spinePath, rs);
