@@ -352,7 +352,7 @@ public class NetManagertoLua : Manager {
             return;
         }
         vp_Timer.Cancel(m_luaCallback[index]);
-        m_luaCallback.RemoveAt(index);
+        m_luaCallback[index] = null;
     }
     public bool GetSDKLoginStatus() {
         return mIsAutoLogin;
@@ -779,14 +779,12 @@ public class NetManagertoLua : Manager {
         SystemLanguage systemLanguage = (SystemLanguage)System.Enum.Parse(typeof(SystemLanguage), p_language);
         if (assistant.IsHave(systemLanguage))
         {
-            assistant.CurrentLanguage = systemLanguage;
-            MonoBehaviourSingle<LocalizationAssistant>.GetInstance().Load();
+            assistant.LearnLanguage(systemLanguage);
             return true;
         }
         else
         {
-            assistant.CurrentLanguage = assistant.m_default_language;
-            MonoBehaviourSingle<LocalizationAssistant>.GetInstance().Load();
+            assistant.LearnLanguage(assistant.m_default_language);
             return false;
         }
     }

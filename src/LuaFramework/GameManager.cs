@@ -534,7 +534,7 @@ namespace LuaFramework
                     }
 
                     var localVersion = PlayerPrefs.GetString("PlayerDataVersion", "1.0.1");
-                    if(scPlayerData.playerData != null && string.Compare(scPlayerData.localVersion, localVersion) > 0)
+                    if(scPlayerData.playerData != null && !string.IsNullOrEmpty(scPlayerData.localVersion) && new Version(scPlayerData.localVersion) > new Version(localVersion))
                     {
                         PlayerPrefs.SetString("PlayerDataVersion", scPlayerData.localVersion);
 
@@ -543,7 +543,7 @@ namespace LuaFramework
 
                         ProtoBufUtility.SavePbToXmlFile<PBPlayerProfile>(scPlayerData.playerData, path);
                     }
-                    else
+                    else if (scPlayerData.playerData != null)
                     {
                         var playerData = ProtoBufUtility.LoadPbFromXmlFile<PBPlayerProfile>(path);
                         if (playerData != null)

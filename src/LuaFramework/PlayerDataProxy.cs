@@ -50,7 +50,7 @@ namespace LuaFramework
         {
             var curGold = LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.GetMoney(ECurrencyXType.Currency_Coin);
             var result = curGold >= gold;
-            if (reduce)
+            if (reduce && result)
             {
                 AddGold(-gold);
             }
@@ -61,7 +61,7 @@ namespace LuaFramework
         {
             var curDye = LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.GetMoney(ECurrencyXType.Currency_Dye);
             var result = curDye >= dye;
-            if (reduce)
+            if (reduce && result)
             {
                 AddDye(-dye);
             }
@@ -72,7 +72,7 @@ namespace LuaFramework
         {
             var curStar = LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.GetMoney(ECurrencyXType.Currency_Star);
             var result = curStar >= star;
-            if (reduce)
+            if (reduce && result)
             {
                 AddStar(-star);
             }
@@ -83,7 +83,7 @@ namespace LuaFramework
         {
             var curPower = LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.GetMoney(ECurrencyXType.Currency_Heart);
             var result = curPower >= power;
-            if (reduce)
+            if (reduce && result)
             {
                 AddPower(-power);
             }

@@ -1,0 +1,95 @@
+// Stand-in for the engine's player: the host's part and no more. It sets up the engine stand-in, loads the launch
+// scene, builds each scene's placed objects when it loads (the scenes' content, which the engine would read from the
+// scene files: named objects with the engine component they are found by, and the game components the scenes hold),
+// and runs the frame loop until the game quits or the given number of frames has run.
+//   mono Player.exe [--frames N] [--data <Assets folder>]
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Player
+{
+    public const string LaunchScene = "LaunchGame";
+
+    /// <summary>Each scene's objects: name, then the types of its components (looked up by name, as a scene file names them).</summary>
+    static readonly Dictionary<string, string[][]> s_Scenes = new Dictionary<string, string[][]>
+    {
+        { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" } } },
+        { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager" } } },
+        { "Portrait_Game", new[] { new[] { "Match3Game", "IxneLix.Common.Game.Match3Game" } } },
+        { "Landscape_Game", new[] { new[] { "Match3Game", "IxneLix.Common.Game.Match3Game" } } },
+    };
+
+    static int Main(string[] args)
+    {
+        int frames = -1;
+        for (int i = 0; i + 1 < args.Length; i++)
+        {
+            if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
+            if (args[i] == "--data") EngineHost.DataPath = args[i + 1];
+        }
+        Start();
+        for (int n = 0; frames < 0 || n < frames; n++)
+        {
+            if (EngineHost.QuitRequested) break;
+            EngineHost.Frame();
+            if (frames < 0) System.Threading.Thread.Sleep((int)(EngineHost.FrameTime * 1000));
+        }
+        return 0;
+    }
+
+    /// <summary>Hooks the scene building and loads the launch scene (it is built on the next frame).</summary>
+    public static void Start()
+    {
+        System.Reflection.Assembly.Load("Game");
+        EngineHost.SceneBuilding -= BuildScene;
+        EngineHost.SceneBuilding += BuildScene;
+        SceneManager.LoadScene(LaunchScene);
+    }
+
+    static void BuildScene(Scene scene)
+    {
+        Debug.Log("Player: scene " + scene.name);
+        BuildUIRoot();
+        var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
+        if (scene.name == "MetaGame") AddComponent(camera, "CameraController");
+        string[][] objects;
+        if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        foreach (var o in objects)
+        {
+            var go = new GameObject(o[0]);
+            foreach (var type in o.Skip(1)) AddComponent(go, type);
+        }
+    }
+
+    /// <summary>The UI root the screens are put under, kept across scenes: "Canvas" with its layers "Canvas0".."Canvas3",
+    /// and the event system that sends it the pointer events.</summary>
+    static void BuildUIRoot()
+    {
+        if (GameObject.Find("Canvas") != null) return;
+        var root = new GameObject("Canvas", typeof(RectTransform), typeof(Canvas), typeof(CanvasScaler)) { layer = 5 };
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        for (int i = 0; i < 4; i++)
+        {
+            var layer = new GameObject("Canvas" + i, typeof(RectTransform)) { layer = 5 };
+            var rt = (RectTransform)layer.transform;
+            rt.SetParent(root.transform, false);
+            rt.anchorMin = Vector2.zero;
+            rt.anchorMax = Vector2.one;
+            rt.sizeDelta = Vector2.zero;
+        }
+        var events = new GameObject("EventSystem", typeof(EventSystem));
+        UnityEngine.Object.DontDestroyOnLoad(events);
+    }
+
+    static void AddComponent(GameObject go, string typeName)
+    {
+        var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null);
+        if (type == null) { Debug.LogError("Player: no component type " + typeName + " for " + go.name); return; }
+        go.AddComponent(type);
+    }
+}
