@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
+    [Collection("Engine")]
     public class LoaderTests
     {
         static LoaderManager NewManager()

@@ -127,7 +127,7 @@ namespace IxneLix.Common.Game
                 return;
             }
 
-            GameObject prefab = Resources.Load<GameObject>("UI/TutorialStep");
+            GameObject prefab = UnityEngine.Resources.Load<GameObject>("UI/TutorialStep");
             if (prefab != null)
             {
                 GameObject tutorialObj = Instantiate<GameObject>(prefab);
