@@ -54,7 +54,7 @@ public class CsToLuaManager : SingletonBase<CsToLuaManager>
     {
         LuaFramework.Util.CallMethod("p_scoreCtrl" , "SetScore" , p_score );
     }
-    public void ShowAddScore(Position p_pos, int p_score)
+    public void ShowAddScore(IxneLix.Common.Game.Position p_pos, int p_score)
     {
         float tem_local_x , tem_local_y;
         // LevelDisplayController turns the board Position into a world point, which is then turned

@@ -1,17 +1,3 @@
-using UnityEngine;
-using UnityEngine.UI;
-using UnityEngine.EventSystems;
-using IxneLix.Common.ClientEvents;
-using IxneLix.Common.Utility;
-using IxneLix.Common.Config;
-using IxneLix.Common.Resource;
-using UnityEngine.SceneManagement;
-using MatchGame.Resource;
-using IxneLix.Common;
-using Config;
-using IxneLix;
-using dbconfig;
-
 public struct Pos
 {
     public int x;

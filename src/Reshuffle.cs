@@ -226,14 +226,13 @@ public class Reshuffle
         if (IsValidCell(x, y - 1, allCells) && IsValidCell(x, y - 2, allCells))
         {
             if (IsValidCell(x - 1, y - 1, allCells) || 
-                IsValidCell(x + 1, y + 1, allCells) || 
+                IsValidCell(x + 1, y - 1, allCells) || 
                 IsValidCell(x - 1, y - 2, allCells) || 
                 IsValidCell(x + 1, y - 2, allCells) || 
                 IsValidCell(x, y - 3, allCells))
             {
                 return true;
             }
-            return true;
         }
         if (IsValidCell(x - 1, y, allCells) && IsValidCell(x, y - 1, allCells) && IsValidCell(x - 1, y - 1, allCells))
         {
@@ -1096,6 +1095,10 @@ public class Reshuffle
         public int initX { get; private set; }
         public int initY { get; private set; }
         public bool isDirty { get { return x != initX || y != initY; } }
+
+        public Cell(int x, int y, int type, bool isFreeCell, bool matchable) : this(x, y, type, isFreeCell, matchable, true)
+        {
+        }
 
         public Cell(int x, int y, int type, bool isFreeCell, bool matchable, bool reshuffleble)
         {

@@ -250,6 +250,7 @@ namespace UnityEngine
         public void SetLayerWeight(int layerIndex, float weight) { }
         public float GetLayerWeight(int layerIndex) => 1f;
         public void Rebind() { m_Params.Clear(); }
+        public void StopPlayback() { }
         public void Update(float deltaTime) { }
         public Transform GetBoneTransform(HumanBodyBones humanBoneId) => null;
         public bool HasState(int layerIndex, int stateID) => true;

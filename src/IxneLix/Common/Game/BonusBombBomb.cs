@@ -1,5 +1,4 @@
 using IxneLix.Common.Config;
-using PureMVC.Interfaces;
 using UnityEngine;
 
 namespace IxneLix.Common.Game

@@ -1,5 +1,4 @@
 using IxneLix.Common.Config;
-using PureMVC.Interfaces;
 using System.Collections.Generic;
 using UnityEngine;
 

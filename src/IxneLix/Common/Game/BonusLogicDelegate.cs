@@ -3,7 +3,7 @@ using System;
 
 namespace IxneLix.Common.Game
 {
-    public class BonusLogicDelegate : IxneLix.SingletonDestroyOnLoad<BonusLogicDelegate>
+    public class BonusLogicDelegate : SingletonDestroyOnLoad<BonusLogicDelegate>
     {
         public BonusLogicDelegate()
         {

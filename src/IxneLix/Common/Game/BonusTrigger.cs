@@ -77,7 +77,7 @@ namespace IxneLix.Common.Game
                 return _triggers.First != null;
             }
         }
-        public void StartBonus(Position pos, ICellChip chip, ICellChip swapChip, BonusTriggerList triggerList)
+        public void StartBonus(Position pos, ICellChip chip, ICellChip swapChip, BonusTriggerList triggerList = null)
         {
             if (_container == null)
             {

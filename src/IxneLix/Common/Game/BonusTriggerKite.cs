@@ -1,5 +1,6 @@
 namespace IxneLix.Common.Game
 {
+    using IxneLix.Common.Config;
     using UnityEngine;
     using System.Collections.Generic;
 

@@ -49,6 +49,20 @@ namespace IxneLix.Common.Game
             return dc.Damaged[x, y];
         }
 
+        // 整个棋子(如墙)被该层次触发毁坏过
+        public void AddDamagedChip(ICellChip chip)
+        {
+            if (_damageChips == null)
+                _damageChips = new Dictionary<ICellChip, DamagedChip>();
+            if (!_damageChips.ContainsKey(chip))
+                _damageChips.Add(chip, new DamagedChip { Chip = chip, Damaged = new bool[chip.Width, chip.Height] });
+        }
+
+        public bool HasDamagedChip(ICellChip chip)
+        {
+            return _damageChips != null && _damageChips.ContainsKey(chip);
+        }
+
         public int AdditionalDamageProtectFrame = 0;
 
         private struct CellTriggerType

@@ -1,5 +1,6 @@
 namespace IxneLix.Common.Game
 {
+    using IxneLix.Common.Config;
     using UnityEngine;
     using System.Collections.Generic;
 
@@ -70,7 +71,7 @@ namespace IxneLix.Common.Game
                                     selectCellAry[i].RemoveFlag(eCellFlag.Rainbow);
                                     if (swapChip != null && selectCellAry[i].HasChipId(swapChip.ChipId) == false)
                                         continue;
-                                    uint excludeWallFlag = 0;
+                                    int excludeWallFlag = 0;
                                     //进入destroy状态
                                     if (selectCellAry[i].FirstDestroyableChip != null)
                                     {

@@ -100,7 +100,7 @@ namespace IxneLix.Common.Game
                 {
                     case EChipType.CT_NoReshuffle:SetFlag((int)eCellFlag.NoReshuffe); break;//不洗牌区域.
                     case EChipType.CT_NoMatch: SetFlag((int)eCellFlag.NoMatch); break;//不消除区域.
-                    case EChipType.CT_NoBoosters: SetFlag((int)eCellFlag.NoBooster); break;//无炸弹区域.
+                    case EChipType.CT_NoBoosters: SetFlag((int)eCellFlag.NoBoosters); break;//无炸弹区域.
                     case EChipType.CT_Area:
                         SetFlag((int)eCellFlag.Area);
                         if(SingletonDestroyOnLoad<LevelController>.Inst.Level.ChessBoard.AreaSet == null)
@@ -252,7 +252,7 @@ namespace IxneLix.Common.Game
                                 AddChip(chip);
                                 if (chip.ChipType == EChipType.CT_Color)
                                 {
-                                    SetFlag((int)eCellFlag.BelongToRandomGroup);
+                                    SetFlag((int)eCellFlag.HaveInitFixedChip);
                                 }
                             }
                         }
@@ -348,7 +348,7 @@ namespace IxneLix.Common.Game
             }
         }
 
-        public ICellChip SpawnChip(PBChip data, int grade, eSpawnType type = eSpawnType.Default)
+        public ICellChip SpawnChip(PBChip data, int grade = 0, eSpawnType type = eSpawnType.Default)
         {
             ICellChip chip = ChipFactory.New(data, grade);
             if (chip != null)
@@ -1063,6 +1063,16 @@ namespace IxneLix.Common.Game
             {
                 (this.Container as ChessBoard).AddKiteFlyTargetCell(this);
             }
+        }
+
+        public void SetFlag(eCellFlag flag)
+        {
+            SetFlag((int)flag);
+        }
+
+        public void RemoveFlag(eCellFlag flag)
+        {
+            RemoveFlag((int)flag);
         }
 
         public void RemoveFlag(int flag)

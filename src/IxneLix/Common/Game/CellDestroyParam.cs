@@ -21,6 +21,10 @@ namespace IxneLix.Common.Game
         //是否受到match的伤害
         private bool _matchDamage = true;
 
+        public CellDestroyParam() : this(eCellDestroyType.Matching)
+        {
+        }
+
 		//摧毁指定层数,带延迟触发  
         public CellDestroyParam(eCellDestroyType dt)
         {
@@ -54,6 +58,12 @@ namespace IxneLix.Common.Game
             _chipDestroyProtect = true;
         }
         
+        // group: the layer of the chip that destroys (not read)
+        public CellDestroyParam(eCellDestroyType dt, int lockFrame, int group, bool chipDestroyProtect = true) : this(dt, lockFrame)
+        {
+            _chipDestroyProtect = chipDestroyProtect;
+        }
+
         public CellDestroyParam(eCellDestroyType dt, int lockFrame, Position pos)
         {
             _dt = dt;
@@ -102,5 +112,11 @@ namespace IxneLix.Common.Game
         public bool Collected { get; set; }
 
         public bool MatchDamage { get { return _matchDamage; } set { _matchDamage = value; } }
+
+        public bool SelfBindDestroy { get; set; }
+
+        public int CellWallGrade { get; set; }
+
+        public Position CellWallExceptGrade { get; set; }
     }
 }

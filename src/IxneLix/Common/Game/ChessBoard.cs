@@ -52,7 +52,7 @@ namespace IxneLix.Common.Game
 			cell.RemoveChip(bonus);
 			cell.EnterState(eCellState.Wait);
 
-			if (null != triggerList && triggerList.LastTriggerType != EBonusType.Bonus_None)
+			if (null != triggerList && triggerList.LastTriggerType != eBonusTriggerType.None)
 			{
 				triggerList.IsBombBigExplode = false;
 				triggerList.UnLockFalling = true;
@@ -889,6 +889,10 @@ namespace IxneLix.Common.Game
 				}
 			}
 		}
+		public void EnterDestroyState(ICell destroyCell, eCellDestroyType dt, Position bonusPos, int protectFrame, BonusTriggerList triggerList, int wallMask = 0, bool isPreKiteFlyHit = false)
+		{
+			BonusHelper.EnterDestroyState(this, destroyCell, dt, bonusPos, protectFrame, triggerList, wallMask, isPreKiteFlyHit);
+		}
 		public bool IsThereWallBetween(Cell cell1, Cell cell2)
 		{
 			if (null == cell1 || null == cell2)
@@ -1185,7 +1189,7 @@ namespace IxneLix.Common.Game
 					Position[] cellPoss = GetRocketMatchPoss(x, y);
 					if (null != cellPoss)
 					{
-						matchResultList.Add(new MatchResult { BonusType = cellPoss[0].X == cellPoss[1].X ? EBonusType.Bonus_VRocket : EBonusType.Bonus_HRocket, CellPoss = cellPoss });
+						matchResultList.Add(new MatchResult { BonusType = cellPoss[0].X == cellPoss[1].X ? EBonusType.Bonus_HRocket : EBonusType.Bonus_VRocket, CellPoss = cellPoss });
 					}
 				}
 			}
@@ -2322,7 +2326,7 @@ namespace IxneLix.Common.Game
 			}
 			return null;
 		}
-		public List<ICell> GetKiteTarget(Position kitePos, int count, BonusTriggerList bonusTriggerList)
+		public List<ICell> GetKiteTarget(Position kitePos, int count, BonusTriggerList bonusTriggerList = null)
 		{
 			var collectChips = LevelController.Inst.Level.LevelGoal.GetCollectChipIds();
 			KiteTargetRule rule = LevelController.Inst.KiteTargetRule;

@@ -61,7 +61,7 @@ namespace IxneLix.Common.Game
                         {
                             SingletonDestroyOnLoad<LevelController>.Inst.LevelBoosters.Add("31", 1);
                         }
-                        if (chip.Data.bonus_type != IxneLix.Common.Config.EBonusType.BT_None)
+                        if (chip.Data.bonus_type != IxneLix.Common.Config.EBonusType.Bonus_None)
                         {
                             _chessBoard.TriggerBonus(cell.Pos);
                         }
@@ -97,7 +97,7 @@ namespace IxneLix.Common.Game
                         {
                             break;
                         }
-                        if (destroyChip.Data.bonus_type != IxneLix.Common.Config.EBonusType.BT_None)
+                        if (destroyChip.Data.bonus_type != IxneLix.Common.Config.EBonusType.Bonus_None)
                         {
                             chipNode = chipNode.Next;
                             continue;
@@ -131,7 +131,7 @@ namespace IxneLix.Common.Game
                         chipNode = next;
                     }
                     chipNode = cell.FirstDestroyableChipNode;
-                    if (chipNode != null && chipNode.Value.CouldDestroyByHammer && chipNode.Value.Data.bonus_type != IxneLix.Common.Config.EBonusType.BT_None)
+                    if (chipNode != null && chipNode.Value.CouldDestroyByHammer && chipNode.Value.Data.bonus_type != IxneLix.Common.Config.EBonusType.Bonus_None)
                     {
                         _chessBoard.TriggerBonus(cell.Pos);
                     }

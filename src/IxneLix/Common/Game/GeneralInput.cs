@@ -92,7 +92,7 @@ namespace IxneLix.Common.Game
                     }
                     if (!IsPointerOverUIObject(touchPosition))
                     {
-                        OnDrag(Input.mousePosition);
+                        OnDrag(touchPosition);
                     }
                 }
             }

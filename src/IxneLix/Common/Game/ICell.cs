@@ -81,9 +81,11 @@ namespace IxneLix.Common.Game
         bool HasFlag(eCellFlag flag);
         void SetFlag(int flag);
         void RemoveFlag(int flag);
+        void SetFlag(eCellFlag flag);
+        void RemoveFlag(eCellFlag flag);
 
         // 生成
-        ICellChip SpawnChip(Config.PBChip data, int grade, 
+        ICellChip SpawnChip(Config.PBChip data, int grade = 0,
             eSpawnType type = eSpawnType.Default);
 
         // Chips

@@ -51,7 +51,7 @@ namespace IxneLix.Common.Game
                 SingletonDestroyOnLoad<LevelController>.Inst.EndingAwardGold = (int)xml.gold_base_award;
             }
 
-            AppFacade.Instance.PanelResManager.ShowPanel("p_heropowerPanel");
+            AppFacade.Instance.PanelResManager.ShowPanel("p_heropowerPanel", 1);
 
             UIManager.GetInstance().OpenUI("LevelCompleted");
         }

@@ -246,12 +246,15 @@ namespace IxneLix.Common.Game
 
         public bool IsCanUseSteps()
         {
-            return _leftSteps != 0;
+            return Data.limit_steps == 0 || _leftSteps != 0;
         }
 
         public void UseSteps(int condition = 0)
         {
-            _leftSteps -= 1;
+            if (Data.limit_steps > 0)
+            {
+                _leftSteps -= 1;
+            }
             if (OnStepChange != null)
             {
                 OnStepChange(_leftSteps);

@@ -3,6 +3,7 @@ namespace IxneLix.Common.Game
     public enum eBonusTriggerType
     {
         None,
+        Base = None,
         Swap,
         Kite,
         Bomb,

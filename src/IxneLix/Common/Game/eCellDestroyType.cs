@@ -4,6 +4,7 @@ namespace IxneLix.Common.Game
     {
         #region Match
         Matching,
+        DestroyByNormal = Matching,
         MatchingCascade,
         MatchingCascadeKiteFly,
         MatchingSpread,
@@ -15,6 +16,10 @@ namespace IxneLix.Common.Game
         DestroyByBomb,
         DestroyByHRocket,
         DestroyByVRocket,
+        DestroyBonus_HRocket = DestroyByHRocket,
+        DestroyBonus_VRocket = DestroyByVRocket,
+        DestroyByHBomb,
+        DestroyByVBomb,
         DestroyByRainbow,
         DestroyByBonusSpread,
         #endregion

@@ -3,6 +3,8 @@ namespace IxneLix.Common.Game
     public enum eCellState
     {
         None = -1,
+        Init = None,
+        Initial = None,
         Pause,
         Wait,
         InFilling,
