@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using IxneLix.Common.Config;
-using IxneLix.Common.GameData;
 using UnityEngine;
 
 namespace MatchGame.MatchEditor

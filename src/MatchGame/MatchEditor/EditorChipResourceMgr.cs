@@ -53,7 +53,7 @@ namespace MatchGame.MatchEditor
                 }
                 foreach (string grade_reso in chip.grade_resource)
                 {
-                    SpineInstance spineInstance = Utility.MonoBehaviourSingle<SpineManager>.GetInstance().
+                    SpineInstance spineInstance = IxneLix.Common.Utility.MonoBehaviourSingle<SpineManager>.GetInstance().
                       GetSpineInstance(grade_reso,ESpineType.Other, LayerMask.NameToLayer("ChessBoard"));
 
                     spineList.Add(spineInstance);

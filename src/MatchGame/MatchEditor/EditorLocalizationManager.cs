@@ -1,9 +1,6 @@
 using UnityEngine;
 using MatchGame;
-using MatchUI;
-using Localization = IxneLix.Common.LocUtil.Localization;
 using IxneLix.Common.Utility;
-using SimpleJSON;
 
 namespace MatchGame.MatchEditor
 {

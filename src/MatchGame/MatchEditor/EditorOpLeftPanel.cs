@@ -9,20 +9,16 @@ using IxneLix.Common.Utility;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Match3;
 using IxneLix.Common.Config;
-using IxnelixGame.Gameplay.UI;
 using LitJson;
 using static NetManagertoLua;
 using ProtoBuf;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Utility;
 using DisplayResolution;
 using Type = System.Type;
 using System.Text;
 using System.Security.Cryptography;
-using Game.Match3.Scripts.UI;
 using IxneLix.Match3;
 
 namespace MatchGame.MatchEditor

@@ -2,8 +2,6 @@ using UnityEngine;
 using MatchGame;
 using IxneLix.Common.Utility;
 using IxneLix.Common.Config;
-using SimpleJSON;
-using Debugger;
 
 namespace MatchGame.MatchEditor
 {

@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using DragonU3DSDK;
-using DragonU3DSDK.Network.API.Protocol;
 using IxneLix;
 using IxneLix.Common;
 using IxneLix.Common.ClientEvents;

@@ -1,5 +1,3 @@
-using DragonU3DSDK.Network.API.ILProtocol;
-using DragonU3DSDK.Network.API.Protocol;
 using IxneLix;
 using ProtoBuf;
 using IxneLix.Common;

@@ -1,6 +1,5 @@
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
-using MatchUI;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -4,22 +4,15 @@ using System.Diagnostics;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using DisplayResolution;
-using FGUI;
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
-using Framework;
 using MatchGame.MatchEditor;
 using static NetManagertoLua;
-using OSNet;
-using UIWidgets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityObject = UnityEngine.Object;
 using UnityEngine.UI;
 using IxneLix.Common.ClientEvents;
-using UProperties;
-using FPHotfixHub;
-using Zip;
 
 namespace MatchGame.MatchEditor
 {

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System;
 using IxneLix.Common.Config;
-using Common.Log;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -2,13 +2,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using IxneLix.Common.Config;
-using IxneLix.Common.GameData;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using IxneLix.Common;
 using IxneLix;
-using GameTool;
 namespace MatchGame.MatchEditor
 {
     public class RandomChipSetPanel : UIBase
@@ -184,7 +182,7 @@ namespace MatchGame.MatchEditor
 
         private void HandleMouse(eEditorSimulateMouseButton button, uint chip_id)
         {
-            if (button == eEditorSimulateMouseButton.eLeft)
+            if (button == eEditorSimulateMouseButton.Left)
             {
                 if (_activeToggle == null)
                 {

@@ -1,8 +1,6 @@
 using IxneLix;
 using IxneLix.Common;
 using IxneLix.Common.Config;
-using IxneLix.Common.Script;
-using IxneLix.QxScript;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;

@@ -2,8 +2,6 @@ using IxneLix.Common;
 using IxneLix.Common.Config;
 using UnityEngine;
 using MatchGame;
-using MatchGame.Core.Utils;
-using MatchGame.Logic;
 
 namespace MatchGame.MatchEditor
 {
