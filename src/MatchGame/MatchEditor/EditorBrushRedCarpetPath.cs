@@ -17,7 +17,7 @@ namespace MatchGame.MatchEditor
         {
             if (evt == eEditorSimulateMouseButton.Left)
             {
-                isPlaced = SingletonBase<EditorLevelDataMgr>.GetInstance().PlaceRedPath(x, y, _chip);
+                isPlaced = SingletonBase<EditorLevelDataMgr>.GetInstance().PlaceRedPath(x, y, _chip, true);
             }
             else if (evt == eEditorSimulateMouseButton.Right)
             {

@@ -33,14 +33,16 @@ namespace MatchGame.MatchEditor
             m_chip_editordefin = AppFacade.Instance.gameConfigManager.GetXmlByName<PBEditorConfig>("editor_config");
             m_hero_define = AppFacade.Instance.gameConfigManager.GetXmlByName<PBHeroPowerConfig>("hero_config");
 
-            for (int i = 0; i < m_chipdefinition.properties.Count; i++)
+            foreach (var chip in m_chipdefinition.chips)
             {
-                if (m_chipdefinition.chips[i].chip_id == m_chipdefinition.properties[i].chip_id)
+                foreach (var properties in m_chipdefinition.properties)
                 {
-                    m_chipdefinition.chips[i].properties = m_chipdefinition.properties[i];
-                    break;
+                    if (chip.chip_id == properties.chip_id)
+                    {
+                        chip.properties = properties;
+                    }
                 }
-            } 
+            }
 
 
             foreach (var chip in m_chipdefinition.chips)

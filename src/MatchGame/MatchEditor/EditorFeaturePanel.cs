@@ -67,13 +67,13 @@ namespace MatchGame.MatchEditor
         {
             int value = 0;
             int.TryParse(p_str, out value);
-            m_data.level_goal.limit_steps = (uint)value;
+            SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_goal.limit_steps = (uint)value;
         }
         private void SetSeedData(string p_str)
         {
             int value = 0;
             int.TryParse(p_str, out value);
-            m_data.level_seeds[0].seed = (uint)value;
+            SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_seeds[0].seed = (uint)value;
         }
     }
 }

@@ -138,6 +138,11 @@ namespace MatchGame.MatchEditor {
 
         public void ConveyorBelt(int index, ESide side = ESide.Side_None)
         {
+            if (sprites == null)
+            {
+                sprites = EditorChipResourceMgr.GetInstance().GetSpritesRes(chip);
+                render = gameObject.GetComponent<SpriteRenderer>();
+            }
             if (index > sprites.Length - 1)
             {
                 Debug.LogError("The ConveyorBelt spriteImage index is out range");

@@ -194,6 +194,7 @@ namespace MatchGame.MatchEditor
                         placed                   = true;
                         if (p_level > 0)
                         {
+                            birthpatern.pattern_id = (uint) p_level;
                             brithpointIndex = p_level;
                         }
                         else
@@ -919,8 +920,8 @@ namespace MatchGame.MatchEditor
             {
                 if (m_gnomesgroup == null)
                     return;
-                int sort = Mathf.Abs(m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.x - cell.cell_pos.x -
-                                     (m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.y - cell.cell_pos.y));
+                int sort = Mathf.Abs(m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.x - cell.cell_pos.x) +
+                                     Mathf.Abs(m_gnomesgroup.cells[m_gnomesgroup.cells.Count - 1].cell_pos.y - cell.cell_pos.y);
                 if (sort <= 1)
                 {
                     isplace = Place(x, y, chip);
@@ -1063,8 +1064,8 @@ namespace MatchGame.MatchEditor
             {
                 if (m_beltgroup == null)
                     return;
-                int sort = Mathf.Abs(m_beltgroup.cells[m_beltgroup.cells.Count - 1].cell_pos.x - cell.cell_pos.x -
-                                     (m_beltgroup.cells[m_beltgroup.cells.Count - 1].cell_pos.y - cell.cell_pos.y));
+                int sort = Mathf.Abs(m_beltgroup.cells[m_beltgroup.cells.Count - 1].cell_pos.x - cell.cell_pos.x) +
+                                     Mathf.Abs(m_beltgroup.cells[m_beltgroup.cells.Count - 1].cell_pos.y - cell.cell_pos.y);
                 if (sort <= 1)
                 {
                     isplace = Place(x, y, chip);
@@ -1299,8 +1300,8 @@ namespace MatchGame.MatchEditor
             {
                 if (m_redpathgroup == null)
                     return false;
-                int sort = Mathf.Abs(m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.x - cell.cell_pos.x -
-                                     (m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.y - cell.cell_pos.y));
+                int sort = Mathf.Abs(m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.x - cell.cell_pos.x) +
+                                     Mathf.Abs(m_redpathgroup.cells[m_redpathgroup.cells.Count - 1].cell_pos.y - cell.cell_pos.y);
                 if (sort <= 1)
                 {
                     isplace = Place(x, y, chip);
@@ -1777,6 +1778,7 @@ namespace MatchGame.MatchEditor
                     {
                         Debug.Log("1111111111111111111111");
                         Place(x, y, SingletonBase<EditorChipResourceMgr>.GetInstance().GetChipByID(t_layer.chip_id),false,  t_layer.block_grade);
+                        GetBoardCell(x, y).SetLevel(SingletonBase<EditorChipResourceMgr>.GetInstance().GetChipByID(t_layer.chip_id), t_layer.block_grade);
                     }
                 }
             }
@@ -2043,11 +2045,11 @@ namespace MatchGame.MatchEditor
                 var folder    = filePath.LastIndexOf('/');
                 var folderStr = filePath.Substring(0, folder + 1);
                 var name      = Path.GetFileNameWithoutExtension(filePath);
-                var param     = name.Split('_');
+                var cut       = name.LastIndexOf('_');
                 m_currentlevel.Folder     = folderStr;
                 m_currentlevel.FullPath   = filePath;
-                m_currentlevel.level_name = param[0].Trim();
-                m_currentlevel.LevelId    = param[1].Trim();
+                m_currentlevel.level_name = name.Substring(0, cut).Trim();
+                m_currentlevel.LevelId    = name.Substring(cut + 1).Trim();
 
                 m_currentlevel.LoadFromPb(setting);
 
@@ -2091,7 +2093,7 @@ namespace MatchGame.MatchEditor
 
         public bool isDirty()
         {
-            return m_LevelSummary != null && m_LevelSummary.modify_time != 0;
+            return m_LevelSummary != null && !m_LevelSummary.sync_tag;
         }
 
         #region 其他接口
@@ -2963,7 +2965,7 @@ namespace MatchGame.MatchEditor
             if(!CheckCellReachable())
             {
                 errMsg = $"There are cells that will not be filled！！！！";
-                return true;
+                return false;
             }
 
             return true;

@@ -20,12 +20,12 @@ namespace MatchGame.MatchEditor
             if (SingletonBase<EditorLevelDataMgr>.GetInstance().m_havedoor)
             {
                 have_toggle.isOn = true;
-                have_toggle.isOn = false;
+                no_toggle.isOn = false;
             }
             else
             {
                 have_toggle.isOn = false;
-                have_toggle.isOn = true;
+                no_toggle.isOn = true;
             }
             OnToggleValueChange(true);
         }

@@ -55,6 +55,10 @@ namespace MatchGame.MatchEditor
         void OnDestroy()
         {
             s_Inited = false;
+            _managers.Clear();
+            SingletonBase<EditorLevelDataMgr>.GetInstance().Clear();
+            SingletonBase<LevelTargetDataManager>.GetInstance().Clear();
+            SingletonBase<EventCount>.GetInstance().Clear();
             MonoBehaviourSingle<IxneLix.Common.SpineManager>.GetInstance().ClearAll();
         }
 

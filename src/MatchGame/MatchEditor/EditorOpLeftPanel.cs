@@ -110,7 +110,7 @@ namespace MatchGame.MatchEditor
                 return;
             }
             var curLevel = EditorLevelDataMgr.GetInstance().CurrentLevel;
-            if (string.IsNullOrEmpty(curLevel.level_name))
+            if (string.IsNullOrEmpty(curLevel.level_name) || string.IsNullOrEmpty(curLevel.Folder))
             {
                 StartCoroutine( SaveCurrentToNewLevel() );
             }
@@ -188,7 +188,7 @@ namespace MatchGame.MatchEditor
 
         public bool PassCheckForSaveLevel(ESaveType P_SaveType)
         {
-            if (EventCount.GetInstance().GetCountByChipID((uint)EChipType.CT_Cell) <= 0)
+            if (EventCount.GetInstance().GetCountByChipID(EditorChipResourceMgr.GetInstance().GetChipByType(EChipType.CT_Background).chip_id) <= 0)
             {
                 EditorUIMgr.GetInstance().ShowTip("Can't find Cell!!!", false);
                 return false;
@@ -298,6 +298,7 @@ namespace MatchGame.MatchEditor
                             byte[] fs_md5_cycle = hash.ComputeHash(fs1);
                             if (fs_md5_cycle != null && !xml_md5_cycle.SequenceEqual(fs_md5_cycle))
                             {
+                                isNeedNew = false;
                             }
                         }
                         if (isNeedNew)
@@ -496,7 +497,7 @@ namespace MatchGame.MatchEditor
                     }
                 case ESaveType.ESave_Save:
                     {
-                        StartCoroutine(string.IsNullOrEmpty(curLevel.LevelId) ? SaveCurrentToNewLevel() : SyncLevel());
+                        StartCoroutine(string.IsNullOrEmpty(curLevel.level_name) || string.IsNullOrEmpty(curLevel.Folder) ? SaveCurrentToNewLevel() : SaveLevelLocal());
                         break;
                     }
                 case ESaveType.ESave_OtherSave:
@@ -553,6 +554,10 @@ namespace MatchGame.MatchEditor
                 || string.IsNullOrEmpty(lvl.level_name))
             {
                 yield return SaveCurrentToNewLevel();
+                if (string.IsNullOrEmpty(lvl.Folder) || string.IsNullOrEmpty(lvl.level_name))
+                {
+                    yield break;
+                }
             }
             else
             {

@@ -36,8 +36,7 @@ namespace MatchGame.MatchEditor
                 SingletonBase<EditorUIMgr>.GetInstance().HideUI("UIReplayPanel",
                                                                 false,
                                                                 false);
-                MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(NetManagertoLua.GameEventID
-                                                                               .E_Editor_RunLevel,
+                MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(EClientEvent.ECE_RunEditorLevel,
                                                                            true,
                                                                            0f,
                                                                            data);

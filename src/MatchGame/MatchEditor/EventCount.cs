@@ -87,7 +87,7 @@ namespace MatchGame.MatchEditor
                 if(operat) m_chips_count[chip_id] ++;
                 else
                 {
-                    if(m_chips_count[chip_id] < 0) m_chips_count[chip_id] = 0;
+                    if(m_chips_count[chip_id] <= 0) m_chips_count[chip_id] = 0;
                     else m_chips_count[chip_id] --;
                 }
 

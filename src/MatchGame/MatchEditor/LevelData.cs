@@ -44,6 +44,7 @@ namespace MatchGame.MatchEditor
 
             SetLevelGoalData (ELevelLimit.none, 0);
             SetCollectionData (null);
+            SetScoresData(null);
 
 
             // cameraData  

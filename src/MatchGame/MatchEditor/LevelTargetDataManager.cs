@@ -31,6 +31,13 @@ namespace MatchGame.MatchEditor
             MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(1014, AutoTargetSet_Temp);
         }
 
+        public void Clear()
+        {
+            EditorLevelDataMgr.GetInstance().OnReflectionTarget -= ReflectCollectDate;
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().UnRegisterEvent(1012, AutoTargetSet);
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().UnRegisterEvent(1014, AutoTargetSet_Temp);
+        }
+
         private void AutoTargetSet_Temp(ClientEvent eve)
         {
           bool temp= eve.GetParameter<bool>(0);
@@ -124,6 +131,11 @@ namespace MatchGame.MatchEditor
                 }
             }
 
+            PBCollection old = new PBCollection();
+            old.chip_id = _current_collection.chip_id;
+            old.number = _current_collection.number;
+            old.weight = _current_collection.weight;
+
             if (EditorChipResourceMgr.GetInstance().IsAutoTarget(chip_id))
             {
                
@@ -142,17 +154,12 @@ namespace MatchGame.MatchEditor
                 }
                 _current_collection.weight = weight;
             }
-           
-
-            PBCollection old = new PBCollection();
-            old.chip_id = _current_collection.chip_id;
-            old.number = _current_collection.number;
-            old.weight = _current_collection.weight;
-            
-           
+            else
+            {
+                _current_collection.number = number;
+                _current_collection.weight = weight;
+            }
             _current_collection.chip_id = chip_id;
-            _current_collection.number = number;
-            _current_collection.weight = weight;
             OnCollectionChnged(old, _current_collection);
             return true;
         }
@@ -161,7 +168,7 @@ namespace MatchGame.MatchEditor
         {
             if (EditorLevelDataMgr.GetInstance().CurrentLevel == null) return;
 
-            if (EditorLevelDataMgr.GetInstance().CollectionsCount> _maxCollectionNum)
+            if (EditorLevelDataMgr.GetInstance().CollectionsCount >= _maxCollectionNum)
             {
                 return;
             }

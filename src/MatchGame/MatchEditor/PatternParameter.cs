@@ -80,7 +80,7 @@ namespace MatchGame.MatchEditor
             obj2.transform.SetParent(this.root);
             obj2.transform.localScale = Vector3.one;
             PBChip chipByID = SingletonBase<EditorChipResourceMgr>.GetInstance().GetChipByID(chip_id);
-            if (chipByID.chip_type == EChipType.CT_BirthPointWeight)
+            if (SingletonBase<EditorBrithPointMgr>.GetInstance()._currentBrushType == EChipType.CT_BirthPointWeight)
             {
                 Text weightText = new GameObject("weight", new System.Type[] { typeof(Text) }).GetComponent<Text>();
                 weightText.rectTransform.SetParent(obj2.transform);
