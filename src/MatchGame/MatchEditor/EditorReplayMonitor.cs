@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using DragonU3DSDK;
-using DragonU3DSDK.Network.API.Protocol;
 using IxneLix;
 using IxneLix.Common;
 using IxneLix.Common.ClientEvents;
@@ -38,8 +36,7 @@ namespace MatchGame.MatchEditor
                 SingletonBase<EditorUIMgr>.GetInstance().HideUI("UIReplayPanel",
                                                                 false,
                                                                 false);
-                MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(NetManagertoLua.GameEventID
-                                                                               .E_Editor_RunLevel,
+                MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(EClientEvent.ECE_RunEditorLevel,
                                                                            true,
                                                                            0f,
                                                                            data);
