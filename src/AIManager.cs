@@ -92,7 +92,7 @@ public class AIManager
         foreach (var point in points)
         {
             var trans = MonoBehaviourSingle<NavigationPointManager>.GetInstance().GetNavPoint(point.m_PiontId);
-            if (rand <= point.m_Rate && Vector2.Distance(character.transform.position, trans.position)>0.1f)
+            if (trans != null && rand <= point.m_Rate && Vector2.Distance(character.transform.position, trans.position)>0.1f)
             {
                 return trans.position;
             }

@@ -16,7 +16,7 @@ public class ActorInstanceUtils
         CharacterEntity characterEntity = SingletonBase<EntityManager>.GetInstance().GetEntity(c_data.entity_id) as CharacterEntity;
         var T_Instance = characterEntity.GetInstance();
         var ins = T_Instance as CK_CharacterInstance;
-        var creator = ins.creator as ActorCreator;
+        var creator = ins == null ? null : ins.creator as ActorCreator;
 
         ActorResData resData = null;
         CK_ActorInstance instance = null;

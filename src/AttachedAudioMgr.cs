@@ -42,6 +42,7 @@ public class AttachedAudioMgr : SingletonBase<AttachedAudioMgr>
         audioInstance = AudioManager.GetInstance().CreateSound(oAudioConfig.audio_name, AudioManager.EAudioSpatialType.TwoDAudio);
         if(null != audioInstance)
         {
+            dicAudioName[oAudioConfig.audio_name] = audioInstance;
             audioInstance.delayTime = oAudioConfig.delay * 0.001f;
             audioInstance.playTimes = oAudioConfig.play_times;
 

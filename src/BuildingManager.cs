@@ -148,6 +148,15 @@ public class BuildingManager : Manager
     {
         //index=-1是结束editmode的按钮索引，其他index从1-5，showPanel调用此函数时从0开始记录，所以正常调用-1
         selectIndex = index - 1;
+        if (selectIndex < 0)
+        {
+            isLock = false;
+            money = 0;
+            name = string.Empty;
+            first = IsFirstEnter;
+            enough = true;
+            return;
+        }
         var buildings = GetNormalBuilding(currentSelectId);
         foreach (var building in buildings)
         {
@@ -174,7 +183,7 @@ public class BuildingManager : Manager
     {
         var config = GetBuildingConfig(currentSelectId);
         var c = GetAppearanceConfig(config.appearance_config_id);
-        if (!PlayerLogic.GetInstance().BuildingLogic.IsLockBuildingAppearanceId(currentSelectBuildingId, selectIndex))
+        if (!PlayerLogic.GetInstance().BuildingLogic.IsLockBuildingAppearanceId(currentSelectBuildingId, c.appearances[selectIndex].appearance_id))
         {
             ChangeAppearance();
         }
@@ -749,7 +758,8 @@ public class BuildingManager : Manager
         foreach (var b in buildings)
         {
             b.FinishConstruct();
-            currentConstructingBuildings.Remove(b);
+            if (currentConstructingBuildings != null)
+                currentConstructingBuildings.Remove(b);
         }
         PlayerLogic.GetInstance().BuildingLogic.SetBuildingState(buildingId, EBuildingState.BS_Done);
     }

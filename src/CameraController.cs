@@ -446,7 +446,7 @@ public class CameraController : MonoBehaviourSingle<CameraController>
         return (referencePos.x < (Range + limitRange_BottomLeft)) ||
         (referencePos.y < (Range + limitRange_BottomRight)) ||
            (referencePos.x > MapManager.gridContainer.Max_X - Range - limitRange_TopRight) ||
-               (referencePos.y > MapManager.gridContainer.Max_Y - Range - limitRange_TopRight);
+               (referencePos.y > MapManager.gridContainer.Max_Y - Range - limitRange_TopLeft);
     }
     /// <summary>
     /// 获取弹性边界中离边界最近的距离

@@ -228,16 +228,16 @@ public class CharacterManager : Manager {
     MonoBehaviourSingle<CameraController>.instance.AutoScale();
     var characterConfig = GetLoginCharacter(initConfig.characters);
     var rate = Random.Range(0, 101);
-    bool isGreet = rate < characterConfig.greet_rate;
-    int randomIndex = Random.Range(0, characterConfig.characterId.Count);
-    for (int i = 0; i < characterConfig.characterId.Count; i++)
+    bool isGreet = characterConfig != null && rate < characterConfig.greet_rate;
+    int randomIndex = characterConfig == null ? 0 : Random.Range(0, characterConfig.characterId.Count);
+    for (int i = 0; characterConfig != null && i < characterConfig.characterId.Count; i++)
     {
       var id = characterConfig.characterId[i];
       if (characterData.Find(a => a.character_id == id) == null) continue;
       var character = InitCharacter(id);
       var point = MonoBehaviourSingle<NavigationPointManager>.GetInstance().GetNavPoint(characterConfig.characterPointId[i]);
       character.SetPosition(point.position);
-      character.Turn(Vector3.down, false);
+      character.Turn(character.transform.position + Vector3.down, false);
       if (isGreet)
       {
         character.PlayAnim("Hello", null);
@@ -255,7 +255,7 @@ public class CharacterManager : Manager {
         continue;
       var character = InitCharacter(d.character_id);
       var p = new Vector3(Random.Range(-1, 2), Random.Range(-1, 2));
-      character.Turn(p, false);
+      character.Turn(character.transform.position + p, false);
     }
   }
   /// <summary>

@@ -68,6 +68,8 @@ public class EntityAutoMoveAbility
 
         if (CheckRange(ref m_BeginPos))
             OnMoveWay(true);
+        else
+            StartAutoMove(new Vector3[] { m_BeginPos, m_EndPos });
     }
 
     public void StopAutoMove()

@@ -145,7 +145,11 @@ public class EntityManager : SingletonBase<EntityManager>
             if (entity.entityId == entityId)
             {
                 entity.Clear();
-                mEntities.RemoveAt(i);
+                // slot 0 stays the user's slot
+                if (i == 0)
+                    mEntities[0] = null;
+                else
+                    mEntities.RemoveAt(i);
                 break;
             }
         }

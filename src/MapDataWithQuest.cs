@@ -30,7 +30,7 @@ public class MapDataWithQuest
         questIDList.Add(questID);
         questAreaList.Add(area);
 
-        for (int i = 0; i < questIDTag.Count; i++)
+        for (int i = questIDTag.Count - 1; i >= 0; i--)
         {
             string currentTag = questIDTag[i];
             string id = questIDList.Find((a) => { return a.StartsWith(currentTag); });
@@ -46,6 +46,8 @@ public class MapDataWithQuest
     public void RemoveQuestArea(string questID)
     {
         int index = questIDList.IndexOf(questID);
+        if (index < 0)
+            return;
         questIDList.RemoveAt(index);
         questAreaList.RemoveAt(index);
     }

@@ -1021,10 +1021,12 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
     #region Status 地图状态
     public class ChangeStatusFlag : CustomYieldInstruction {
         private Dictionary<string, bool> flags = new Dictionary<string, bool>();
+        private bool registerEnded;
         public override bool keepWaiting {
             get {
+                // done once the change has registered all its loads and none is left (also when it registered none)
                 if (flags.Count == 0)
-                    return true;
+                    return !registerEnded;
 
                 var re = true;
                 foreach (var kv in flags)
@@ -1045,6 +1047,9 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
             if (flags.ContainsKey(gridIdx)) {
                 flags[gridIdx] = true;
             }
+        }
+        public void EndRegister() {
+            registerEnded = true;
         }
     }
 
@@ -1076,35 +1081,44 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
         }
 
         ChangeFlag = new ChangeStatusFlag();
-        StartCoroutine(ChangeMapStatusStepAsync(statusId, stepIdx));
+        StartCoroutine(ChangeMapStatusStepAsync(statusId, stepIdx, ChangeFlag));
     }
-    public IEnumerator ChangeMapStatusStepAsync(string statusId, int stepIdx) {
-        if (_map == null)
-            yield break;
-        PBMapStatus status = GetMapStatus(statusId);
-        if (status == null) {
-            var statusLoader = GetMapStatusAsync(statusId);
-            yield return statusLoader;
-            status = statusLoader.Data;
-        }
-        if (status == null)
-            yield break;
-        if (stepIdx < 0 || stepIdx >= status.steps.Count)
-            yield break;
-        PBMapStatusStep step = status.steps[stepIdx];
-
-        for (int i = 0; i < step.grids.Count; i++) {
-            if (_gridIdxToIdxInList.ContainsKey(step.grids[i].grid_idx))
-                _gridIdxToIdxInList.Remove(step.grids[i].grid_idx);
-
-            if (!step.grids[i].justAvailableFlag) {
-                StartCoroutine(SetMapStatus(step.grids[i].grid_idx, statusId, stepIdx, step.grids[i].available));
+    public IEnumerator ChangeMapStatusStepAsync(string statusId, int stepIdx, ChangeStatusFlag flag = null) {
+        try {
+            if (_map == null)
+                yield break;
+            PBMapStatus status = GetMapStatus(statusId);
+            if (status == null) {
+                var statusLoader = GetMapStatusAsync(statusId);
+                yield return statusLoader;
+                status = statusLoader.Data;
             }
-            else {
-                PlayerLogic.GetInstance().MapLogic.SetMapStatusStepIdx(step.grids[i].grid_idx, string.Empty, 0, false, true);
+            if (status == null)
+                yield break;
+            if (stepIdx < 0 || stepIdx >= status.steps.Count)
+                yield break;
+            PBMapStatusStep step = status.steps[stepIdx];
+
+            List<Coroutine> setting = new List<Coroutine>();
+            for (int i = 0; i < step.grids.Count; i++) {
+                if (_gridIdxToIdxInList.ContainsKey(step.grids[i].grid_idx))
+                    _gridIdxToIdxInList.Remove(step.grids[i].grid_idx);
+
+                if (!step.grids[i].justAvailableFlag) {
+                    setting.Add(StartCoroutine(SetMapStatus(step.grids[i].grid_idx, statusId, stepIdx, step.grids[i].available)));
+                }
+                else {
+                    PlayerLogic.GetInstance().MapLogic.SetMapStatusStepIdx(step.grids[i].grid_idx, string.Empty, 0, false, true);
+                }
             }
+            foreach (Coroutine c in setting)
+                yield return c;
         }
-        yield break;
+        finally {
+            // the loads of this change are all registered now (or there are none)
+            if (flag != null)
+                flag.EndRegister();
+        }
     }
     public IEnumerator SetMapStatus(int gridIdx, string statusId, int stepIdx, bool available) {
         yield return GetMapStatusOverrideGridDataAsync(gridIdx, statusId, stepIdx);

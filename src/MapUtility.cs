@@ -365,19 +365,20 @@ public class MapUtility{
             for (int j = 0; j < data.steps.Count; j++)
             {
                 QuestMapStep step = data.steps[j];
+                List<int> unavailable = new List<int>(step.changeAvailableGridIdx);
                 PBMapStatusStep pbStep = new PBMapStatusStep();
                 pbStep.step_idx = step.stepIndex;
                 foreach (var grid in step.gridDataList)
                 {
                     PBMapGrid pbGrid = TransGridToPB(grid, ExportType.Map);
-                    if(step.changeAvailableGridIdx.Contains(pbGrid.grid_idx))
+                    if(unavailable.Contains(pbGrid.grid_idx))
                     {
                         pbGrid.available = false;
-                        step.changeAvailableGridIdx.Remove(pbGrid.grid_idx);
+                        unavailable.Remove(pbGrid.grid_idx);
                     }
                     pbStep.grids.Add(pbGrid);
                 }
-                foreach (var id in step.changeAvailableGridIdx)
+                foreach (var id in unavailable)
                 {
                     PBMapGrid pbGrid = new PBMapGrid();
                     pbGrid.grid_idx = id;
@@ -401,7 +402,7 @@ public class MapUtility{
 
     public static MapDataWithQuest DeserializeMapStatusData(string mapId)
     {
-        if(!Directory.Exists(GameDefines.DIRECTORY_SAVEDATA_MAP)) 
+        if(!Directory.Exists(GameDefines.DIRECTORY_SAVEDATA_QUEST + "/" + mapId)) 
             return null;
 
         MapDataWithQuest mapData = new MapDataWithQuest();

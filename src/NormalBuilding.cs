@@ -366,7 +366,8 @@ public override void OnUnLoad()
             }
             if (appearConfig!=null)
             {
-                string prefabPath = "Appearance/" + GetElementName(element.name) + "/" + currentAppearanceId.ToString();
+                int currentIndex = AppFacade.Instance.BuildingManager.GetAppearanceIndexById(config.appearance_config_id, currentAppearanceId);
+                string prefabPath = "Appearance/" + GetElementName(element.name) + "/" + currentIndex.ToString();
 
                 var prefab = Resources.Load<GameObject>(prefabPath);
                 if (prefab != null)
@@ -374,8 +375,8 @@ public override void OnUnLoad()
                     Destroy(element.renderer);
                     var clone = InstaniatePrefab(prefab, element.transform);
 
-                    appearanceObjDic.Add(currentAppearanceId, clone);
-                    currentAppearanceIndex = currentAppearanceId;
+                    appearanceObjDic.Add(currentIndex, clone);
+                    currentAppearanceIndex = currentIndex;
                     currentAppearance = clone;
                     if (MapManager.InPublicEdit == true)
                     {

@@ -147,7 +147,7 @@ public class PathPoint
     public PathPoint(Vector3 pos, GridContainer layer, PathPoint parent = null)
     {
         int index = layer.GetGridIndexByPos(pos);
-        x = (index + 1) % layer.col;
+        x = index % layer.col + 1;
         y = index / layer.col + 1;
         element = layer.GetGridDataByPos(pos);
         Parent = parent;
@@ -157,7 +157,7 @@ public class PathPoint
     public PathPoint(GridElement data, GridContainer layer, PathPoint parent = null)
     {
         int index = layer.GetGridIndexByPos(data.pivot);
-        x = (index + 1) % layer.col;
+        x = index % layer.col + 1;
         y = index / layer.col + 1;
         element = data;
         Parent = parent;

@@ -56,8 +56,9 @@ namespace IxneLix.Match3
 
             return null != m_DialogSteps[m_CurrentStepIndex].m_OptionNode;
         }
-        private void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             foreach(ConversationActor conversition in m_ConversationBox)
             {
                 conversition.ClearCharacterData();

@@ -14,13 +14,15 @@ namespace IxneLix.Match3
         public Text m_LivesNum;
         public Text m_DyeNum;
 
-        void Awake()
+        protected override void Awake()
         {
+            base.Awake();
             MonoBehaviourSingleton<GameMessageManager>.GetInstance().RegisterHandler<PBBalanceNotice>(EMessageId.MSG_Balance_Notice, OnBalanceNotice);
         }
 
-        private void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             MonoBehaviourSingleton<GameMessageManager>.GetInstance().SendMessage<PBBalanceRequest>(EMessageId.MSG_Balance_Request, null, EMessageCode.CODE_Success);
         }
 

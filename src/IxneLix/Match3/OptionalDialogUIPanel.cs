@@ -9,8 +9,9 @@ namespace IxneLix.Match3
     {
         OptionSelectNode m_DialogData;
 
-        void OnEnable()
+        protected override void OnEnable()
         {
+            base.OnEnable();
             object data = LogicSingleton<UIPanelManager>.GetInstance().GetLastParam();
             if (null == data)
             {

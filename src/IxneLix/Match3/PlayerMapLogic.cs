@@ -322,7 +322,7 @@ namespace IxneLix.Match3
 
                 if (areaData.milestone >= 100)
                 {
-                    _publicAreaDic.Remove(areaId);
+                    areaData.done = true;
 
                     var config = AppFacade.Instance.gameConfigManager.GetISheetById<PBPublicAreaConfig>(areaId);
                     foreach (var id in config.unlockAreaIds)

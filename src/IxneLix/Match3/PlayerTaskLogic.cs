@@ -18,14 +18,15 @@ namespace IxneLix.Match3
             if (this.m_TaskData == null)
             {
                 this.m_TaskData = new PBPlayerTaskData();
+                this.m_PlayerData.task_data = this.m_TaskData;
             }
             this.m_TaskMap = new Dictionary<int, PlayerTask>();
 
-            foreach (var task in this.m_PlayerData.task_data.milestones)
+            foreach (var task in this.m_TaskData.milestones)
             {
                 this.m_TaskMap.Add(task.task_id, new PlayerTask(task));
             }
-            foreach (var task in this.m_PlayerData.task_data.quests)
+            foreach (var task in this.m_TaskData.quests)
             {
                 this.m_TaskMap.Add(task.task_id, new PlayerTask(task));
             }

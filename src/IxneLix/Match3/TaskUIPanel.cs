@@ -82,7 +82,7 @@ public class TaskUIPanel : UIPanelBase
 		IxneLix.Common.Utility.MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.UI_Quest_StartConversation, OnStartBehaviorTree);
 	}
 
-	private void OnEnable()
+	protected override void OnEnable()
 	{  
 		base.OnEnable();
 		RequestQuestList();

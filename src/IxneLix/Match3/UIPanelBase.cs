@@ -37,7 +37,7 @@ namespace IxneLix.Match3
 		}
 
 		// DONNOT DO ANY ANIMATION IN Start/OnEnable
-		protected void OnEnable()
+		protected virtual void OnEnable()
 		{
 			if (null != m_AnimOnShow)
 			{

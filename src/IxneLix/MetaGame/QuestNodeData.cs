@@ -22,8 +22,9 @@ namespace IxneLix.MetaGame
             string path = string.Format("{0}/task/{1}",
                 Application.persistentDataPath, actionId);
 
-            using (var file = File.OpenWrite(path))
+            using (var file = File.Create(path))
             {
+                Serializer.Serialize(file, record);
             }
             
         }
@@ -42,6 +43,7 @@ namespace IxneLix.MetaGame
                     {
                         yield break;
                     }
+                    node.DeSerialize(record);
                 }
             }
         }

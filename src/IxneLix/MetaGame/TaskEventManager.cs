@@ -2,8 +2,8 @@
  * Starts a behaviour tree for each quest action on request and reports the quest task finished
  * once that tree succeeds. Client event 4009, registered in Init and removed in Clear, carries a
  * task id and an action id; TriggerTaskEvent loads the tree, restores any saved node state,
- * enables it and keeps it in _behaviors keyed by action id. OnUpdate polls those trees, pushes the
- * finish event with the task id for each success and drops that tree, and OnApplicationQuit saves
+ * enables it on a copy of the prefab and keeps it in _behaviors keyed by action id. OnUpdate polls those
+ * trees, pushes the finish event with the task id for each success and drops that tree, and OnApplicationQuit saves
  * the state of trees still tracked.
  */
 using IxneLix.Common.ClientEvents;
@@ -47,6 +47,7 @@ namespace IxneLix.MetaGame
                     // Removed by the actionId variable set when the tree was started, which
                     // matches its dictionary key.
                     _behaviors.Remove(iActionId.Value);
+                    Destroy(behaviors[i].gameObject);
                 }
             }
         }
@@ -74,11 +75,23 @@ namespace IxneLix.MetaGame
             Debug.Log("................................................" + taskId + " " + actionId);
 
             var behaviorName = string.Format("TaskEvents/{0}", actionId);
-            var obj = UnityEngine.Resources.Load(behaviorName) as GameObject;
+            var prefab = UnityEngine.Resources.Load(behaviorName) as GameObject;
             // With no resource under TaskEvents/actionId, or no BehaviorTree on it, nothing is
             // started or tracked.
-            if (obj == null)
+            if (prefab == null)
                 yield break;
+            // An action whose tree still runs is not started twice; an ended one is replaced.
+            BehaviorTree old;
+            if (_behaviors.TryGetValue(actionId, out old))
+            {
+                if (old != null && old.ExecutionStatus == TaskStatus.Running)
+                    yield break;
+                _behaviors.Remove(actionId);
+                if (old != null)
+                    Destroy(old.gameObject);
+            }
+            // The tree runs on its own copy of the prefab (a loaded asset is shared and gets no Update).
+            var obj = Instantiate(prefab, transform);
             var bt = obj.GetComponent<BehaviorTree>();
             if (bt == null)
                 yield break;
@@ -102,7 +115,6 @@ namespace IxneLix.MetaGame
             if (end != null)
                 bt.OnBehaviorEnd += end;
 
-            // Dictionary.Add throws if the same actionId is still tracked.
             _behaviors.Add(actionId, bt);
         }
 

@@ -94,6 +94,12 @@ namespace BehaviorDesigner.Runtime.Tasks
             LogicSingleton<ConversationManager>.GetInstance().PopupTaskTip(m_Words.m_TipTasks);
         }
 
+        public override void OnEnd()
+        {
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Task_SetConversionBubble, ShowImageBubble);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Task_FinishConversation, FinishConversation);
+        }
+
         public override void PreExport()
         {
         }

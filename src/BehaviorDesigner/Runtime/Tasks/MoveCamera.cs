@@ -179,7 +179,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                 b = true;
             }
 
-            _cam.transform.position = Vector3.Slerp(_startPos, _destPos, rate);
+            _cam.transform.position = Vector3.Lerp(_startPos, _destPos, rate);
             return b;
         }
         public bool Scale() {

@@ -79,6 +79,8 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public IEnumerator IndicateMove()
         {
+            if (firstTrigger == null)
+                yield break;
             GameObject prefab = Resources.Load<GameObject>("Indicate");
             indicate = GameObject.Instantiate(prefab);
             Debug.LogError(firstTrigger.Value == null);
@@ -158,6 +160,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             }
             if (this.roads.Count == 0)
             {
+                this._end = true;
                 yield break;
             }
             this.roads.Sort((Road a, Road b) =>
@@ -179,6 +182,11 @@ namespace BehaviorDesigner.Runtime.Tasks
             {
                 _end = true;
             }
+        }
+
+        public override void OnEnd()
+        {
+            ClientEventManager.GetInstance().UnRegisterEvent(9001, ConfirmName);
         }
 
         private void ConfirmName(ClientEvent evt)

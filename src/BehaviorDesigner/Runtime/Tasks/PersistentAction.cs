@@ -84,7 +84,8 @@ namespace BehaviorDesigner.Runtime.Tasks
             {
                 return TaskStatus.Success;
             }
-            if(OnUpdateAction() == TaskStatus.Success)
+            TaskStatus status = OnUpdateAction();
+            if(status == TaskStatus.Success)
             {
                 if (IsSaveOnFinish)
                 {
@@ -92,7 +93,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                 }
                 return TaskStatus.Success;
             }
-            return TaskStatus.Running;
+            return status == TaskStatus.Failure ? TaskStatus.Failure : TaskStatus.Running;
         }
 
         public override void OnEnd()

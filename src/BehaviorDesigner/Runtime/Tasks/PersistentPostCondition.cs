@@ -51,7 +51,9 @@ namespace BehaviorDesigner.Runtime.Tasks
             {
                 foreach (var node in Children)
                 {
-                    (node as PersistentAction).SavedStatus = eNodeSavedStatus.End;
+                    var action = node as PersistentAction;
+                    if (action != null)
+                        action.SavedStatus = eNodeSavedStatus.End;
                 }
             }
         }
@@ -60,6 +62,11 @@ namespace BehaviorDesigner.Runtime.Tasks
         {
             currentChildIndex++;
             executionStatus[childIndex] = TaskStatus.Running;
+        }
+
+        public override void OnChildExecuted(int childIndex, TaskStatus childStatus)
+        {
+            executionStatus[childIndex] = childStatus;
         }
 
         public override TaskStatus OverrideStatus(TaskStatus status)

@@ -23,6 +23,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnStartAction()
         {
+            confirm = false;
             MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(4015, EndPopupNode);
             MonoBehaviourSingle<UIManager>.GetInstance().OpenUI("p_popupPanel", "popup_open", (int)type, texName.Value, title.Value);
         }
@@ -39,6 +40,11 @@ namespace BehaviorDesigner.Runtime.Tasks
                 return TaskStatus.Success;
             }
             return TaskStatus.Running;
+        }
+
+        public override void OnEnd()
+        {
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(4015, EndPopupNode);
         }
 
         public override void PreExport()
