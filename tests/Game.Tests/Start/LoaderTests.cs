@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
-    [Collection("Engine")]
     public class LoaderTests
     {
         static LoaderManager NewManager()

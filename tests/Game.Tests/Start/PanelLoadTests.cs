@@ -7,7 +7,6 @@ using Xunit;
 
 namespace Game.Tests.Start
 {
-    [Collection("Engine")]
     public class PanelLoadTests
     {
         static UIResMgr NewResMgr()
