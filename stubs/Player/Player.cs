@@ -2,7 +2,7 @@
 // scene, builds each scene's placed objects when it loads (the scenes' content, which the engine would read from the
 // scene files: named objects with the engine component they are found by, and the game components the scenes hold),
 // and runs the frame loop until the game quits or the given number of frames has run.
-//   mono Player.exe [--frames N] [--data <Assets folder>]
+//   mono Player.exe [--frames N] [--data <Assets folder>] [--host NAME=ADDRESS[:PORT]]...
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -31,6 +31,7 @@ public static class Player
         {
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
             if (args[i] == "--data") EngineHost.DataPath = args[i + 1];
+            if (args[i] == "--host") { var h = args[i + 1].Split('='); EngineHost.Hosts[h[0]] = h[1]; }
         }
         Start();
         for (int n = 0; frames < 0 || n < frames; n++)
