@@ -95,7 +95,7 @@ namespace IxneLix.Common.Game {
                                     }
                                     triggerIdx = (triggerIdx + 1);
                                 }
-                            }, finalBonusCells.Count, Match3Config.RainbowFireBonusDeltaFrame);
+                            }, Match3Config.RainbowFireBonusDeltaFrame, finalBonusCells.Count);
                         }, Match3Config.RainbowDestroyColorChipFrame, -1);
                     }
                 }

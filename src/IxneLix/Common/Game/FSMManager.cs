@@ -2,7 +2,9 @@
  * Runs the level's two state machines, the game flow and the player input, once per logic frame, and carries what
  * the input side hands to the game side: the match results of a swap, a special swap (bonus swap or double click)
  * with its two positions, and a hammer booster with its position. The game flow has no relation into
- * ExecuteBooster, so a booster handed over while the game waits is entered here.
+ * ExecuteBooster, so a booster handed over while the game waits is entered here. A special swap (two bonuses, a
+ * bonus with a chip, a tapped bonus) leaves no match on the board for the game to find, and its cells stay locked
+ * until it is executed, so it is taken to ExecuteMatch here when the game waits or is settling the board.
  */
 using System.Collections.Generic;
 
@@ -75,6 +77,10 @@ namespace IxneLix.Common.Game
             if (UseBooster && IsWaitState())
             {
                 GameStateMachine.Enter(GameStateMachine.eStateType.ExecuteBooster);
+            }
+            if (SwapType != eSwapType.Normal_Normal && (IsWaitState() || GameStateMachine.GetCurrentStateType() == GameStateMachine.eStateType.CheckFallingMatch))
+            {
+                GameStateMachine.Enter(GameStateMachine.eStateType.ExecuteMatch);
             }
             GameStateMachine.Update();
             if (GameStateMachine.GetCurrentStateType() == GameStateMachine.eStateType.EndingSettlement)

@@ -64,8 +64,8 @@ namespace IxneLix.Common.Game
             }
         }
 
-        /// <summary>Runs <paramref name="action"/> every <paramref name="intervalFrames"/> logic frames, <paramref name="count"/> times (-1: until removed).</summary>
-        public IFrameActionIndex RegisterAction(eFrameActionPriority priority, Action action, int count = -1, int intervalFrames = 1)
+        /// <summary>Runs <paramref name="action"/> every <paramref name="intervalFrames"/> logic frames (1 or less: every frame), <paramref name="count"/> times (-1: until removed).</summary>
+        public IFrameActionIndex RegisterAction(eFrameActionPriority priority, Action action, int intervalFrames = 1, int count = -1)
         {
             FrameAction item = new FrameAction { Action = action, NextFrame = FrameCount + 1, Count = count, IntervalFrames = Math.Max(1, intervalFrames) };
             _actions[(int)priority].Add(item);

@@ -56,7 +56,7 @@ namespace IxneLix.Common.Game
             //监听公共建筑
             RegisterTriggers();
             //注册按钮事件
-            select.onClick.AddListener(() => { onClick(this); Util.PlayEffSound("button_click"); });
+            select.onClick.AddListener(() => { onClick(this); LuaFramework.Util.PlayEffSound("button_click"); });
             gameObject.SetActive(true);
         }
 

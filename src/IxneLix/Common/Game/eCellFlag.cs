@@ -9,8 +9,6 @@ namespace IxneLix.Common.Game
         UnReachableDirectly = 1 << 3,
         MarkAsEndOfChain = 1 << 4,
         BlockSwap = 1 << 5,
-        // set on the cells of a swap, a tap or a hammer in hand; ExecuteMatch and ExecuteBooster clear it as BlockSwap
-        DoubleClick_ForbidOperation = BlockSwap,
         BlockMove = 1 << 6,
         BlockMatch = 1 << 7,
         BlockHammer = 1 << 8,
@@ -40,6 +38,7 @@ namespace IxneLix.Common.Game
         CrossLine = 1 << 25,
         DestroyProtect_Kite = 1 << 26,
         Rainbow = 1 << 27,
+        DoubleClick_ForbidOperation = 1 << 29,
         // birth points and chips a kite must not target; nothing sets them yet
         NormalBuildingBirthPoint = 1 << 28,
         KiteAccelerateBirthPoint = NormalBuildingBirthPoint,
