@@ -184,6 +184,7 @@ namespace UnityEngine
         public void Release() { m_Created = false; }
         public bool IsCreated() => m_Created;
         public void DiscardContents() { }
+        public void DiscardContents(bool discardColor, bool discardDepth) { }
         public void MarkRestoreExpected() { }
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0) => new RenderTexture(width, height, depthBuffer);
         public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format) => new RenderTexture(width, height, depthBuffer, format);
@@ -289,7 +290,9 @@ namespace UnityEngine
         public bool IsKeywordEnabled(string k) => m_Keywords.Contains(k);
         public void CopyPropertiesFromMaterial(Material m) { foreach (var p in m.m_Props) m_Props[p.Key] = p.Value; }
         public bool SetPass(int pass) => true;
-        public void SetOverrideTag(string tag, string val) { }
+        readonly Dictionary<string, string> m_Tags = new Dictionary<string, string>();
+        public void SetOverrideTag(string tag, string val) => m_Tags[tag] = val;
+        public string GetTag(string tag, bool searchFallbacks, string defaultValue = "") => m_Tags.TryGetValue(tag, out var v) ? v : defaultValue;
     }
 
     public class MaterialPropertyBlock

@@ -5,7 +5,6 @@
  */
 using IxneLix.Common.Utility;
 using UnityEngine;
-using UniRx;
 
 namespace IxneLix.Common
 {

@@ -90,7 +90,7 @@ namespace IxneLix.Common
 
         public void ClearAll()
         {
-            for (int i = (int)ESpineType.ST_None; i <= (int)ESpineType.ST_Scene; ++i)
+            for (int i = (int)ESpineType.Unknown; i <= (int)ESpineType.Other; ++i)
             {
                 ClearType((ESpineType)i);
             }

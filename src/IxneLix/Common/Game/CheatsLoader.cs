@@ -21,7 +21,7 @@ namespace IxneLix.Common.Game
                 if (_s_inst == null)
                 {
                     _s_inst = new CheatsLoader();
-                    var prefab = Resources.Load<GameObject>("EditorUI/Panel/UICheatsPanel");
+                    var prefab = UnityEngine.Resources.Load<GameObject>("EditorUI/Panel/UICheatsPanel");
                     if (prefab != null)
                     {
                         _s_inst._panel = GameObject.Instantiate<GameObject>(prefab);

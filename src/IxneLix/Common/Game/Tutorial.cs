@@ -2,8 +2,6 @@ using DG.Tweening;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
-using IxneLix.Common.LevelModule;
-using IxneLix.Common.Log;
 using IxneLix.Common.Resource;
 using IxneLix.Common.Utility;
 using System.Collections;
@@ -129,9 +127,9 @@ namespace IxneLix.Common.Game
 
             SingletonDestroyOnLoad<LevelController>.Inst.Level.ChessBoard.TapOnBonus = _stepData.tap_on_bonus;
 
-            foreach (Transform t in _uiMaskCanvas.transform)
+            foreach (Transform child in _uiMaskCanvas.transform)
             {
-                Destroy(t.gameObject);
+                Destroy(child.gameObject);
             }
 
             _uiMaskCanvas.transform.DetachChildren();

@@ -1,4 +1,3 @@
-using IxneLix.Common.Log;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,8 +2,6 @@ using DG.Tweening;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
-using IxneLix.Common.LevelModule;
-using IxneLix.Common.Log;
 using IxneLix.Common.Resource;
 using IxneLix.Common.Utility;
 using System.Collections.Generic;
@@ -127,7 +125,7 @@ namespace IxneLix.Common.Game
                 return;
             }
 
-            GameObject prefab = Resources.Load<GameObject>("UI/TutorialStep");
+            GameObject prefab = UnityEngine.Resources.Load<GameObject>("UI/TutorialStep");
             if (prefab != null)
             {
                 GameObject tutorialObj = Instantiate<GameObject>(prefab);

@@ -1,4 +1,3 @@
-using IxneLix.Common.Log;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

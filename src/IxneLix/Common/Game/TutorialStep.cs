@@ -4,15 +4,12 @@ using IxneLix.Common.Game.Display;
 using IxneLix.Common.Game.UI;
 using IxneLix.Common.Resource;
 using IxneLix.Common.Utility;
-using Fun_Core.Common.Util;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Settings = IxneLix.Common.Config.Utility.Settings;
 using DG.Tweening;
-using UnityEngine.Networking;
 namespace IxneLix.Common.Game
 {
     public class TutorialStep : MonoBehaviour

@@ -1,6 +1,5 @@
 using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
-using IxneLix.Common.Wavey;
 using LuaFramework;
 using System.Collections;
 using UnityEngine;

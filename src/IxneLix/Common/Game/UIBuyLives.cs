@@ -1,7 +1,5 @@
 using System;
 using System.Collections;
-using IxneLix.MapScene.Data;
-using IxneLix.NetEngine;
 using LuaFramework;
 using UnityEngine;
 using UnityEngine.UI;

@@ -25,7 +25,7 @@ namespace IxneLix.Common.Game
         public override IEnumerator PlayOpenAnim()
         {
 	        //播放音效
-	        Util.PlayEffSound("level_complete");
+	        LuaFramework.Util.PlayEffSound("level_complete");
             yield return YieldPlayAnimation(_animation, "LevelCompleted_open");
         }
 
@@ -43,7 +43,7 @@ namespace IxneLix.Common.Game
         private void OnClickSkipEnding()
         {
 	        //播放音效
-	        Util.PlayEffSound("button_click");
+	        LuaFramework.Util.PlayEffSound("button_click");
 			if (_skipEnding)
             {
                 return;

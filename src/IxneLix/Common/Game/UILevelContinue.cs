@@ -1,5 +1,4 @@
 using System.Collections;
-using IxneLix.Common.Client;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Resource;
@@ -68,14 +67,14 @@ namespace IxneLix.Common.Game
         public override IEnumerator PlayOpenAnim()
         {
 	        //播放音效
-	        Util.PlayEffSound("level_lose");
+	        LuaFramework.Util.PlayEffSound("level_lose");
 	        yield return YieldPlayAnimation(GetComponent<Animation>(), "LevelContinue_open");
         }
 
         public override IEnumerator PlayCloseAnim()
         {
 	        //播放音效
-	        Util.PlayEffSound("panel_close");
+	        LuaFramework.Util.PlayEffSound("panel_close");
 	        yield return YieldPlayAnimation(GetComponent<Animation>(), "LevelContinue_close");
         }
 

@@ -9,7 +9,6 @@ using UnityEngine;
 using LuaFramework;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Util = LuaFramework.Util;
 
 namespace IxneLix.Common.Game
 {
@@ -131,11 +130,11 @@ namespace IxneLix.Common.Game
         {
             if (_retry)
             {
-                Util.PlayEffSound("level_restart");
+                LuaFramework.Util.PlayEffSound("level_restart");
             }
             else
             {
-                Util.PlayEffSound("panel_open");
+                LuaFramework.Util.PlayEffSound("panel_open");
             }
 
             yield return YieldPlayAnimation(GetComponent<Animation>(), "LevelPreview_open");
@@ -143,7 +142,7 @@ namespace IxneLix.Common.Game
 
         public override IEnumerator PlayCloseAnim()
         {
-            Util.PlayEffSound("panel_close");
+            LuaFramework.Util.PlayEffSound("panel_close");
             yield return YieldPlayAnimation(GetComponent<Animation>(), "LevelPreview_close");
         }
 
@@ -332,7 +331,7 @@ namespace IxneLix.Common.Game
 
         private void SelectBooster1()
         {
-            Util.PlayEffSound("click_round_bubbly_button");
+            LuaFramework.Util.PlayEffSound("click_round_bubbly_button");
             if (_frontProducts == null || _frontProducts.Count < 1)
             {
                 return;
@@ -359,7 +358,7 @@ namespace IxneLix.Common.Game
 
         private void SelectBooster2()
         {
-            Util.PlayEffSound("click_round_bubbly_button");
+            LuaFramework.Util.PlayEffSound("click_round_bubbly_button");
             if (_frontProducts == null || _frontProducts.Count < 2)
             {
                 return;
@@ -386,7 +385,7 @@ namespace IxneLix.Common.Game
 
         private void SelectBooster3()
         {
-            Util.PlayEffSound("click_round_bubbly_button");
+            LuaFramework.Util.PlayEffSound("click_round_bubbly_button");
             if (_frontProducts == null || _frontProducts.Count < 3)
             {
                 return;

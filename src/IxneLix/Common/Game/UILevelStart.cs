@@ -5,7 +5,6 @@ using LuaFramework;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using Util = LuaFramework.Util;
 
 namespace IxneLix.Common.Game
 {
@@ -32,7 +31,7 @@ namespace IxneLix.Common.Game
 
         public override IEnumerator PlayOpenAnim()
         {
-            Util.PlayEffSound("level_goal_presented");
+            LuaFramework.Util.PlayEffSound("level_goal_presented");
             yield return YieldPlayAnimation(_animation, "LevelStart_open");
         }
 

@@ -32,13 +32,13 @@ namespace IxneLix.Common.Game
 
         public override IEnumerator PlayOpenAnim()
         {
-			Util.PlayEffSound ("panel_open");
+			LuaFramework.Util.PlayEffSound ("panel_open");
             yield return YieldPlayAnimation(GetComponent<Animation>(), "MessageBox_open");
         }
 
         public override IEnumerator PlayCloseAnim()
         {
-			Util.PlayEffSound ("panel_close");
+			LuaFramework.Util.PlayEffSound ("panel_close");
 			yield return YieldPlayAnimation(GetComponent<Animation>(), "MessageBox_close");
 		}
 

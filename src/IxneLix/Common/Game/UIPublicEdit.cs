@@ -142,7 +142,7 @@ public class UIPublicEdit : UIBase {
 
   public override void OnShow(params object[] param)
   {
-    Util.PlayEffSound("panel_open");
+    LuaFramework.Util.PlayEffSound("panel_open");
 
     MapManager.instance.ChangePublicTriggerState(true);
     PlayAnimationForward();
@@ -157,7 +157,7 @@ public class UIPublicEdit : UIBase {
 
   public void ClosePanel()
   {
-    Util.PlayEffSound("button_click");
+    LuaFramework.Util.PlayEffSound("button_click");
     if(enterSelect)
     {
       SingletonBase<CsToLuaManager>.GetInstance().CloseEditMode();
@@ -167,7 +167,7 @@ public class UIPublicEdit : UIBase {
   }
   public IEnumerator Close()
   {
-    Util.PlayEffSound("panel_close");
+    LuaFramework.Util.PlayEffSound("panel_close");
     yield return new WaitForSeconds(.2f);
     IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.GetInstance().CloseUI("p_publicEditPanel");
   }

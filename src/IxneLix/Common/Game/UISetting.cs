@@ -52,19 +52,19 @@ namespace IxneLix.Common.Game
 
 			MonoBehaviourSingle<UIManager>.GetInstance().GetUI<UIGameView>("GameView").PlayAllCloseAnim(true);
 
-			_musicBtn.isOn = Util.IsBgMusicPaused();
-			_soundBtn.isOn = Util.IsEffAudioPaused();
+			_musicBtn.isOn = LuaFramework.Util.IsBgMusicPaused();
+			_soundBtn.isOn = LuaFramework.Util.IsEffAudioPaused();
         }
 
         public override IEnumerator PlayOpenAnim()
         {
-			Util.PlayEffSound ("panel_open");
+			LuaFramework.Util.PlayEffSound ("panel_open");
             yield return YieldPlayAnimation(animation, "Setting_Open");
         }
 
         public override IEnumerator PlayCloseAnim()
         {
-			Util.PlayEffSound ("panel_close");
+			LuaFramework.Util.PlayEffSound ("panel_close");
 			yield return YieldPlayAnimation(animation, "Setting_Close");
 		}
 
@@ -84,7 +84,7 @@ namespace IxneLix.Common.Game
 
         void OnClickSupportBtn()
         {
-			Util.PlayEffSound ("button_click");
+			LuaFramework.Util.PlayEffSound ("button_click");
 			MonoBehaviourSingle<UIManager>.instance.OpenUI("DataTransfer", true);
         }
 
@@ -95,7 +95,7 @@ namespace IxneLix.Common.Game
 
         void OnClickDataTransferBtn()
         {
-			Util.PlayEffSound ("button_click");
+			LuaFramework.Util.PlayEffSound ("button_click");
 			MonoBehaviourSingle<UIManager>.instance.OpenUI("DataTransfer", false);
         }
 
@@ -106,28 +106,28 @@ namespace IxneLix.Common.Game
 
         void OnSoundToggleChange(bool selected)
         {
-			Util.PlayEffSound ("click_round_bubbly_button");
+			LuaFramework.Util.PlayEffSound ("click_round_bubbly_button");
 			if (selected)
 			{
-				Util.PauseEffSound ();
+				LuaFramework.Util.PauseEffSound ();
 			}
 			else
 			{
-				Util.UnPauseEffAudio ();
+				LuaFramework.Util.UnPauseEffAudio ();
 			}
 		}
 
 
         void OnMusicToggleChange(bool selected)
         {
-			Util.PlayEffSound ("click_round_bubbly_button");
+			LuaFramework.Util.PlayEffSound ("click_round_bubbly_button");
 			if (selected)
 			{
-				Util.PauseBgAudio ();
+				LuaFramework.Util.PauseBgAudio ();
 			}
 			else
 			{
-				Util.UnPauseBgAudio ();
+				LuaFramework.Util.UnPauseBgAudio ();
 			}
 		}
     }

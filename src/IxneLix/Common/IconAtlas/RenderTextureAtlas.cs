@@ -199,6 +199,69 @@ namespace IxneLix.Common.IconAtlas
 		}
 
 		/// <summary>
+		/// 登记图标使用，返回图标所在的材质与UV（图集已满时返回false）
+		/// </summary>
+		public bool GetIcon(string path, string materialKey, out Material mat, out Rect uv)
+		{
+			mat = null;
+			uv = new Rect();
+			if (string.IsNullOrEmpty(path) || mUsingDatas == null)
+				return false;
+
+			IconUsageData d;
+			if (!mUsingDatas.TryGetValue(path, out d))
+			{
+				// 取一个区域：已清空的、新的、最后是未使用的
+				IconUsageData old = null;
+				if (mUnusedDatas.TryGetValue(path, out old))
+					mUnusedDatas.Remove(path);
+				else if (mClearedDatas.Count > 0)
+					old = mClearedDatas.Pop();
+				else if (!mAtlasFull)
+				{
+					if (mX + mIconWidth > mWidth)
+					{
+						mX = mPadding;
+						mY += mIconHeight + mPadding;
+					}
+					if (mY + mIconHeight > mHeight)
+						mAtlasFull = true;
+				}
+
+				if (old != null)
+				{
+					d = IconUsageData.create(path, old.x, old.y, old.uv);
+					IconUsageData.cache(old);
+				}
+				else if (!mAtlasFull)
+				{
+					d = IconUsageData.create(path, mX, mY, new Rect(mX * mUVXDiv, mY * mUVYDiv, mUVWidth, mUVHeight));
+					mX += mIconWidth + mPadding;
+				}
+				else
+				{
+					var e = mUnusedDatas.GetEnumerator();
+					if (!e.MoveNext())
+						return false;
+					old = e.Current.Value;
+					mUnusedDatas.Remove(e.Current.Key);
+					d = IconUsageData.create(path, old.x, old.y, old.uv);
+					IconUsageData.cache(old);
+				}
+				mUsingDatas.Add(path, d);
+				LoadIconImage(path, d.loadKey);
+			}
+			d.Retain();
+
+			if (string.IsNullOrEmpty(materialKey) || !mMaterials.TryGetValue(materialKey, out mat))
+				mat = GetDefaultMaterial();
+			else
+				mat.mainTexture = mRenderTexture;
+			uv = d.uv;
+			return true;
+		}
+
+		/// <summary>
 		/// 释放指定图标使用
 		/// </summary>
 		/// <param name="path">Path.</param>

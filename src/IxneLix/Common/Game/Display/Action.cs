@@ -129,7 +129,7 @@ namespace IxneLix.Common.Game.Display
         }
     }
 
-    public class ActionQueue : IxneLix.ILinkedListNode<ActionQueue>
+    public class ActionQueue : IxneLix.Common.Game.ILinkedListNode<ActionQueue>
     {
         protected Queue<Action> _queuedActions;
         protected Action _action;

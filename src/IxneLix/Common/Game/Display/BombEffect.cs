@@ -1,7 +1,6 @@
 using IxneLix.Common;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
-using IxneLix.Common.Game.AI;
 using IxneLix.Common.Utility;
 using UnityEngine;
 
@@ -14,8 +13,8 @@ namespace IxneLix.Common.Game.Display
 			var chipScript = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chip);
 			if (chipScript == null)
 				return;
-			var inc = chipScript.AccquireActionQueue();
-			inc.RunAnim("fire");
+			var inc = chipScript.AccquireActionQueue(false, true);
+			inc.RunAnim("fire", false);
 			inc.PushAction(() =>
 			{
 				var particle = MonoBehaviourSingle<ParticleManager>.GetInstance().GetParticleInstance(isBigExplode ? Match3Config.BombBombEffect : Match3Config.BombEffect, EParticleType.BombEffect, LayerMask.NameToLayer("ChessBoard"));
@@ -49,8 +48,8 @@ namespace IxneLix.Common.Game.Display
 			particle1.SetPostion(SingletonDestroyOnLoad<LevelDisplayController>.Inst.GetPos(pos));
 			MonoBehaviourSingle<ParticleManager>.GetInstance().AddCache(particle1, 2.0f);
 
-			var inc = chipScript.AccquireActionQueue();
-			inc.RunAnim("fire");
+			var inc = chipScript.AccquireActionQueue(false, true);
+			inc.RunAnim("fire", false);
 			inc.PushAction(() =>
 			{
 				SingletonDestroyOnLoad<DisplayContent>.Inst.RemoveChipObj(chip1);

@@ -1,5 +1,4 @@
 using IxneLix.Common.Utility;
-using IxneLix.UI;
 using UnityEngine;
 using LuaFramework;
 using DG.Tweening;
@@ -48,7 +47,7 @@ namespace IxneLix.Common.Game.Display
                 SpineInstance spine = Spawner.Inst.SpawnToCanvas(chipIconRes, pos_from, (int)ChipOwner.Data.show_layer);
                 var tween = spine.transform.DOMove(pos_to, duration);
                 tween.OnComplete(() => {
-                    Util.PlayEffSound("level_collect_goal");
+                    LuaFramework.Util.PlayEffSound("level_collect_goal");
                 });
                 Spawner.Inst.Destroy(spine, 1.0f);
             };

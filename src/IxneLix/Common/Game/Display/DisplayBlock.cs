@@ -17,8 +17,8 @@ namespace IxneLix.Common.Game.Display
                         string targetAnimName = idleAnimName[grade];
                         if (!string.IsNullOrEmpty(targetAnimName))
                         {
-                            var action = AccquireActionQueue(isBelow: false, isPlayEvenIfNotActive: true);
-                            action.RunAnim(targetAnimName);
+                            var action = AccquireActionQueue(false, true);
+                            action.RunAnim(targetAnimName, false);
                         }
                     }
                 }

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using IxneLix.Common.Utility;
-using IxneLix.UI;
 using System;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using IxneLix.Common.Utility;
-using IxneLix.UI;
 using UnityEngine;
 
 namespace IxneLix.Common.Game.Display
@@ -8,8 +7,8 @@ namespace IxneLix.Common.Game.Display
     {
         protected override void OnSpawn()
         {
-            var action = AccquireActionQueue(isBelow:false, isPlayEvenIfNotActive:true);
-            action.RunAnim(string.Empty);
+            var action = AccquireActionQueue(false, true);
+            action.RunAnim(string.Empty, false);
 
             base.OnSpawn();
         }

@@ -6,7 +6,6 @@ using IxneLix.Common.Config;
 using IxneLix.Common.Utility;
 using UnityEngine;
 using UnityEngine.UI;
-using Debugger;
 using LuaFramework;
 
 namespace IxneLix.Common.Game.Display
@@ -55,7 +54,7 @@ namespace IxneLix.Common.Game.Display
                 }
             };
             tween.onComplete = delegate() {
-                Util.PlayEffSound("level_collect_goal");
+                LuaFramework.Util.PlayEffSound("level_collect_goal");
                 Spawner.Inst.Destroy(spine, 0.0f);
             };
             base.OnCollect(chipId, to);

@@ -1,5 +1,3 @@
-using Debugger;
-using IxneLix.UI;
 using UnityEngine;
 
 namespace IxneLix.Common.Game.Display

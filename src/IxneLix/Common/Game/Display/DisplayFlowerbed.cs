@@ -3,11 +3,9 @@ using DG.Tweening.Core;
 using DG.Tweening.Plugins.Core.PathCore;
 using DG.Tweening.Plugins.Options;
 using IxneLix.Common.Utility;
-using IxneLix.UI;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Debugger;
 using Spine;
 
 namespace IxneLix.Common.Game.Display

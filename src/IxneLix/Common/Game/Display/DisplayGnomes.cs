@@ -1,4 +1,3 @@
-using Debugger;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
 using IxneLix.Common.Utility;

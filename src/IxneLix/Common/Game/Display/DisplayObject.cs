@@ -39,8 +39,9 @@ namespace IxneLix.Common.Game.Display
             DisplayObjectActionQueue queue = new DisplayObjectActionQueue(this);
             if (occupyMove)
             {
-                for (LinkedListNode<DisplayObjectActionQueue> itr = _actionQueues.First; itr != null; itr = itr.Next)
+                for (LinkedListNode<DisplayObjectActionQueue> itr = _actionQueues.First, next; itr != null; itr = next)
                 {
+                    next = itr.Next;
                     if (itr.Value.OccupyMove)
                     {
                         itr.Value.Destroy();
@@ -50,8 +51,9 @@ namespace IxneLix.Common.Game.Display
             }
             if (occupyAnim)
             {
-                for (LinkedListNode<DisplayObjectActionQueue> itr = _actionQueues.First; itr != null; itr = itr.Next)
+                for (LinkedListNode<DisplayObjectActionQueue> itr = _actionQueues.First, next; itr != null; itr = next)
                 {
+                    next = itr.Next;
                     if (itr.Value.OccupyAnim)
                     {
                         itr.Value.Destroy();
@@ -59,6 +61,8 @@ namespace IxneLix.Common.Game.Display
                     }
                 }
             }
+            queue.OccupyMove = occupyMove;
+            queue.OccupyAnim = occupyAnim;
             queue.Initialize();
             _actionQueues.AddLast(queue);
             return queue;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using IxneLix.Common;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
-using IxneLix.Common.Game.AI;
 using IxneLix.Common.Utility;
 using DG.Tweening;
 using UnityEngine;

@@ -441,7 +441,7 @@ namespace IxneLix.Common.Game.Display
                 }), y);
                 sequence.append(0.15f);
             }
-            sequence.append(new Action(() =>
+            sequence.append(new System.Action(() =>
             {
                 state.enterNextState = true;
             }));

@@ -2,6 +2,8 @@ using UnityEngine;
 using IxneLix.Common.Game.Display;
 using IxneLix.Common.Game.UI;
 using IxneLix.Common.ClientEvents;
+using IxneLix.Common.Utility;
+using IxneLix.Common.Resource;
 using System.Collections;
 
 namespace IxneLix.Common.Game.Display

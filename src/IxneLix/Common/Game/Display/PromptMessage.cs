@@ -118,7 +118,7 @@ namespace IxneLix.Common.Game.Display
 
         private void InstantiatePanel(string msg, float during = 1f)
         {
-            GameObject prefab = Resources.Load<GameObject>("UI/PromptMessage");
+            GameObject prefab = UnityEngine.Resources.Load<GameObject>("UI/PromptMessage");
             GameObject parent = GameObject.Find("Canvas0");
             var goPanel = Object.Instantiate(prefab, parent.transform);
             GameObject template = goPanel.transform.Find("Template").gameObject;

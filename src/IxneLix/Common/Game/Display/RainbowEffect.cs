@@ -1,9 +1,6 @@
 using IxneLix.Common.Config;
-using IxneLix.Common.Game.Controller;
-using IxneLix.Common.Game.Entry;
 using IxneLix.Common.Utility;
 using DG.Tweening;
-using Level;
 using System.Collections.Generic;
 using UnityEngine;
 

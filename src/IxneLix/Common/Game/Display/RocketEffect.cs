@@ -1,7 +1,4 @@
-using IxneLix.Common.Game.Controller;
-using IxneLix.Common.Game.Entry;
 using IxneLix.Common.Utility;
-using Level;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -193,7 +193,7 @@ namespace IxneLix.Common.Game.Display
             }
         }
 
-        public void Destroy(SpineInstance spine, float delay)
+        public void Destroy(SpineInstance spine, float delay = 0)
         {
             var obj = spine.GetComponent<DisplayObject>();
             if (obj != null)

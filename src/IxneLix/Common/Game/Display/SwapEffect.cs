@@ -59,7 +59,7 @@ namespace IxneLix.Common.Game.Display
             for (int i = 0; i < chips0.Length; ++i)
             {
                 var chipScript = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chips0[i]);
-                var queue = chipScript.AccquireActionQueue();
+                var queue = chipScript.AccquireActionQueue(true, false);
                 queue.PushMove(dueFrame, pos1);
 
                 scaleLst0.Add(chipScript.transform.localScale);
@@ -72,7 +72,7 @@ namespace IxneLix.Common.Game.Display
             for (int i = 0; i < chips1.Length; ++i)
             {
                 var chipScript = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chips1[i]);
-                var queue = chipScript.AccquireActionQueue();
+                var queue = chipScript.AccquireActionQueue(true, false);
                 queue.PushMove(midFrame, midPos);
                 queue.PushMove(dueFrame - midFrame, pos1);
 

@@ -28,7 +28,7 @@ namespace IxneLix.Common.Game.Display
 			for(int i =0, iLen = chips0.Length; i<iLen; i++)
 			{
 				var dc = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chips0[i]);
-				var queue = dc.AccquireActionQueue(true);
+				var queue = dc.AccquireActionQueue(true, false);
 
 				queue.PushMove(dueFrame, vEnd);
 				dcs0.Add(dc);
@@ -42,7 +42,7 @@ namespace IxneLix.Common.Game.Display
 			for(int i =0, iLen = chips1.Length; i<iLen; i++)
 			{
 				var dc = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chips1[i]);
-				var queue = dc.AccquireActionQueue(true);
+				var queue = dc.AccquireActionQueue(true, false);
 
 				queue.PushMove(midFrame, vMid);
 				queue.PushMove(dueFrame - midFrame, vEnd);					

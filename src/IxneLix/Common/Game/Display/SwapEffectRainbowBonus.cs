@@ -24,7 +24,7 @@ namespace IxneLix.Common.Game.Display
 			for(int i =0, iLen = chips0.Length; i<iLen; i++)
 			{
 				var dc = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chips0[i]);
-				var queue = dc.AccquireActionQueue(true);
+				var queue = dc.AccquireActionQueue(true, false);
 
 				queue.PushMove(dueFrame, vEnd);
 			}
@@ -32,7 +32,7 @@ namespace IxneLix.Common.Game.Display
 			for(int i =0, iLen = chips1.Length; i<iLen; i++)
 			{
 				var dc = SingletonDestroyOnLoad<DisplayContent>.Inst.GetChipObj(chips1[i]);
-				var queue = dc.AccquireActionQueue(true);
+				var queue = dc.AccquireActionQueue(true, false);
 
 				queue.PushMove(dueFrame, vBegin);
 			}

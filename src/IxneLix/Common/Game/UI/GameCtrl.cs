@@ -172,7 +172,7 @@ namespace IxneLix.Common.Game.UI
                             return;
                         }
                     }
-                    Util.PlayEffSound("click_round_bubbly_button");
+                    LuaFramework.Util.PlayEffSound("click_round_bubbly_button");
                     var chessBoard = SingletonDestroyOnLoad<LevelController>.Inst.Level.ChessBoard;
                     chessBoard.ClearSelectedPos();
                     chessBoard.SetSelectedBooster(eBoosterType.HeavyHammer);
@@ -197,14 +197,14 @@ namespace IxneLix.Common.Game.UI
                             return;
                         }
                     }
-                    Util.PlayEffSound("click_round_bubbly_button");
+                    LuaFramework.Util.PlayEffSound("click_round_bubbly_button");
                     var chessBoard2 = SingletonDestroyOnLoad<LevelController>.Inst.Level.ChessBoard;
                     chessBoard2.ClearSelectedPos();
                     chessBoard2.SetSelectedBooster(eBoosterType.Hammer);
                     break;
 
                 case (int)ButtonCell.Setting:
-                    Util.PlayEffSound("ui_click");
+                    LuaFramework.Util.PlayEffSound("ui_click");
                     MonoBehaviourSingle<UIManager>.instance.OpenUI("LevelPause");
                     break;
             }
