@@ -22,6 +22,7 @@ public class UIOpenEffect : MonoBehaviour
         float timeout = 0.6f;
         Vector2 pos = m_RecvTransform.anchoredPosition;
 		pos.Set(m_RecvTransform.anchoredPosition.x, -320);
+		m_RecvTransform.anchoredPosition = pos;
 		m_RecvTransform.DOLocalMoveY(0, timeout).SetEase(Ease.InOutBack).Restart();
         m_RecvTransform.DOLocalRotate(m_ShowRotation, timeout, RotateMode.Fast).SetEase(Ease.OutBounce).Restart();
 	}

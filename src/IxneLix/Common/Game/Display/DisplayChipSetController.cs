@@ -228,7 +228,7 @@ namespace IxneLix.Common.Game.Display
         {
             _existChips[cell.Pos.X, cell.Pos.Y] = true;
             _dirty = true;
-            _sortLayer = sortLayer;
+            _sortLayer = sortLayer ?? _sortLayer ?? (int)_chipData.show_layer;
             Tick();
         }
         public virtual void OnCellChipDestroy(ICell cell, ICellChip chip, ICellDestroyParam param)

@@ -96,7 +96,7 @@ namespace IxneLix.Common.Game.Display
             for (int i = 1, max = vectors.Count; i < max; i++)
             {
                 var p = this.transform.parent.TransformPoint(vectors[i]);
-                PlayHighLightAnim(vectors[i]);
+                PlayHighLightAnim(p);
             }
 
             return this;

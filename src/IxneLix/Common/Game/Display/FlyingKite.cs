@@ -71,7 +71,7 @@ namespace IxneLix.Common.Game.Display
                 var angle = p == 0 ? initAngle : initAngle + p * angleStep;
                 var dir = Quaternion.AngleAxis(angle, Vector3.forward) * Vector3.up;
 
-                var nextPos = ret[p] += dir * vectorStep;
+                var nextPos = ret[p] + dir * vectorStep;
                 var toTarget = (ret[ret.Count - 1] - nextPos).normalized;
 
                 var nowAngle = Vector3.Angle(dir, toTarget);
@@ -86,7 +86,7 @@ namespace IxneLix.Common.Game.Display
                         var count = Mathf.FloorToInt(distance / step);
                         for (int j = 0; j < count; j++)
                         {
-                            var next = ret[p + j + 1] += toTarget * step;
+                            var next = ret[p + j + 1] + toTarget * step;
                             ret.Insert(ret.Count - 1, next);
                         }
                     }
