@@ -34,7 +34,9 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            foreach (var go in AllRoots().ToList()) DestroyNow(go);
+            // an object made while the others go (an OnDestroy reaching for a singleton) goes too
+            for (int pass = 0; pass < 10 && AllRoots().Any(); pass++)
+                foreach (var go in AllRoots().ToList()) DestroyNow(go);
             Behaviours.Clear();
             Scenes.Clear();
             PendingOperations.Clear();
