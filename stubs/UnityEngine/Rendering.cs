@@ -460,6 +460,7 @@ namespace UnityEngine
     }
     public struct CharacterInfo { public int index; public int advance; public int size; public FontStyle style; public int glyphWidth; public int glyphHeight; public int minX, maxX, minY, maxY; }
 
+    [RequireComponent(typeof(MeshRenderer))]
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";

@@ -1996,8 +1996,8 @@ namespace MatchGame.MatchEditor
             XmlSerializerNamespaces ns = new XmlSerializerNamespaces();
             ns.Add("", "");
             xml.Serialize(xmlDoc, setting, ns);
-            stream.Close();
             xmlDoc.Close();
+            stream.Close();
 
             MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(NetManagertoLua.GameEventID.E_Editor_RefushData);
         }
