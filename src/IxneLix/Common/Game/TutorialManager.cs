@@ -2,8 +2,6 @@ using DG.Tweening;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game.Display;
-using IxneLix.Common.LevelModule;
-using IxneLix.Common.Log;
 using IxneLix.Common.Resource;
 using IxneLix.Common.Utility;
 using System.Collections.Generic;
