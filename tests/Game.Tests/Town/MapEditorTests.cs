@@ -58,6 +58,9 @@ namespace Game.Tests.Town
                 var editor = Open("MapTest");
                 Assert.Equal(4, editor.mapDataWithQuest.Count);
                 editor.mapDataWithQuest.RemoveQuestArea("NoSuchArea");
+                // the editor marks grid 10 of area A1's step as not walkable
+                var weeds = editor.mapDataWithQuest.questAreaList[editor.mapDataWithQuest.questIDList.IndexOf("A1")];
+                weeds.steps[0].changeAvailableGridIdx.Add(10);
                 // saved twice: the second save must not lose what the first wrote
                 for (int i = 0; i < 2; i++)
                 {
@@ -79,6 +82,9 @@ namespace Game.Tests.Town
                 var status = MapUtility.LoadPBFromFile<PBMapStatus>(Path.Combine(GameDefines.DIRECTORY_SAVEDATA_QUEST, "MapTest", "MapTest.A3.status"));
                 Assert.False(status.steps[0].grids[0].available);
                 Assert.Equal(501000001, status.steps[0].grids[0].layers[0].id);
+                status = MapUtility.LoadPBFromFile<PBMapStatus>(Path.Combine(GameDefines.DIRECTORY_SAVEDATA_QUEST, "MapTest", "MapTest.A1.status"));
+                Assert.False(status.steps[0].grids.Single(g => g.grid_idx == 10).available);
+                Assert.True(status.steps[0].grids.Single(g => g.grid_idx == 9).available);
             }
             finally
             {
