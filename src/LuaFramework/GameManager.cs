@@ -51,6 +51,7 @@ namespace LuaFramework
             Application.targetFrameRate = 60;
             DontDestroyOnLoad(gameObject);
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
+            MsgHandleRegister.Register();
         }
 
         public void OnResourceInited()

@@ -107,6 +107,7 @@ namespace GameServer
                 status = 500;
                 reply = Encoding.UTF8.GetBytes(e.Message);
             }
+            Console.WriteLine("{0} {1} -> {2}", req.HttpMethod, req.Url.AbsolutePath, status);
             try
             {
                 ctx.Response.StatusCode = status;
