@@ -1,7 +1,7 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using IxneLix.Common.BI;
@@ -30,7 +30,7 @@ namespace Game.Tests.Network
             for (int i = 0; ; i++)
             {
                 try { server.Start(); break; }
-                catch (HttpListenerException) when (i < 100) { Thread.Sleep(100); }
+                catch (Exception e) when ((e is HttpListenerException || e is SocketException) && i < 100) { Thread.Sleep(100); }
             }
             using (server)
             {
