@@ -216,6 +216,7 @@ namespace UnityEngine
     {
         internal readonly Dictionary<string, string[]> m_Dependencies = new Dictionary<string, string[]>();
         public string[] GetAllAssetBundles() => m_Dependencies.Keys.ToArray();
+        public string[] GetAllAssetBundlesWithVariant() => m_Dependencies.Keys.Where(n => n.Contains(".")).ToArray();
         public string[] GetAllDependencies(string assetBundleName) => m_Dependencies.TryGetValue(assetBundleName, out var d) ? d : new string[0];
         public string[] GetDirectDependencies(string assetBundleName) => GetAllDependencies(assetBundleName);
         public Hash128 GetAssetBundleHash(string assetBundleName) => new Hash128();
