@@ -1,10 +1,11 @@
 /*
  * Runs the level's two state machines, the game flow and the player input, once per logic frame, and carries what
- * the input side hands to the game side: the match results of a swap, a special swap (bonus swap or double click)
- * with its two positions, and a hammer booster with its position. The game flow has no relation into
- * ExecuteBooster, so a booster handed over while the game waits is entered here. A special swap (two bonuses, a
- * bonus with a chip, a tapped bonus) leaves no match on the board for the game to find, and its cells stay locked
- * until it is executed, so it is taken to ExecuteMatch here when the game waits or is settling the board.
+ * the input side hands to the game side: the match results of a swap, a special swap (two bonuses, a bonus with a
+ * chip, a tapped bonus) with its two positions, and a hammer booster with its position. The handed-over cells stay
+ * locked until the hand-over is executed, while the states that wait for or settle the board (Wait,
+ * CheckFallingMatch, CheckObstacles, Reshuffle) move on only once it is stable, and no relation leads into
+ * ExecuteBooster: so the hand-over is taken to ExecuteBooster or ExecuteMatch here as soon as the game is in one of
+ * them.
  */
 using System.Collections.Generic;
 
@@ -59,6 +60,13 @@ namespace IxneLix.Common.Game
             return GameStateMachine != null && GameStateMachine.GetCurrentStateType() == GameStateMachine.eStateType.Wait;
         }
 
+        private bool IsSettling()
+        {
+            GameStateMachine.eStateType state = GameStateMachine.GetCurrentStateType();
+            return state == GameStateMachine.eStateType.Wait || state == GameStateMachine.eStateType.CheckFallingMatch
+                || state == GameStateMachine.eStateType.CheckObstacles || state == GameStateMachine.eStateType.Reshuffle;
+        }
+
         public bool HasMatchOrBonusSwap()
         {
             return MatchResultList.Count > 0 || SwapMatchResultList.Count > 0 || SwapType != eSwapType.Normal_Normal;
@@ -74,13 +82,16 @@ namespace IxneLix.Common.Game
         private void Tick()
         {
             InputStateMachine.Update();
-            if (UseBooster && IsWaitState())
+            if (IsSettling())
             {
-                GameStateMachine.Enter(GameStateMachine.eStateType.ExecuteBooster);
-            }
-            if (SwapType != eSwapType.Normal_Normal && (IsWaitState() || GameStateMachine.GetCurrentStateType() == GameStateMachine.eStateType.CheckFallingMatch))
-            {
-                GameStateMachine.Enter(GameStateMachine.eStateType.ExecuteMatch);
+                if (UseBooster)
+                {
+                    GameStateMachine.Enter(GameStateMachine.eStateType.ExecuteBooster);
+                }
+                else if (HasMatchOrBonusSwap())
+                {
+                    GameStateMachine.Enter(GameStateMachine.eStateType.ExecuteMatch);
+                }
             }
             GameStateMachine.Update();
             if (GameStateMachine.GetCurrentStateType() == GameStateMachine.eStateType.EndingSettlement)
