@@ -1,0 +1,399 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using IxneLix.Common.Config;
+using LuaFramework;
+using MatchGame.MatchEditor;
+using ProtoBuf;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Editor
+{
+    /// <summary>
+    /// The level editor as the engine starts it: its scene is loaded, and the test builds the scene's objects from
+    /// EditorScene.prefab - the scene's part. The test then plays the user: it clicks the editor's buttons and presses
+    /// and releases the pointer over the grid's cells.
+    /// </summary>
+    public class EditorTests : IDisposable
+    {
+        const string EditorSceneName = "LevelEditor";
+        readonly string m_Data = Path.Combine(Path.GetTempPath(), "editor-tests-" + Guid.NewGuid().ToString("N"));
+        readonly int m_ScreenWidth = EngineHost.ScreenWidth, m_ScreenHeight = EngineHost.ScreenHeight;
+        readonly GlobalProfileData.PlayState m_State = GlobalProfileData.GetInstance().GameState;
+
+        static string Here([CallerFilePath] string file = "") => Path.GetDirectoryName(file);
+        static EditorLevelDataMgr Data => EditorLevelDataMgr.GetInstance();
+        static EditorChipResourceMgr Chips => EditorChipResourceMgr.GetInstance();
+        string Library => ResourcesPath.AppContentPath + "Levels/Local/Tests/";
+
+        public EditorTests()
+        {
+            EngineHost.Reset();
+            EngineHost.PersistentDataPath = m_Data;
+            EngineHost.ScreenWidth = 1920;
+            EngineHost.ScreenHeight = 1080;
+            EngineHost.SceneBuilding += BuildEditorScene;
+            Directory.CreateDirectory(Library);
+        }
+
+        public void Dispose()
+        {
+            EngineHost.SceneBuilding -= BuildEditorScene;
+            EngineHost.Reset();
+            EngineHost.ScreenWidth = m_ScreenWidth;
+            EngineHost.ScreenHeight = m_ScreenHeight;
+            GlobalProfileData.GetInstance().GameState = m_State;
+            Directory.Delete(m_Data, true);
+        }
+
+        static void BuildEditorScene(Scene scene)
+        {
+            if (scene.name.StartsWith(EditorSceneName))
+                Object.Instantiate(AssetBundle.LoadFromFile(Here()).LoadAsset<GameObject>("EditorScene"));
+        }
+
+        /// <summary>
+        /// Plays the start chain's part (the GameManager object with the config manager, the editor state that
+        /// LauncherGame sets) and enters the editor scene; the grid lays itself out and the last level is reloaded.
+        /// </summary>
+        static void StartEditor()
+        {
+            new GameObject("GameManager");
+            AppFacade.Instance.RemoveManager(ManagerName.GameConfig);
+            AppFacade.Instance.AddManager<GameConfigManager>(ManagerName.GameConfig);
+            GlobalProfileData.GetInstance().GameState = GlobalProfileData.PlayState.E_Editor;
+            SceneManager.LoadScene(EditorSceneName);
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
+            EngineHost.RunSeconds(2f);
+        }
+
+        static GameObject Find(string path) => GameObject.Find("Canvas_Editor").transform.Find(path).gameObject;
+        static T Panel<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+
+        static void Click(GameObject go)
+        {
+            ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+            EngineHost.RunFrames(2);
+        }
+
+        static void Type(InputField field, string text)
+        {
+            field.text = text;
+            field.onEndEdit.Invoke(text);
+        }
+
+        /// <summary>Presses and releases a pointer button over a cell of the grid (or over the edge of it nearest to 'at').</summary>
+        static void Press(int x, int y, PointerEventData.InputButton button = PointerEventData.InputButton.Left, Vector2? at = null)
+        {
+            var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
+            var rect = grid.GetGridRect(x, y);
+            var data = new PointerEventData(EventSystem.current) { button = button, position = at ?? rect.center };
+            grid.OnPointerDown(data);
+            grid.OnPointerUp(data);
+            EngineHost.RunFrames(30);
+        }
+
+        /// <summary>Presses over the first cell, drags over the others and releases over the last.</summary>
+        static void Drag(params (int x, int y)[] cells)
+        {
+            var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
+            PointerEventData At((int x, int y) c) => new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = grid.GetGridRect(c.x, c.y).center };
+            grid.OnPointerDown(At(cells[0]));
+            foreach (var c in cells.Skip(1))
+                grid.OnDrag(At(c));
+            grid.OnPointerUp(At(cells[cells.Length - 1]));
+            EngineHost.RunFrames(30);
+        }
+
+        static void Select(EChipType type)
+        {
+            var menu = Find("ChipMenu").GetComponent<EditorChipMenuPanel>();
+            var item = menu.ContentGridLayoutGroup.GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == type);
+            menu.HandleMouse(PointerEventData.InputButton.Left, item);
+            Assert.Equal(type, EditorBrush.Current.BrushType);
+        }
+
+        /// <summary>A new level: the default board of the landscape display, drawn on the grid.</summary>
+        static void NewLevel()
+        {
+            Click(Find("LeftPanel/New"));
+            var confirm = GameObject.Find("UINewLevelPanel");
+            if (confirm != null)
+                Click(confirm.transform.Find("Background/enter").gameObject);
+            EngineHost.RunSeconds(1f);
+        }
+
+        string SaveAs(string name)
+        {
+            Click(Find("LeftPanel/SaveAs"));
+            EngineHost.RunFrames(5);
+            var dialog = Panel<EditorUISaveLevel>("UISaveLevel");
+            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").isOn = true;
+            dialog.InputField.text = name;
+            dialog.OnClickOk();
+            EngineHost.RunFrames(5);
+            return Data.CurrentLevel.FullPath;
+        }
+
+        [Fact]
+        public void StartReloadsTheLastLevel()
+        {
+            string file = Library + "start_7.xml";
+            File.Copy(Path.Combine(Application.streamingAssetsPath, "default_landscape.xml"), file);
+            PlayerPrefs.SetString("LastLevelFile", file);
+
+            StartEditor();
+
+            Assert.Equal(file, Data.CurrentLevel.FullPath);
+            Assert.Equal(99, Find("EditorGridPanel/Content/GridChipPanel").GetComponent<EditorGridChipPanel>().ECells.Count);
+        }
+
+        [Fact]
+        public void NewLevelStartsFromTheDefaultBoard()
+        {
+            StartEditor();
+            NewLevel();
+            Select(EChipType.CT_Background);
+            Press(502, -502);
+            Assert.NotNull(Data.GetBoardCell(502, -502));
+            NewLevel();
+
+            Assert.Null(Data.GetBoardCell(502, -502));
+            Assert.Equal(99, Data.CellsCount);
+            Assert.Equal(30u, Data.GoalSetp);
+            Assert.Equal(99, Find("EditorGridPanel/Content/GridChipPanel").GetComponent<EditorGridChipPanel>().ECells.Count);
+        }
+
+        [Fact]
+        public void EachBrushPaintsAndErasesACell()
+        {
+            StartEditor();
+            NewLevel();
+            uint Chip(EChipType t) => Chips.GetChipByType(t).chip_id;
+            bool Has(int x, int y, EChipType t) => Data.GetBoardCell(x, y).cell_layers.Any(l => l.chip_id == Chip(t));
+            var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
+
+            Select(EChipType.CT_Background);
+            Press(502, -502);
+            Assert.NotNull(Data.GetBoardCell(502, -502));
+            Press(502, -502, PointerEventData.InputButton.Right);
+            Assert.Null(Data.GetBoardCell(502, -502));
+
+            foreach (var type in new[] { EChipType.CT_Color, EChipType.CT_Block, EChipType.CT_Jelly, EChipType.CT_Mailbox, EChipType.CT_Henhouse })
+            {
+                Select(type);
+                Press(506, -502);
+                Assert.True(Has(506, -502, type), type.ToString());
+                Press(506, -502, PointerEventData.InputButton.Right);
+                Assert.False(Has(506, -502, type), type.ToString());
+            }
+
+            Select(EChipType.CT_BirthPoint);
+            Press(506, -503);
+            Assert.Equal(EChipType.CT_BirthPoint, Data.GetBoardCell(506, -503).birth_point.pattern_type);
+            Press(506, -503, PointerEventData.InputButton.Right);
+            Assert.Null(Data.GetBoardCell(506, -503).birth_point);
+
+            Select(EChipType.CT_CollectionEntry);
+            Press(506, -508);
+            Assert.True(Data.GetBoardCell(506, -508).collection_point);
+            Press(506, -508, PointerEventData.InputButton.Right);
+            Assert.False(Data.GetBoardCell(506, -508).collection_point);
+
+            Select(EChipType.CT_Gravity);
+            Press(507, -504);
+            Press(507, -504);
+            Assert.Equal(ESide.Side_Right, Data.GetBoardCell(507, -504).gravity_side);
+
+            Select(EChipType.CT_Wall);
+            var cell = grid.GetGridRect(508, -504);
+            Press(508, -504, at: new Vector2(cell.xMax - 2, cell.center.y));
+            Assert.Equal(0, Data.GetBoardCell(508, -504).cell_layers.First(l => l.chip_id == Chip(EChipType.CT_Wall)).sides[(int)ECellwallDir.right].grade);
+            Press(508, -504, PointerEventData.InputButton.Right, new Vector2(cell.xMax - 2, cell.center.y));
+            Assert.Equal(-1, Data.GetBoardCell(508, -504).cell_layers.First(l => l.chip_id == Chip(EChipType.CT_Wall)).sides[(int)ECellwallDir.right].grade);
+
+            Select(EChipType.CT_Case2x1);
+            Press(509, -506);
+            Assert.True(Has(509, -506, EChipType.CT_Case2x1));
+            Assert.Same(Data.GetBoardCell(509, -506), Data.GetBoardCell(510, -506).mastercell);
+            Press(510, -506, PointerEventData.InputButton.Right);
+            Assert.False(Has(509, -506, EChipType.CT_Case2x1));
+
+            Select(EChipType.CT_ConveyorBelt);
+            Drag((506, -505), (507, -505), (508, -505));
+            Assert.Equal(new[] { 0, 1, 2 }, new[] { 506, 507, 508 }.Select(x => Data.GetBoardCell(x, -505).cell_layers.Single(l => l.chip_id == Chip(EChipType.CT_ConveyorBelt)).group_info.index));
+            Drag((506, -507), (507, -508));
+            Assert.False(Has(506, -507, EChipType.CT_ConveyorBelt));
+            Press(508, -505, PointerEventData.InputButton.Right);
+            Assert.False(Has(508, -505, EChipType.CT_ConveyorBelt));
+
+            Select(EChipType.CT_Portal);
+            Drag((504, -506), (512, -506));
+            Assert.Equal(512, Data.GetBoardCell(504, -506).teleporter.x);
+            Press(504, -506, PointerEventData.InputButton.Right);
+            Assert.Null(Data.GetBoardCell(504, -506).teleporter);
+
+            Select(EChipType.CT_Camera);
+            Press(504, -501);
+            Assert.Single(EditorCameraManager.GetInstance().Cameras);
+        }
+
+        [Fact]
+        public void GoalsMovesSeedScoresChancesPatternsAndGroupsAreSet()
+        {
+            StartEditor();
+            NewLevel();
+            var level = Data.CurrentLevel;
+
+            Type(Find("FeaturePanel/Moves/InputField").GetComponent<InputField>(), "25");
+            Type(Find("FeaturePanel/Seed/InputField").GetComponent<InputField>(), "77");
+            Assert.Equal(25u, level.level_goal.limit_steps);
+            Assert.Equal(77u, level.level_seeds[0].seed);
+
+            Click(Find("OperationPanel/Scores"));
+            Type(GameObject.Find("UIScorePanel").transform.Find("bg/input_2").GetComponent<InputField>(), "450");
+            Assert.Equal(new uint[] { 100, 450, 500 }, level.level_goal.star_scores);
+            Click(GameObject.Find("UIScorePanel").transform.Find("bg/close_btn").gameObject);
+
+            uint goal = Chips.GetChipByType(EChipType.CT_Block).chip_id;
+            Click(Find("TargetSetPanel/Scroll_View/Viewport/root").GetComponentsInChildren<Button>().First(b => !b.transform.Find("number").gameObject.activeSelf).gameObject);
+            var goals = GameObject.Find("CollectionSettingPanel").transform;
+            goals.Find("bg/chips_menu/Viewport/Content/" + goal).GetComponent<Toggle>().isOn = true;
+            goals.Find("bg/InputField").GetComponent<InputField>().text = "12";
+            Click(goals.Find("bg/enter_btn").gameObject);
+            Assert.Equal(12u, level.level_goal.collections.Single(c => c.chip_id == goal).number);
+
+            Click(Find("OperationPanel/Chance"));
+            var item = GameObject.Find("UIChanceSetting").GetComponentsInChildren<EditorChanceSettingItemPanel>()[0];
+            item.ChanceInputField.text = "40";
+            Assert.Equal(40u, level.level_bp.chips[0].weight);
+
+            uint colour = Chips.GetChipByType(EChipType.CT_Color).chip_id;
+            AddPattern(EChipType.CT_BirthPointWeight, "brithpoint_weightPanel", colour);
+            Assert.Equal(colour, level.level_weight_bp.Single().chips.Single().chip_id);
+            Press(506, -503);
+            Assert.Equal(EChipType.CT_BirthPointWeight, Data.GetBoardCell(506, -503).birth_point.pattern_type);
+
+            AddPattern(EChipType.CT_InitRandom, "random_chipPanel", colour);
+            Assert.Equal(colour, Data.GetChipTypyList(EChipType.CT_InitRandom).Single().chips.Single().chip_id);
+            Press(507, -504);
+            Assert.Contains(Data.GetBoardCell(507, -504).cell_layers, l => l.chip_id == Chips.GetChipByType(EChipType.CT_InitRandom).chip_id);
+        }
+
+        /// <summary>Selects the brush, opens its pattern panel (right click in the menu), adds a pattern and puts a chip in it.</summary>
+        static void AddPattern(EChipType brush, string panel, uint chip)
+        {
+            Select(brush);
+            Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == brush)
+                .OnSelect(PointerEventData.InputButton.Right, Find("ChipMenu").GetComponent<EditorChipMenuPanel>(), null);
+            EngineHost.RunFrames(5);
+            var patterns = GameObject.Find(panel).transform;
+            Click(patterns.Find("loop/pattern/Viewport/Content/Button").gameObject);
+            ExecuteEvents.Execute(patterns.Find("loop/chips").GetComponentsInChildren<Image>().First(i => i.name == Chips.GetEditorTipName(chip)).gameObject,
+                new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerDownHandler);
+            Click(patterns.Find("loop/close_btn").gameObject);
+        }
+
+        [Fact]
+        public void SavedLevelLoadsBackEqual()
+        {
+            StartEditor();
+            NewLevel();
+            Select(EChipType.CT_Block);
+            Press(506, -502);
+            Type(Find("FeaturePanel/Moves/InputField").GetComponent<InputField>(), "21");
+            string file = SaveAs("garden");
+            string saved = XmlConfigManager.WriteToXmlString(Data.CurrentLevel.SaveToPB());
+            Assert.Equal(Library + "garden_.xml", file);
+            NewLevel();
+            Click(Find("LeftPanel/Open"));
+            var dialog = Panel<EditorUILoadLevel>("UILoadLevel");
+            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").isOn = true;
+            Click(dialog.FilesRectTransform.GetComponentsInChildren<Button>().First(b => b.GetComponentInChildren<Text>().text == "garden - ").gameObject);
+            EngineHost.RunSeconds(2f);
+
+            Assert.Equal(file, Data.CurrentLevel.FullPath);
+            Assert.Equal(saved, XmlConfigManager.WriteToXmlString(Data.CurrentLevel.SaveToPB()));
+            Assert.Contains(Data.GetBoardCell(506, -502).cell_layers, l => l.chip_id == Chips.GetChipByType(EChipType.CT_Block).chip_id);
+
+            Data.CurrentLevel.level_name += "_Copy";
+            Data.CurrentLevel.LevelId = string.Empty;
+            Data.SaveCurrentToLocal();
+            Data.LoadFileFromLocal(Library + "garden_Copy_.xml");
+            Assert.Equal("garden_Copy", Data.CurrentLevel.level_name);
+            Assert.Equal(string.Empty, Data.CurrentLevel.LevelId);
+        }
+
+        [Fact]
+        public void UploadedLevelIsListedByTheLevelServer()
+        {
+            using (var server = new GameServer.Server { HttpPort = 0, SocketPort = 0 })
+            {
+                server.Start();
+                EngineHost.Hosts["dev.game-server.example"] = "127.0.0.1:" + server.HttpPort;
+                PlayerPrefs.SetInt("token", 5);
+                File.Create(Library + "9.id").Dispose();
+                StartEditor();
+                NewLevel();
+                SaveAs("river");
+
+                Click(Find("LeftPanel/Push"));
+                Assert.True(EngineHost.RunUntil(() => server.Levels.Levels.Values.Any(l => l.Value.modify_time != 0)));
+                string id = Data.CurrentLevel.LevelId;
+                Assert.Equal("9", server.Levels.Levels[id].Key);
+
+                Click(Find("LeftPanel/Pull"));
+                string pulled = ResourcesPath.AppContentPath + "Levels/M3 Level Lib/";
+                Assert.True(EngineHost.RunUntil(() => Directory.Exists(pulled) && Directory.GetFiles(pulled, "*_" + id + ".xml", SearchOption.AllDirectories).Length == 1));
+            }
+        }
+
+        [Fact]
+        public void TestPlayRunsTheLevelAndComesBack()
+        {
+            StartEditor();
+            NewLevel();
+            SaveAs("meadow");
+
+            Click(Find("LeftPanel/Run"));
+            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName));
+            Assert.Same(Data.CurrentLevel, GlobalProfileData.GetInstance().LevelData);
+
+            SceneManager.LoadScene(EditorSceneName);
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
+            EngineHost.RunSeconds(2f);
+            Assert.Equal("meadow", Data.CurrentLevel.level_name);
+            Select(EChipType.CT_BirthPointWeight);
+            var patterns = EditorBrithPointMgr.GetInstance();
+            patterns.CreatWeightPoint();
+            patterns.CreatWeightPoint();
+            patterns.SetSelectedIndex(1);
+            Press(506, -503);
+            patterns.DeleteWeightPoint(0);
+            Assert.Equal(0u, Data.GetBoardCell(506, -503).birth_point.pattern_id);
+        }
+
+        [Fact]
+        public void ReplayFileRunsTheLevelWithItsRecord()
+        {
+            StartEditor();
+            NewLevel();
+            SaveAs("bay");
+            string replay = Path.Combine(m_Data, "bay.replay");
+            using (var file = File.Create(replay))
+                Serializer.Serialize(file, new PBMatch3Replay { seed = 3, level_folder = "Local/Tests/bay_.xml", level_name = "bay" });
+            NewLevel();
+
+            EditorMainWindow.Inst.StartCoroutine(EditorReplayMonitor.GetInstance().BeginReplay(replay));
+            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName));
+            Assert.Equal(3u, GlobalProfileData.GetInstance().ReplayData.seed);
+            Assert.Equal("bay", Data.CurrentLevel.level_name);
+        }
+    }
+}
