@@ -15,13 +15,22 @@ public static class Player
 {
     public const string LaunchScene = "LaunchGame";
 
-    /// <summary>Each scene's objects: name, then the types of its components (looked up by name, as a scene file names them).</summary>
+    /// <summary>Each scene's objects: name, then the types of its components (looked up by name, as a scene file names them),
+    /// "field=Object" for a reference the scene file holds (to that object, or its component of the field's type), or
+    /// "view:Path" for an object that is an instance of a view under Resources.</summary>
+    static readonly string[][] s_GameScene =
+    {
+        new[] { "GeneralInput", "IxneLix.Common.Game.GeneralInput" },
+        new[] { "Root" }, new[] { "HeroPowerRoot" }, new[] { "Mask", "UnityEngine.SpriteMask" },
+        new[] { "GamePanel", "view:UI/GamePanel" },
+        new[] { "Match3Game", "IxneLix.Common.Game.Display.Match3Game", "Root=Root", "HeroPowerRoot=HeroPowerRoot", "chessboardMask=Mask", "GamePanel=GamePanel" },
+    };
     static readonly Dictionary<string, string[][]> s_Scenes = new Dictionary<string, string[][]>
     {
         { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" } } },
-        { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager" } } },
-        { "Portrait_Game", new[] { new[] { "Match3Game", "IxneLix.Common.Game.Match3Game" } } },
-        { "Landscape_Game", new[] { new[] { "Match3Game", "IxneLix.Common.Game.Match3Game" } } },
+        { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager", "cam=Main Camera" } } },
+        { "Portrait_Game", s_GameScene },
+        { "Landscape_Game", s_GameScene },
     };
 
     static int Main(string[] args)
@@ -34,11 +43,14 @@ public static class Player
             if (args[i] == "--host") { var h = args[i + 1].Split('='); EngineHost.Hosts[h[0]] = h[1]; }
         }
         Start();
+        // in real time, as the engine runs: the game's waits (the login's 15 s) are the network's too
+        var clock = System.Diagnostics.Stopwatch.StartNew();
         for (int n = 0; frames < 0 || n < frames; n++)
         {
             if (EngineHost.QuitRequested) break;
             EngineHost.Frame();
-            if (frames < 0) System.Threading.Thread.Sleep((int)(EngineHost.FrameTime * 1000));
+            int ahead = (int)((n + 1) * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
+            if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
         return 0;
     }
@@ -60,11 +72,28 @@ public static class Player
         if (scene.name == "MetaGame") AddComponent(camera, "CameraController");
         string[][] objects;
         if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        // as the engine loads a scene: every object with its components and references first, then awake
+        var built = new Dictionary<string, GameObject> { { camera.name, camera } };
         foreach (var o in objects)
         {
-            var go = new GameObject(o[0]);
-            foreach (var type in o.Skip(1)) AddComponent(go, type);
+            var view = o.Skip(1).Where(x => x.StartsWith("view:")).Select(x => Resources.Load<GameObject>(x.Substring(5))).FirstOrDefault();
+            if (view == null && o.Any(x => x.StartsWith("view:"))) Debug.LogError("Player: no view for " + o[0]);
+            var go = view != null ? UnityEngine.Object.Instantiate(view) : new GameObject();
+            go.name = o[0];
+            go.SetActive(false);
+            built[o[0]] = go;
         }
+        foreach (var o in objects)
+            foreach (var type in o.Skip(1).Where(x => !x.Contains(":") && !x.Contains("="))) AddComponent(built[o[0]], type);
+        foreach (var o in objects)
+            foreach (var reference in o.Skip(1).Where(x => x.Contains("=")))
+            {
+                var c = built[o[0]].GetComponents<MonoBehaviour>().Last();
+                var field = c.GetType().GetField(reference.Split('=')[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                var target = built[reference.Split('=')[1]];
+                field.SetValue(c, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
+            }
+        foreach (var go in built.Values) go.SetActive(true);
     }
 
     /// <summary>The UI root the screens are put under, kept across scenes: "Canvas" with its layers "Canvas0".."Canvas3",

@@ -140,6 +140,7 @@ namespace IxneLix.Common.Game
                     return;
                 }
 
+                Debug.Log("Open UI " + UIName);
                 _ui.State = eUIState.Opening;
                 if(!manager._openedUI.Contains(UIName))
                 {

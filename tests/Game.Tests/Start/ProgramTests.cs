@@ -1,0 +1,159 @@
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using IxneLix.Common.BI;
+using IxneLix.Common.ClientEvents;
+using IxneLix.Common.Config;
+using IxneLix.Common.Game;
+using IxneLix.Common.Utility;
+using IxneLix.Match3;
+using LuaFramework;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests.Start
+{
+    /// <summary>
+    /// The program as the Player starts it. The game keeps its managers and singletons in statics (AppFacade, Facade,
+    /// GetInstance()) that outlive EngineHost.Reset(), so each test runs in an application domain of its own: a new
+    /// program, with a new player's data.
+    /// </summary>
+    public class ProgramTests
+    {
+        class Program : MarshalByRefObject
+        {
+            public string Run(CrossAppDomainDelegate test)
+            {
+                try { test(); return null; }
+                catch (Exception e) { return e.ToString(); }
+            }
+        }
+
+        internal static void InNewProgram(CrossAppDomainDelegate test, [CallerMemberName] string name = null)
+        {
+            AppDomain domain = AppDomain.CreateDomain(name, null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                var program = (Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName);
+                string failure = program.Run(test);
+                Assert.True(failure == null, failure);
+            }
+            finally { AppDomain.Unload(domain); }
+        }
+
+        /// <summary>Starts the program as the Player does and runs it to the Login screen. With the server up the
+        /// frames keep to real time, as the engine's do, so that the login's 15 s wait is the network's too.</summary>
+        internal static void StartToLogin(bool realTime = false)
+        {
+            string data = Path.Combine(Path.GetTempPath(), "program-tests", AppDomain.CurrentDomain.FriendlyName);
+            if (Directory.Exists(data)) Directory.Delete(data, true);
+            EngineHost.PersistentDataPath = data;
+            Player.Start();
+            Assert.True(Run(() => IsOpened("Login"), 900, realTime));
+        }
+
+        internal static bool Run(Func<bool> until, int maxFrames, bool realTime = false)
+        {
+            return EngineHost.RunUntil(() => { if (realTime) Thread.Sleep(33); return until(); }, maxFrames);
+        }
+
+        internal static bool IsOpened(string ui)
+        {
+            return MonoBehaviourSingle<UIManager>.instance != null && MonoBehaviourSingle<UIManager>.instance.IsUIOpened(ui);
+        }
+
+        internal static void Click(string ui, string button)
+        {
+            MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>(ui).transform.Find(button).GetComponent<Button>().onClick.Invoke();
+        }
+
+        static int Money(ECurrencyXType type)
+        {
+            return LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.GetMoney(type);
+        }
+
+        [Fact]
+        public void StartsToLoginWithTheServer() => InNewProgram(() =>
+        {
+            using (var server = new GameServer.Server { SocketPort = 0 })
+            {
+                server.Start();
+                StartToLogin(true);
+
+                Assert.True(GameManager.initialize);
+                Assert.NotNull(server.Login.Find((uint)BIHelper.UserId));
+                Assert.Equal("MetaGame", SceneManager.GetActiveScene().name);
+            }
+        });
+
+        [Fact]
+        public void StartsToLoginWithTheLocalProfileWhenTheServerIsDown() => InNewProgram(() =>
+        {
+            StartToLogin();
+
+            Assert.True(GameManager.initialize);
+            Assert.Equal(0, BIHelper.UserId);
+            Assert.Equal(100, Money(ECurrencyXType.Currency_Coin));
+        });
+
+        [Fact]
+        public void LoginEntersTheTown() => InNewProgram(() =>
+        {
+            StartToLogin();
+            int entered = 0;
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(NetManagertoLua.GameEventID.E_Map_EnterGame, e => entered++);
+
+            Click("Login", "Enter_btn");
+
+            Assert.True(Run(() => IsOpened("GameView") && !IsOpened("Login"), 60));
+            Assert.Equal(1, entered);
+        });
+
+        [Fact(Skip = "waits for the level screens' views (LevelLoading, LevelPreview, LevelStart, GamePanel) of the display area")]
+        public void LevelIsEnteredAndLeftWithHeartsAndBoostersAdjusted() => InNewProgram(() =>
+        {
+            StartToLogin();
+            Click("Login", "Enter_btn");
+            Assert.True(Run(() => IsOpened("GameView"), 60));
+            PlayerItemLogic items = LogicSingleton<PlayerLogic>.GetInstance().ItemLogic;
+            items.AddBooster(11, 1);
+
+            Click("GameView", "Anchor_BottomRight/btn_match3");
+            Assert.True(Run(() => IsOpened("LevelPreview"), 60));
+            Click("LevelPreview", "bg/BtnProps1");
+            Click("LevelPreview", "bg/BtnStart");
+            Assert.True(Run(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName
+                && !IsOpened("LevelLoading") && !LevelController.IsNull && LevelController.Inst.Level != null, 300));
+            Assert.Equal(1, SingletonBase<GlobalProfileData>.GetInstance().CurLevelIndex);
+            Assert.Equal(4, Money(ECurrencyXType.Currency_Heart));
+            Assert.Equal(0u, items.GetBoosterQuantity(11));
+
+            AppFacade.Instance.GameManager.ExitLevel("");
+
+            Assert.True(Run(() => SceneManager.GetActiveScene().name == "MetaGame" && IsOpened("GameView") && !IsOpened("LevelLoading"), 300));
+            Assert.Equal(5, Money(ECurrencyXType.Currency_Heart));
+            Assert.Equal(1u, items.GetBoosterQuantity(11));
+        });
+
+        [Fact]
+        public void ChangedProfileIsUploaded() => InNewProgram(() =>
+        {
+            using (var server = new GameServer.Server { SocketPort = 0 })
+            {
+                server.Start();
+                StartToLogin(true);
+                GameServer.LoginService.Account account = server.Login.Find((uint)BIHelper.UserId);
+                Assert.Null(account.profile);
+
+                LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.AddMoney(ECurrencyXType.Currency_Coin, 5, eBITokenActionSource.StartLevel);
+                AppFacade.Instance.GameManager.NeedUploadPlayerData = true;
+
+                Assert.True(Run(() => account.profile != null, 300, true));
+                Assert.Equal(105, account.profile.balance.gold_coin);
+            }
+        });
+    }
+}
