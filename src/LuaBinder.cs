@@ -9,7 +9,9 @@ public static class LuaBinder
     public static void Bind(LuaState L)
     {
         L.BeginModule(null);
+        NetManagertoLuaWrap.Register(L);
         L.BeginModule("LuaFramework");
+        LuaFramework_LuaHelperWrap.Register(L);
         LuaFramework_PanelManagerWrap.Register(L);
         LuaFramework_ResourceManagerWrap.Register(L);
         LuaFramework_PlayerDataProxyWrap.Register(L);

@@ -76,6 +76,15 @@ namespace LuaInterface
             }
         }
 
+        /// <summary>The bytes of a Lua string (as a LuaByteBuffer argument comes), null for nil.</summary>
+        public static byte[] CheckByteBuffer(IntPtr L, int pos)
+        {
+            Lua lua = LuaDLL.Get(L);
+            if (lua.IsNil(pos)) return null;
+            if (!lua.IsString(pos)) throw ArgError(L, pos, "string");
+            return lua.ToBuffer(pos, false);
+        }
+
         public static LuaFunction ToLuaFunction(IntPtr L, int pos)
         {
             return LuaDLL.Get(L).IsFunction(pos) ? new LuaFunction(LuaState.Get(L), L, pos) : null;

@@ -29,6 +29,13 @@ namespace Game.Tests.Start
             {
                 try { test(); return null; }
                 catch (Exception e) { return e.ToString(); }
+                finally
+                {
+                    // the program ends while its domain lives: Lua closed (its objects' collectors call into the
+                    // domain) and the objects destroyed
+                    if (AppFacade.Instance.LuaManager != null) AppFacade.Instance.LuaManager.Close();
+                    EngineHost.Reset();
+                }
             }
         }
 
