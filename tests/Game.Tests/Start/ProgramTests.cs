@@ -51,14 +51,22 @@ namespace Game.Tests.Start
             finally { AppDomain.Unload(domain); }
         }
 
-        /// <summary>Starts the program as the Player does and runs it to the Login screen. With the server up the
-        /// frames keep to real time, as the engine's do, so that the login's 15 s wait is the network's too.</summary>
-        internal static void StartToLogin(bool realTime = false)
+        /// <summary>Starts the program as the Player does, with a new player's data, and runs it until GameManager has
+        /// its managers, Lua and configs up.</summary>
+        internal static void StartProgram()
         {
             string data = Path.Combine(Path.GetTempPath(), "program-tests", AppDomain.CurrentDomain.FriendlyName);
             if (Directory.Exists(data)) Directory.Delete(data, true);
             EngineHost.PersistentDataPath = data;
             Player.Start();
+            Assert.True(Run(() => GameManager.initialize, 30));
+        }
+
+        /// <summary>Starts the program and runs it to the Login screen. With the server up the frames keep to real
+        /// time, as the engine's do, so that the login's 15 s wait is the network's too.</summary>
+        internal static void StartToLogin(bool realTime = false)
+        {
+            StartProgram();
             Assert.True(Run(() => IsOpened("Login"), 900, realTime));
         }
 
