@@ -10,6 +10,7 @@ public static class LuaBinder
     {
         L.BeginModule(null);
         NetManagertoLuaWrap.Register(L);
+        EntityManagerToLuaWrap.Register(L);
         L.BeginModule("LuaFramework");
         LuaFramework_LuaHelperWrap.Register(L);
         LuaFramework_PanelManagerWrap.Register(L);
