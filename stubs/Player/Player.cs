@@ -28,7 +28,8 @@ public static class Player
     static readonly Dictionary<string, string[][]> s_Scenes = new Dictionary<string, string[][]>
     {
         { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" } } },
-        { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager", "cam=Main Camera" } } },
+        { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager", "cam=Main Camera" },
+            new[] { "GoldFinger", "view:UI/GoldFinger" } } },
         { "Portrait_Game", s_GameScene },
         { "Landscape_Game", s_GameScene },
     };

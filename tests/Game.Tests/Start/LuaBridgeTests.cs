@@ -1,4 +1,5 @@
 using System.IO;
+using IxneLix.Common.Utility;
 using LuaFramework;
 using UnityEngine;
 using Xunit;
@@ -52,7 +53,7 @@ namespace Game.Tests.Start
         [Fact]
         public void LuaTimerFiresAndACancelledOneDoesNot() => InNewProgram(() =>
         {
-            StartToLogin();
+            StartProgram();
             Require("TimerScript", @"
                 fired = {}
                 TimerScript = {}
@@ -69,6 +70,23 @@ namespace Game.Tests.Start
             Assert.Equal("", Util.CallMethod("TimerScript", "Fired")[0]);
             EngineHost.RunSeconds(0.2f);
             Assert.Equal("second", Util.CallMethod("TimerScript", "Fired")[0]);
+        });
+    
+        [Fact]
+        public void LuaSwitchesTheLanguageAndFallsBackToTheDefault() => InNewProgram(() =>
+        {
+            StartProgram();
+            Require("LanguageScript", @"
+                LanguageScript = {}
+                function LanguageScript.Learn(language) return LuaFramework.LuaHelper.GetNetManager():SetCurrentLanguage(language) end");
+            LocalizationAssistant texts = MonoBehaviourSingle<LocalizationAssistant>.GetInstance();
+            Assert.Equal("Not enough coins.", texts.GetStrById("dlg_nocoin"));
+
+            Assert.Equal(true, Util.CallMethod("LanguageScript", "Learn", "ChineseSimplified")[0]);
+            Assert.Equal("金币不足。", texts.GetStrById("dlg_nocoin"));
+
+            Assert.Equal(false, Util.CallMethod("LanguageScript", "Learn", "French")[0]);
+            Assert.Equal("Not enough coins.", texts.GetStrById("dlg_nocoin"));
         });
     }
 }

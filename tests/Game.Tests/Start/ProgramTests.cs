@@ -170,5 +170,23 @@ namespace Game.Tests.Start
                 Assert.Equal(105, account.profile.balance.gold_coin);
             }
         });
+    
+        [Fact]
+        public void DebugPanelOpensWithEscapeAndAddsGold() => InNewProgram(() =>
+        {
+            StartToLogin();
+            GoldFinger debug = UnityEngine.Object.FindObjectOfType<GoldFinger>();
+            Assert.False(debug.canvas.activeSelf);
+
+            EngineHost.SetKey(KeyCode.Escape, true);
+            EngineHost.Frame();
+            EngineHost.SetKey(KeyCode.Escape, false);
+            Assert.True(debug.canvas.activeSelf);
+            debug.drop.value = 1;
+            debug.itemNum.text = "50";
+            debug.addItem.onClick.Invoke();
+
+            Assert.Equal(150, Money(ECurrencyXType.Currency_Coin));
+        });
     }
 }

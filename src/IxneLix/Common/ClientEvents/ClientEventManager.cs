@@ -6,8 +6,9 @@ using UnityEngine;
 namespace IxneLix.Common.ClientEvents
 {
     /// <summary>
-    /// In-process event bus: handlers registered per event id; an event pushed directly reaches them at once,
-    /// otherwise (or with a delay) it is queued and sent from OnUpdate once its delay has passed.
+    /// In-process event bus: handlers registered per event id (a handler registered again is kept once: the town's task
+    /// events are set up by the game logic and again by the debug panel); an event pushed directly reaches them at
+    /// once, otherwise (or with a delay) it is queued and sent from OnUpdate once its delay has passed.
     /// </summary>
     public class ClientEventManager : MonoBehaviourSingle<ClientEventManager>
     {
@@ -27,7 +28,8 @@ namespace IxneLix.Common.ClientEvents
             List<Action<ClientEvent>> list;
             if (!m_Handlers.TryGetValue(eventId, out list))
                 m_Handlers[eventId] = list = new List<Action<ClientEvent>>();
-            list.Add(handler);
+            if (!list.Contains(handler))
+                list.Add(handler);
         }
 
         public void RegisterEvent(Enum eventId, Action<ClientEvent> handler)
