@@ -127,7 +127,7 @@ namespace Game.Tests.Start
             Assert.Equal(1, entered);
         });
 
-        [Fact(Skip = "waits for the level screens' views (LevelLoading, LevelPreview, LevelStart, GamePanel) of the display area")]
+        [Fact]
         public void LevelIsEnteredAndLeftWithHeartsAndBoostersAdjusted() => InNewProgram(() =>
         {
             StartToLogin();
