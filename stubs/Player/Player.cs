@@ -98,7 +98,7 @@ public static class Player
     }
 
     /// <summary>The UI root the screens are put under, kept across scenes: "Canvas" with its layers "Canvas0".."Canvas3",
-    /// and the event system that sends it the pointer events.</summary>
+    /// the event system that sends it the pointer events and the UI's camera "GuiCamera".</summary>
     static void BuildUIRoot()
     {
         if (GameObject.Find("Canvas") != null) return;
@@ -115,6 +115,7 @@ public static class Player
         }
         var events = new GameObject("EventSystem", typeof(EventSystem));
         UnityEngine.Object.DontDestroyOnLoad(events);
+        UnityEngine.Object.DontDestroyOnLoad(new GameObject("GuiCamera", typeof(Camera)));
     }
 
     static void AddComponent(GameObject go, string typeName)
