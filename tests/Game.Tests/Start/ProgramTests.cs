@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using IxneLix.Common.BI;
@@ -85,6 +87,17 @@ namespace Game.Tests.Start
             MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>(ui).transform.Find(button).GetComponent<Button>().onClick.Invoke();
         }
 
+        /// <summary>The server stand-in where server_config points the game (127.0.0.1:13001), once that port is free.</summary>
+        static GameServer.Server StartServer()
+        {
+            var server = new GameServer.Server { SocketPort = 0 };
+            for (int i = 0; ; i++)
+            {
+                try { server.Start(); return server; }
+                catch (Exception e) when ((e is HttpListenerException || e is SocketException) && i < 100) { Thread.Sleep(100); }
+            }
+        }
+
         static int Money(ECurrencyXType type)
         {
             return LogicSingleton<PlayerLogic>.GetInstance().BalanceLogic.GetMoney(type);
@@ -93,9 +106,8 @@ namespace Game.Tests.Start
         [Fact]
         public void StartsToLoginWithTheServer() => InNewProgram(() =>
         {
-            using (var server = new GameServer.Server { SocketPort = 0 })
+            using (GameServer.Server server = StartServer())
             {
-                server.Start();
                 StartToLogin(true);
 
                 Assert.True(GameManager.initialize);
@@ -156,9 +168,8 @@ namespace Game.Tests.Start
         [Fact]
         public void ChangedProfileIsUploaded() => InNewProgram(() =>
         {
-            using (var server = new GameServer.Server { SocketPort = 0 })
+            using (GameServer.Server server = StartServer())
             {
-                server.Start();
                 StartToLogin(true);
                 GameServer.LoginService.Account account = server.Login.Find((uint)BIHelper.UserId);
                 Assert.Null(account.profile);
