@@ -155,6 +155,8 @@ namespace Game.Tests.Start
             Assert.True(Run(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName
                 && !IsOpened("LevelLoading") && !LevelController.IsNull && LevelController.Inst.Level != null, 300));
             Assert.Equal(1, SingletonBase<GlobalProfileData>.GetInstance().CurLevelIndex);
+            Assert.Same(AppFacade.Instance.gameConfigManager.GetXmlByName<PBLevelSetting>("levels/normal_001"),
+                SingletonBase<GlobalProfileData>.GetInstance().GetData());
             Assert.Equal(4, Money(ECurrencyXType.Currency_Heart));
             Assert.Equal(0u, items.GetBoosterQuantity(11));
 
