@@ -23,7 +23,8 @@ public static class Player
         new[] { "GeneralInput", "IxneLix.Common.Game.GeneralInput" },
         new[] { "Root" }, new[] { "HeroPowerRoot" }, new[] { "Mask", "UnityEngine.SpriteMask" },
         new[] { "GamePanel", "view:UI/GamePanel" },
-        new[] { "Match3Game", "IxneLix.Common.Game.Display.Match3Game", "Root=Root", "HeroPowerRoot=HeroPowerRoot", "chessboardMask=Mask", "GamePanel=GamePanel" },
+        new[] { "Match3Game", "IxneLix.Common.Game.Display.Match3Game",
+            "Root=Root", "HeroPowerRoot=HeroPowerRoot", "chessboardMask=Mask", "GamePanel=GamePanel" },
     };
     static readonly Dictionary<string, string[][]> s_Scenes = new Dictionary<string, string[][]>
     {
@@ -77,7 +78,8 @@ public static class Player
         var built = new Dictionary<string, GameObject> { { camera.name, camera } };
         foreach (var o in objects)
         {
-            var view = o.Skip(1).Where(x => x.StartsWith("view:")).Select(x => Resources.Load<GameObject>(x.Substring(5))).FirstOrDefault();
+            var view = o.Skip(1).Where(x => x.StartsWith("view:"))
+                .Select(x => Resources.Load<GameObject>(x.Substring(5))).FirstOrDefault();
             if (view == null && o.Any(x => x.StartsWith("view:"))) Debug.LogError("Player: no view for " + o[0]);
             var go = view != null ? UnityEngine.Object.Instantiate(view) : new GameObject();
             go.name = o[0];
@@ -90,7 +92,8 @@ public static class Player
             foreach (var reference in o.Skip(1).Where(x => x.Contains("=")))
             {
                 var c = built[o[0]].GetComponents<MonoBehaviour>().Last();
-                var field = c.GetType().GetField(reference.Split('=')[0], System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
+                var field = c.GetType().GetField(reference.Split('=')[0],
+                    System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
                 var target = built[reference.Split('=')[1]];
                 field.SetValue(c, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
             }
