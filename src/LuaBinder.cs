@@ -9,7 +9,10 @@ public static class LuaBinder
     public static void Bind(LuaState L)
     {
         L.BeginModule(null);
+        NetManagertoLuaWrap.Register(L);
+        EntityManagerToLuaWrap.Register(L);
         L.BeginModule("LuaFramework");
+        LuaFramework_LuaHelperWrap.Register(L);
         LuaFramework_PanelManagerWrap.Register(L);
         LuaFramework_ResourceManagerWrap.Register(L);
         LuaFramework_PlayerDataProxyWrap.Register(L);
