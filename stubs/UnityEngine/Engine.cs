@@ -169,21 +169,24 @@ namespace UnityEngine
             t.m_Parent = null;
         }
 
+        /// <summary>OnDestroy runs for the whole tree (parents first) while every object of it is still alive; then all are gone.</summary>
         static void DestroyTree(GameObject go)
         {
-            foreach (var child in go.m_Transform.m_Children.ToArray()) DestroyTree(child.gameObject);
-            foreach (var c in go.m_Components.ToArray())
+            var objects = go.m_Transform.Walk(true).ToList();
+            foreach (var g in objects)
+                foreach (var c in g.m_Components.ToArray())
+                    if (c is MonoBehaviour mb && !mb.m_Destroyed)
+                    {
+                        mb.StopAllCoroutines();
+                        Invokes.Cancel(mb, null);
+                        if (mb.m_Awoken) Messages.Call(mb, "OnDestroy");
+                        Behaviours.Remove(mb);
+                    }
+            foreach (var g in objects)
             {
-                if (c is MonoBehaviour mb)
-                {
-                    mb.StopAllCoroutines();
-                    Invokes.Cancel(mb, null);
-                    if (mb.m_Awoken) Messages.Call(mb, "OnDestroy");
-                    Behaviours.Remove(mb);
-                }
-                c.DestroyObjectInternal();
+                foreach (var c in g.m_Components.ToArray()) c.DestroyObjectInternal();
+                g.DestroyObjectInternal();
             }
-            go.DestroyObjectInternal();
         }
 
         static void DestroyComponent(Component c)
