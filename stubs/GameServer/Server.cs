@@ -1,6 +1,8 @@
 // Stand-in for the game's servers, on one process: an HTTP port (login/save at /login, the analytics upload at /bi,
-// the level server at /, files for the resource update from a folder) and the socket gateway. What it is sent it keeps
-// in memory, and it answers from that.
+// the level server at /, files for the resource update from a folder, the editor's sign-in) and the socket gateway.
+// What it is sent it keeps in memory, and it answers from that. The sign-in is refused at each step: the provider's
+// page sends the browser back with error=access_denied, its token endpoint answers invalid_grant, and the level
+// server's /getGoogleDriveAPIBack answers {"code":401}: no one is signed in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,6 +25,8 @@ namespace GameServer
         public readonly LevelService Levels = new LevelService();
         /// <summary>Analytics files received: name and content, in order.</summary>
         public readonly List<KeyValuePair<string, byte[]>> Analytics = new List<KeyValuePair<string, byte[]>>();
+        /// <summary>Steps of a sign-in refused so far (the provider's page, its token endpoint, the level server's sign-in).</summary>
+        public int SignInsRefused;
         public Gateway Gateway { get; private set; }
 
         HttpListener m_Http;
@@ -68,13 +72,37 @@ namespace GameServer
             var req = ctx.Request;
             int status = 200;
             byte[] reply;
-            string type = "application/octet-stream";
+            string type = "application/octet-stream", location = null;
             try
             {
                 byte[] body;
                 using (var ms = new MemoryStream()) { req.InputStream.CopyTo(ms); body = ms.ToArray(); }
                 string path = req.Url.AbsolutePath;
-                if (req.HttpMethod == "POST" && path == "/login")
+                if (req.HttpMethod == "GET" && req.QueryString["redirect_uri"] != null)
+                {
+                    // the sign-in provider's page: back to the client's redirect_uri, refused
+                    string back = req.QueryString["redirect_uri"], state = req.QueryString["state"];
+                    location = back + (back.Contains("?") ? "&" : "?") + "error=access_denied" + (state == null ? "" : "&state=" + Uri.EscapeDataString(state));
+                    status = 302;
+                    reply = new byte[0];
+                    Interlocked.Increment(ref SignInsRefused);
+                }
+                else if (req.HttpMethod == "POST" && (req.ContentType ?? "").StartsWith("application/x-www-form-urlencoded")
+                    && Array.Exists(Encoding.UTF8.GetString(body).Split('&'), p => p.StartsWith("grant_type=")))
+                {
+                    // the sign-in provider's token endpoint: it gave no code, so there is no grant
+                    status = 400;
+                    type = "application/json";
+                    reply = Encoding.UTF8.GetBytes("{\"error\":\"invalid_grant\"}");
+                    Interlocked.Increment(ref SignInsRefused);
+                }
+                else if (req.HttpMethod == "POST" && path == "/getGoogleDriveAPIBack")
+                {
+                    type = "application/json";
+                    reply = Encoding.UTF8.GetBytes("{\"code\":401}");
+                    Interlocked.Increment(ref SignInsRefused);
+                }
+                else if (req.HttpMethod == "POST" && path == "/login")
                     reply = Login.Handle(body);
                 else if (req.HttpMethod == "POST" && path == "/bi")
                 {
@@ -112,6 +140,7 @@ namespace GameServer
             {
                 ctx.Response.StatusCode = status;
                 ctx.Response.ContentType = type;
+                if (location != null) ctx.Response.RedirectLocation = location;
                 ctx.Response.ContentLength64 = reply.Length;
                 ctx.Response.OutputStream.Write(reply, 0, reply.Length);
                 ctx.Response.Close();

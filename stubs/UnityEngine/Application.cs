@@ -79,7 +79,7 @@ namespace UnityEngine
             Engine.BroadcastAll("OnApplicationQuit", null);
             quitting?.Invoke();
         }
-        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
+        public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); Browser.Open(url); }
         public static bool CanStreamedLevelBeLoaded(string levelName) => true;
         internal static void RaiseFocus(bool f) => focusChanged?.Invoke(f);
     }

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: WWW and WWWForm. A request runs for real on a background thread (HttpWebRequest for
 // http/https, the file system for file:// and plain paths) and the coroutine that yields it resumes on the first frame
-// after it finished. Host names are mapped through EngineHost.Hosts before connecting (a value may carry ":port").
+// after it finished. Host names are mapped through EngineHost.Hosts before connecting (a value may carry ":port" and
+// a scheme).
 // A downloaded asset bundle is a zip archive of a folder laid out like Assets/Resources.
 using System;
 using System.Collections.Generic;
@@ -183,7 +184,8 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Maps a url's host through EngineHost.Hosts (a value "address" or "address:port").</summary>
+    /// <summary>Maps a url's host through EngineHost.Hosts (a value "address", "address:port" or "scheme://address:port",
+    /// the last e.g. for an https address served as plain http on this machine).</summary>
     internal static class HostMap
     {
         internal static Uri Map(Uri uri)
@@ -193,7 +195,8 @@ namespace UnityEngine
                 if (!EngineHost.Hosts.TryGetValue(uri.Host, out to)) return uri;
             var b = new UriBuilder(uri);
             int colon = to.LastIndexOf(':');
-            if (colon > 0 && int.TryParse(to.Substring(colon + 1), out int port)) { b.Host = to.Substring(0, colon); b.Port = port; }
+            if (to.Contains("://")) { var t = new Uri(to); b.Scheme = t.Scheme; b.Host = t.Host; b.Port = t.Port; }
+            else if (colon > 0 && int.TryParse(to.Substring(colon + 1), out int port)) { b.Host = to.Substring(0, colon); b.Port = port; }
             else b.Host = to;
             return b.Uri;
         }
