@@ -13,19 +13,19 @@ namespace Game.Tests
         {
             var level = new PBLevelSetting { level_id = "L7", level_num = 7, level_name = "normal_007" };
             level.level_goal = new PBLevelGoal { limit_steps = 20 };
-            level.level_goal.collections.Add(new PBCollection { chip_id = 101, number = 15, weight = 2 });
+            level.level_goal.collections.Add(new PBCollection { chip_id = 1, number = 15, weight = 2 });
             level.level_goal.star_scores.AddRange(new uint[] { 1000, 2000, 3000 });
             level.seed_info = new PBSeedInfo { fixed_seed = 42 };
             level.pattern_group.Add(new PBBirthPatternGroup { birth_type = EChipType.CT_BirthPointWeight });
             level.pattern_group[0].birth_pattern.Add(new PBBirthPattern { pattern_id = 3, pattern_type = EChipType.CT_BirthPointWeight });
-            level.pattern_group[0].birth_pattern[0].chips.Add(new PBChipInfo { chip_id = 101, grade = 1, weight = 50 });
+            level.pattern_group[0].birth_pattern[0].chips.Add(new PBChipInfo { chip_id = 1, grade = 1, weight = 50 });
             level.background.Add("bg_garden");
             level.chess_board = new PBChessBoard { width = 2, height = 1, offset_x = 1, default_gravity = ESide.Side_Left, falling_init = false };
             for (int x = 0; x < 2; x++)
             {
-                var cell = new PBCell { is_active = true, pos = new PBCellPos { x = x, y = 0 }, init_chip_id = 101 + (uint)x, right_wall = x == 0 };
+                var cell = new PBCell { is_active = true, pos = new PBCellPos { x = x, y = 0 }, init_chip_id = 1 + (uint)x, right_wall = x == 0 };
                 cell.cell_layer.Add(new PBCellLayer { chip_id = 1, block_grade = x });
-                cell.cell_layer.Add(new PBCellLayer { chip_id = 201, group_info = new PBGroupInfo { group = 1, index = x, count = 2 } });
+                cell.cell_layer.Add(new PBCellLayer { chip_id = 12, group_info = new PBGroupInfo { group = 1, index = x, count = 2 } });
                 cell.cell_layer[1].sides.Add(new PBLayerSide { grade = 2 });
                 level.chess_board.cells.Add(cell);
             }

@@ -157,18 +157,18 @@ namespace Game.Tests.Display
         {
             StartLevel(1);
             LevelGoal goal = LevelController.Inst.Level.LevelGoal;
-            Text collected = _hud.targetTemplate.transform.parent.Find("Item101").GetComponent<LevelGoalItemPanel>().text;
+            Text collected = _hud.targetTemplate.transform.parent.Find("Item1").GetComponent<LevelGoalItemPanel>().text;
             Assert.Equal("15", _hud.textStep.text);
             Assert.Equal("10", collected.text);
 
-            while (goal.LeftCollectCount(101) == 10)
+            while (goal.LeftCollectCount(1) == 10)
             {
                 SwapByTip();
                 RunUntil(() => Waiting(LevelController.Inst.Level.ChessBoard), "waiting");
                 Assert.Equal(goal.LeftSteps.ToString(), _hud.textStep.text);
             }
             // the count follows a second after the collect
-            RunUntil(() => collected.text == goal.LeftCollectCount(101).ToString(), "goal count shown", 60);
+            RunUntil(() => collected.text == goal.LeftCollectCount(1).ToString(), "goal count shown", 60);
         }
 
         [Fact]
