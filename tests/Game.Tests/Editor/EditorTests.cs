@@ -344,7 +344,7 @@ namespace Game.Tests.Editor
                 SaveAs("river");
 
                 Click(Find("LeftPanel/Push"));
-                Assert.True(EngineHost.RunUntil(() => server.Levels.Levels.Values.Any(l => l.Value.modify_time != 0)));
+                Assert.True(EngineHost.RunUntil(() => { lock (server.Levels) return server.Levels.Levels.Values.Any(l => l.Value.modify_time != 0); }));
                 string id = Data.CurrentLevel.LevelId;
                 Assert.Equal("9", server.Levels.Levels[id].Key);
 
