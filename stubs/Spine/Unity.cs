@@ -45,6 +45,19 @@ namespace Spine.Unity
 
         SkeletonData m_Data;
 
+        /// <summary>A skeleton and its animation state from the asset (none without one), playing the starting animation.</summary>
+        internal static bool Build(SkeletonDataAsset asset, string startingAnimation, bool loop, out Skeleton skeleton, out AnimationState state)
+        {
+            skeleton = null;
+            state = null;
+            if (asset == null) return false;
+            var data = asset.GetSkeletonData(false);
+            skeleton = new Skeleton(data);
+            state = new AnimationState(data);
+            if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, loop);
+            return true;
+        }
+
         /// <summary>The skeleton data this asset describes, built once.</summary>
         public SkeletonData GetSkeletonData(bool quiet)
         {
@@ -107,15 +120,7 @@ namespace Spine.Unity
         public virtual void Initialize(bool overwrite)
         {
             if (valid && !overwrite) return;
-            valid = false;
-            skeleton = null;
-            state = null;
-            if (skeletonDataAsset == null) return;
-            var data = skeletonDataAsset.GetSkeletonData(false);
-            skeleton = new Skeleton(data);
-            state = new AnimationState(data);
-            valid = true;
-            if (!string.IsNullOrEmpty(_animationName)) state.SetAnimation(0, _animationName, loop);
+            valid = SkeletonDataAsset.Build(skeletonDataAsset, _animationName, loop, out skeleton, out state);
         }
 
         public virtual void Awake() { Initialize(false); }
@@ -146,15 +151,7 @@ namespace Spine.Unity
         public void Initialize(bool overwrite)
         {
             if (valid && !overwrite) return;
-            valid = false;
-            skeleton = null;
-            state = null;
-            if (skeletonDataAsset == null) return;
-            var data = skeletonDataAsset.GetSkeletonData(false);
-            skeleton = new Skeleton(data);
-            state = new AnimationState(data);
-            valid = true;
-            if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, startingLoop);
+            valid = SkeletonDataAsset.Build(skeletonDataAsset, startingAnimation, startingLoop, out skeleton, out state);
         }
 
         protected virtual void Awake() { Initialize(false); }
