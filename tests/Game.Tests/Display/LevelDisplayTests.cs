@@ -56,7 +56,7 @@ namespace Game.Tests.Display
         Match3Game StartLevel(int levelIdx, bool tutorials = false, GlobalProfileData.PlayState mode = GlobalProfileData.PlayState.E_Game)
         {
             EngineHost.Reset();
-            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "display-tests");
+            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "display-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(EngineHost.PersistentDataPath);
             File.Delete(Path.Combine(EngineHost.PersistentDataPath, "player_profile.xml"));
             new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" }.transform.position = new Vector3(0, 0, -10);

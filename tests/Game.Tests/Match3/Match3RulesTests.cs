@@ -43,7 +43,7 @@ namespace Game.Tests.Match3
         ChessBoard StartLevel(int levelIdx, PBMatch3Replay replay = null, GlobalProfileData.PlayState mode = GlobalProfileData.PlayState.E_Game)
         {
             EngineHost.Reset();
-            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "m3tests");
+            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "m3tests-" + Guid.NewGuid().ToString("N"));
             new GameObject("GameManager");
             AppFacade.Instance.AddManager<GameConfigManager>(ManagerName.GameConfig);
             AppFacade.Instance.AddManager<PanelManager>(ManagerName.Panel);

@@ -12,7 +12,7 @@ namespace Game.Tests.Start
         static LoaderManager NewManager()
         {
             EngineHost.Reset();
-            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "loader-tests");
+            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "loader-tests-" + System.Guid.NewGuid().ToString("N"));
             return MonoBehaviourSingle<LoaderManager>.GetInstance();
         }
 

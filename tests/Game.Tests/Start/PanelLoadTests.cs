@@ -12,7 +12,7 @@ namespace Game.Tests.Start
         static UIResMgr NewResMgr()
         {
             EngineHost.Reset();
-            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "panel-load-tests");
+            EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "panel-load-tests-" + System.Guid.NewGuid().ToString("N"));
             return MonoBehaviourSingle<UIResMgr>.GetInstance();
         }
 
