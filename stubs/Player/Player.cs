@@ -2,7 +2,7 @@
 // scene, builds each scene's placed objects when it loads (the scenes' content, which the engine would read from the
 // scene files: named objects with the engine component they are found by, and the game components the scenes hold),
 // and runs the frame loop until the game quits or the given number of frames has run.
-//   mono Player.exe [--frames N] [--data <Assets folder>] [--host NAME=ADDRESS[:PORT]]...
+//   mono Player.exe [--frames N] [--data <Assets folder>] [--host NAME=ADDRESS[:PORT]]... [--editor]
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,6 +14,9 @@ using UnityEngine.UI;
 public static class Player
 {
     public const string LaunchScene = "LaunchGame";
+    /// <summary>The scene that the launch scene's LauncherGame opens (an editor build's launch scene, --editor): the level
+    /// editor. Empty: the launch scene holds no LauncherGame and the game starts.</summary>
+    public static string EditorScene = string.Empty;
 
     /// <summary>Each scene's objects: name, then the types of its components (looked up by name, as a scene file names them),
     /// "field=Object" for a reference the scene file holds (to that object, or its component of the field's type), or
@@ -34,10 +37,13 @@ public static class Player
         { "Portrait_Game", s_GameScene },
         { "Landscape_Game", s_GameScene },
     };
+    /// <summary>Every scene whose name starts with "LevelEditor": the level editor's objects.</summary>
+    static readonly string[][] s_EditorScene = { new[] { "EditorScene", "view:EditorUI/EditorScene" } };
 
     static int Main(string[] args)
     {
         int frames = -1;
+        if (args.Contains("--editor")) EditorScene = "LevelEditor";
         for (int i = 0; i + 1 < args.Length; i++)
         {
             if (args[i] == "--frames") frames = int.Parse(args[i + 1]);
@@ -66,14 +72,17 @@ public static class Player
         SceneManager.LoadScene(LaunchScene);
     }
 
-    static void BuildScene(Scene scene)
+    public static void BuildScene(Scene scene)
     {
         Debug.Log("Player: scene " + scene.name);
         BuildUIRoot();
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
         if (scene.name == "MetaGame") AddComponent(camera, "CameraController");
         string[][] objects;
-        if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        if (scene.name.StartsWith("LevelEditor")) objects = s_EditorScene;
+        else if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        if (scene.name == LaunchScene && EditorScene.Length > 0)
+            objects = objects.Concat(new[] { new[] { "LauncherGame", "LauncherGame" } }).ToArray();
         // as the engine loads a scene: every object with its components and references first, then awake
         var built = new Dictionary<string, GameObject> { { camera.name, camera } };
         foreach (var o in objects)
@@ -97,6 +106,8 @@ public static class Player
                 var target = built[reference.Split('=')[1]];
                 field.SetValue(c, field.FieldType == typeof(GameObject) ? target : (object)target.GetComponent(field.FieldType));
             }
+        var launcher = built.ContainsKey("LauncherGame") ? built["LauncherGame"].GetComponent("LauncherGame") : null;
+        if (launcher != null) launcher.GetType().GetField("m_Scene_name").SetValue(launcher, EditorScene);
         foreach (var go in built.Values) go.SetActive(true);
     }
 

@@ -786,6 +786,7 @@ namespace MatchGame.MatchEditor
             if (p_side != ESide.Side_None)
             {
                 GlobleGravity = p_side;
+                cell.gravity_side = p_side;
             }
             
             OnGravityChaneged.Invoke(x, y, GlobleGravity);

@@ -2,6 +2,7 @@ using UnityEngine;
 using IxneLix.Common.Utility;
 using DisplayResolution;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine.UI;
 
 namespace MatchGame.MatchEditor
@@ -70,6 +71,14 @@ namespace MatchGame.MatchEditor
         void Start()
         {
             Shader.SetGlobalVector("_WorldPos", new Vector4(-10000, 10000, -10000, 10000));
+
+            // the level library (Levels/<root>/<folder>/) on the first start, as the update makes its bundle folder;
+            // the root is the level server's, which pulled folders join
+            string levels = ResourcesPath.AppContentPath + "Levels/";
+            if (!Directory.Exists(levels))
+            {
+                Directory.CreateDirectory(levels + "M3 Level Lib/Local/");
+            }
 
             Invoke("LoadLevel", 1.5f);
             

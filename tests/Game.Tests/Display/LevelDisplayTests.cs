@@ -246,7 +246,6 @@ namespace Game.Tests.Display
             StartLevel(1, mode: GlobalProfileData.PlayState.E_Editor);
             ChessBoard board = LevelController.Inst.Level.ChessBoard;
             var before = board.Cells.ToDictionary(c => c.Pos, c => c.FirstChip);
-            new Cheats();
             EngineHost.SetKey(KeyCode.E, true);
             EngineHost.Frame();
             EngineHost.SetKey(KeyCode.E, false);

@@ -1,24 +1,24 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using IxneLix.Common.Config;
+using IxneLix.Common.Game;
 using LuaFramework;
 using MatchGame.MatchEditor;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Start.ProgramTests;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Editor
 {
     /// <summary>
-    /// The level editor as the engine starts it: its scene is loaded, and the test builds the scene's objects from
-    /// EditorScene.prefab - the scene's part. The test then plays the user: it clicks the editor's buttons and presses
-    /// and releases the pointer over the grid's cells.
+    /// The level editor as the engine starts it: its scene is loaded, and the Player builds the scene's objects from
+    /// the view EditorUI/EditorScene. The test then plays the user: it clicks the editor's buttons and presses and
+    /// releases the pointer over the grid's cells.
     /// </summary>
     public class EditorTests : IDisposable
     {
@@ -27,7 +27,6 @@ namespace Game.Tests.Editor
         readonly int m_ScreenWidth = EngineHost.ScreenWidth, m_ScreenHeight = EngineHost.ScreenHeight;
         readonly GlobalProfileData.PlayState m_State = GlobalProfileData.GetInstance().GameState;
 
-        static string Here([CallerFilePath] string file = "") => Path.GetDirectoryName(file);
         static EditorLevelDataMgr Data => EditorLevelDataMgr.GetInstance();
         static EditorChipResourceMgr Chips => EditorChipResourceMgr.GetInstance();
         string Library => ResourcesPath.AppContentPath + "Levels/Local/Tests/";
@@ -38,24 +37,18 @@ namespace Game.Tests.Editor
             EngineHost.PersistentDataPath = m_Data;
             EngineHost.ScreenWidth = 1920;
             EngineHost.ScreenHeight = 1080;
-            EngineHost.SceneBuilding += BuildEditorScene;
+            EngineHost.SceneBuilding += Player.BuildScene;
             Directory.CreateDirectory(Library);
         }
 
         public void Dispose()
         {
-            EngineHost.SceneBuilding -= BuildEditorScene;
+            EngineHost.SceneBuilding -= Player.BuildScene;
             EngineHost.Reset();
             EngineHost.ScreenWidth = m_ScreenWidth;
             EngineHost.ScreenHeight = m_ScreenHeight;
             GlobalProfileData.GetInstance().GameState = m_State;
             Directory.Delete(m_Data, true);
-        }
-
-        static void BuildEditorScene(Scene scene)
-        {
-            if (scene.name.StartsWith(EditorSceneName))
-                Object.Instantiate(AssetBundle.LoadFromFile(Here()).LoadAsset<GameObject>("EditorScene"));
         }
 
         /// <summary>
@@ -129,30 +122,37 @@ namespace Game.Tests.Editor
             EngineHost.RunSeconds(1f);
         }
 
-        string SaveAs(string name)
+        /// <summary>Saves the level as a new one into the library's (first) folder.</summary>
+        static string SaveAs(string name)
         {
             Click(Find("LeftPanel/SaveAs"));
             EngineHost.RunFrames(5);
             var dialog = Panel<EditorUISaveLevel>("UISaveLevel");
-            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").isOn = true;
+            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First().isOn = true;
             dialog.InputField.text = name;
             dialog.OnClickOk();
             EngineHost.RunFrames(5);
             return Data.CurrentLevel.FullPath;
         }
 
+        /// <summary>The Player's editor start (--editor): the launcher opens the editor, which makes the level library
+        /// on the first start and reloads the last level.</summary>
         [Fact]
-        public void StartReloadsTheLastLevel()
+        public void StartMakesTheLibraryAndReloadsTheLastLevel() => InNewProgram(() =>
         {
-            string file = Library + "start_7.xml";
+            Player.EditorScene = "LevelEditor";
+            StartProgram();
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null, 30));
+            EngineHost.RunFrames(2);
+            Assert.Equal(GlobalProfileData.PlayState.E_Editor, GlobalProfileData.GetInstance().GameState);
+            string file = ResourcesPath.AppContentPath + "Levels/M3 Level Lib/Local/start_7.xml";
             File.Copy(Path.Combine(Application.streamingAssetsPath, "default_landscape.xml"), file);
             PlayerPrefs.SetString("LastLevelFile", file);
-
-            StartEditor();
+            EngineHost.RunSeconds(2f);
 
             Assert.Equal(file, Data.CurrentLevel.FullPath);
             Assert.Equal(99, Find("EditorGridPanel/Content/GridChipPanel").GetComponent<EditorGridChipPanel>().ECells.Count);
-        }
+        });
 
         [Fact]
         public void NewLevelStartsFromTheDefaultBoard()
@@ -210,6 +210,9 @@ namespace Game.Tests.Editor
             Press(507, -504);
             Press(507, -504);
             Assert.Equal(ESide.Side_Right, Data.GetBoardCell(507, -504).gravity_side);
+            Press(506, -504, PointerEventData.InputButton.Right);
+            Assert.Equal(ESide.Side_Bottom, Data.GetBoardCell(506, -504).gravity_side);
+            Assert.Equal(ESide.Side_Bottom, Find("EditorGridPanel/Content/GridChipPanel").GetComponent<EditorGridChipPanel>().ECells[new Pos(506, -504)].gravity_side);
 
             Select(EChipType.CT_Wall);
             var cell = grid.GetGridRect(508, -504);
@@ -262,12 +265,11 @@ namespace Game.Tests.Editor
             Click(GameObject.Find("UIScorePanel").transform.Find("bg/close_btn").gameObject);
 
             uint goal = Chips.GetChipByType(EChipType.CT_Block).chip_id;
-            Click(Find("TargetSetPanel/Scroll_View/Viewport/root").GetComponentsInChildren<Button>().First(b => !b.transform.Find("number").gameObject.activeSelf).gameObject);
-            var goals = GameObject.Find("CollectionSettingPanel").transform;
-            goals.Find("bg/chips_menu/Viewport/Content/" + goal).GetComponent<Toggle>().isOn = true;
-            goals.Find("bg/InputField").GetComponent<InputField>().text = "12";
-            Click(goals.Find("bg/enter_btn").gameObject);
-            Assert.Equal(12u, level.level_goal.collections.Single(c => c.chip_id == goal).number);
+            var goalButtons = Find("TargetSetPanel/Scroll_View/Viewport/root");
+            SetGoal(goalButtons.GetComponentsInChildren<Button>().First(b => !b.transform.Find("number").gameObject.activeSelf), goal, 12);
+            SetGoal(goalButtons.GetComponentsInChildren<Button>().First(b => b.transform.Find("number").GetComponent<Text>().text == "10"), 2, 5);
+            Assert.Equal(new[] { "5", "12" }, goalButtons.GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Equal(new[] { (2u, 5u), (goal, 12u) }, level.level_goal.collections.Select(c => (c.chip_id, c.number)));
 
             Click(Find("OperationPanel/Chance"));
             var item = GameObject.Find("UIChanceSetting").GetComponentsInChildren<EditorChanceSettingItemPanel>()[0];
@@ -286,6 +288,34 @@ namespace Game.Tests.Editor
             Assert.Contains(Data.GetBoardCell(507, -504).cell_layers, l => l.chip_id == Chips.GetChipByType(EChipType.CT_InitRandom).chip_id);
         }
 
+        [Fact]
+        public void HeroesAndBackgroundsAreSet()
+        {
+            StartEditor();
+            NewLevel();
+
+            Click(Find("OperationPanel/Heroes"));
+            var heroes = GameObject.Find("UIHeroSettingPanel").transform;
+            Click(heroes.Find("heros/content/btns/add_btn").gameObject);
+            Type(heroes.Find("setting_bg/bg/chips/InputField").GetComponent<InputField>(), "3");
+            Assert.Equal(3, Data.CurrentLevel.level_heros.Single().skill.init_item.number);
+
+            Click(Find("OperationPanel/Backgrounds"));
+            var background = GameObject.Find("UIBackgroundPanel").transform.Find("All/Viewport/Content").GetComponentsInChildren<Button>()[0];
+            Click(background.gameObject);
+            Assert.Contains(background.name, Data.CurrentLevel.level_background);
+        }
+
+        /// <summary>Clicks a goal button (the add button or a goal's) and sets its chip and number in the goal panel.</summary>
+        static void SetGoal(Button button, uint chip, int number)
+        {
+            Click(button.gameObject);
+            var goals = GameObject.Find("CollectionSettingPanel").transform;
+            goals.Find("bg/chips_menu/Viewport/Content/" + chip).GetComponent<Toggle>().isOn = true;
+            goals.Find("bg/InputField").GetComponent<InputField>().text = number.ToString();
+            Click(goals.Find("bg/enter_btn").gameObject);
+        }
+
         /// <summary>Selects the brush, opens its pattern panel (right click in the menu), adds a pattern and puts a chip in it.</summary>
         static void AddPattern(EChipType brush, string panel, uint chip)
         {
@@ -301,7 +331,7 @@ namespace Game.Tests.Editor
         }
 
         [Fact]
-        public void SavedLevelLoadsBackEqual()
+        public void SavedLevelLoadsBackEqualAndNeighboursStepThroughTheFolder()
         {
             StartEditor();
             NewLevel();
@@ -328,6 +358,10 @@ namespace Game.Tests.Editor
             Data.LoadFileFromLocal(Library + "garden_Copy_.xml");
             Assert.Equal("garden_Copy", Data.CurrentLevel.level_name);
             Assert.Equal(string.Empty, Data.CurrentLevel.LevelId);
+            Click(Find("LeftPanel/Pre"));
+            Assert.Equal(file, Data.CurrentLevel.FullPath);
+            Click(Find("LeftPanel/Next"));
+            Assert.Equal(Library + "garden_Copy_.xml", Data.CurrentLevel.FullPath);
         }
 
         [Fact]
@@ -354,20 +388,44 @@ namespace Game.Tests.Editor
             }
         }
 
-        [Fact]
-        public void TestPlayRunsTheLevelAndComesBack()
+        /// <summary>The program's editor start, as the Player's --editor gives it, up to the editor's last level.</summary>
+        static void StartProgramEditor()
         {
-            StartEditor();
+            Player.EditorScene = "LevelEditor";
+            StartProgram();
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null, 30));
+            EngineHost.RunSeconds(2f);
+        }
+
+        /// <summary>Runs the level being edited (Run) until the game waits for the player's move.</summary>
+        static void TestPlay()
+        {
+            Click(Find("LeftPanel/Run"));
+            Assert.True(EngineHost.RunUntil(() => LevelController.Inst.Level?.ChessBoard != null && FSMManager.Inst.IsWaitState()
+                && FSMManager.Inst.InputStateMachine.GetCurrentStateType() == InputStateMachine.eStateType.WaitUserInput, 900));
+        }
+
+        /// <summary>E opens the cheats panel, whose button goes back to the editor.</summary>
+        static void BackByCheats()
+        {
+            EngineHost.SetKey(KeyCode.E, true);
+            EngineHost.Frame();
+            EngineHost.SetKey(KeyCode.E, false);
+            Object.FindObjectOfType<CheatsPanel>().transform.Find("buttons/btn_editor").GetComponent<Button>().onClick.Invoke();
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
+            EngineHost.RunSeconds(2f);
+        }
+
+        [Fact]
+        public void TestPlayRunsTheLevelAndComesBack() => InNewProgram(() =>
+        {
+            StartProgramEditor();
             NewLevel();
             SaveAs("meadow");
 
-            Click(Find("LeftPanel/Run"));
-            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName));
+            TestPlay();
             Assert.Same(Data.CurrentLevel, GlobalProfileData.GetInstance().LevelData);
-
-            SceneManager.LoadScene(EditorSceneName);
-            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
-            EngineHost.RunSeconds(2f);
+            BackByCheats();
             Assert.Equal("meadow", Data.CurrentLevel.level_name);
             Select(EChipType.CT_BirthPointWeight);
             var patterns = EditorBrithPointMgr.GetInstance();
@@ -377,23 +435,30 @@ namespace Game.Tests.Editor
             Press(506, -503);
             patterns.DeleteWeightPoint(0);
             Assert.Equal(0u, Data.GetBoardCell(506, -503).birth_point.pattern_id);
-        }
+        });
 
         [Fact]
-        public void ReplayFileRunsTheLevelWithItsRecord()
+        public void ReplayOfATestPlayIsListedAndPlaysBack() => InNewProgram(() =>
         {
-            StartEditor();
+            StartProgramEditor();
             NewLevel();
             SaveAs("bay");
-            string replay = Path.Combine(m_Data, "bay.replay");
-            using (var file = File.Create(replay))
-                Serializer.Serialize(file, new PBMatch3Replay { seed = 3, level_folder = "Local/Tests/bay_.xml", level_name = "bay" });
-            NewLevel();
+            TestPlay();
+            SwapTips.Result tip = LevelController.Inst.SwapTips.GetSwapTipsResult(2);
+            LevelController.Inst.Level.ChessBoard.SetSelectedPos(tip.OriginCell.Pos);
+            LevelController.Inst.Level.ChessBoard.SetSelectedPos(tip.SwapTargetCell.Pos);
+            EngineHost.RunFrames(5);
+            uint seed = LevelController.Inst.Random.Seed;
+            BackByCheats();
 
-            EditorMainWindow.Inst.StartCoroutine(EditorReplayMonitor.GetInstance().BeginReplay(replay));
+            Click(Find("OperationPanel/Replay"));
+            Transform record = GameObject.Find("UIReplayPanel").transform.Find("record0");
+            Assert.StartsWith("bay_", record.Find("Text").GetComponent<Text>().text);
+            Click(record.gameObject);
             Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName));
-            Assert.Equal(3u, GlobalProfileData.GetInstance().ReplayData.seed);
+            PBMatch3Replay replay = GlobalProfileData.GetInstance().ReplayData;
+            Assert.Equal((seed, EMatch3RecordType.MR_Swap), (replay.seed, replay.records.Single().record_type));
             Assert.Equal("bay", Data.CurrentLevel.level_name);
-        }
+        });
     }
 }

@@ -220,6 +220,7 @@ namespace IxneLix.Common.Game
                     if (useBooster[1]) FrontBoosters.Add("12", 1);
                     if (useBooster[2]) FrontBoosters.Add("13", 1);
                 }
+                new Cheats();
             }
             StartLevelTime = Time.realtimeSinceStartup;
             EndLevelTime = Time.realtimeSinceStartup;
