@@ -69,20 +69,19 @@ public static class Player
         System.Reflection.Assembly.Load("Game");
         EngineHost.SceneBuilding -= BuildScene;
         EngineHost.SceneBuilding += BuildScene;
+        if (EditorScene.Length > 0) s_Scenes[LaunchScene] = new[] { new[] { "UpdateProxy", "UpdateProxy" }, new[] { "LauncherGame", "LauncherGame" } };
         SceneManager.LoadScene(LaunchScene);
     }
 
     public static void BuildScene(Scene scene)
     {
         Debug.Log("Player: scene " + scene.name);
+        if (scene.name.StartsWith("LevelEditor")) s_Scenes[scene.name] = s_EditorScene;
         BuildUIRoot();
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
         if (scene.name == "MetaGame") AddComponent(camera, "CameraController");
         string[][] objects;
-        if (scene.name.StartsWith("LevelEditor")) objects = s_EditorScene;
-        else if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
-        if (scene.name == LaunchScene && EditorScene.Length > 0)
-            objects = objects.Concat(new[] { new[] { "LauncherGame", "LauncherGame" } }).ToArray();
+        if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
         // as the engine loads a scene: every object with its components and references first, then awake
         var built = new Dictionary<string, GameObject> { { camera.name, camera } };
         foreach (var o in objects)
