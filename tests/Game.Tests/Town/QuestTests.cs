@@ -41,9 +41,9 @@ namespace Game.Tests.Town
             Town.Start();
             Town.LoadMap();
             Assert.NotNull(Tile(9, EMapGridLayer.ML_FirstDecorate));
-            // the quest is started from the task panel, which the Lua layer shows over the GameView
-            var open = IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.instance.OpenUI("GameView");
-            Assert.True(EngineHost.RunUntil(() => !open.keepWaiting, 100));
+            // the task button leaves the HUD disabled while the task panel is shown, which locks the camera
+            var hud = IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.instance.GetUI<IxneLix.Common.Game.UIGameView>("GameView").GetComponent<CanvasGroup>();
+            hud.interactable = false;
             var view = Object.Instantiate(Resources.Load<GameObject>("UI/p_taskPanel"), GameObject.Find("Canvas2").transform);
             var panel = view.GetComponent<TaskUIPanel>();
             Assert.Equal("First day", panel.m_MilestoneTitle.text);
@@ -54,6 +54,8 @@ namespace Game.Tests.Town
             Assert.Equal(4, Player.BalanceLogic.GetMoney(ECurrencyXType.Currency_Star));
             Assert.True(EngineHost.RunUntil(() => Player.TaskLogic.GetTaskRecord(1001).done_step > 0, 600), "the quest's action ends");
             Assert.False(view.activeSelf);
+            Assert.False(CameraController.IsLock);
+            Assert.True(hud.interactable);
 
             Assert.Null(Tile(9, EMapGridLayer.ML_FirstDecorate));
             Assert.Null(Tile(10, EMapGridLayer.ML_FirstDecorate));
@@ -133,6 +135,9 @@ namespace Game.Tests.Town
             var ann = AppFacade.Instance.CharacterManager.GetCharacter(2);
             Assert.NotNull(ann);
             Assert.Equal(14, MapManager.gridContainer.GetGridIndexByPos(ann.transform.position));
+            // the next quest's camera lock hides the residents and drops those the player hasn't got
+            AppFacade.Instance.CharacterManager.ShowAllCharacters(false);
+            Assert.NotNull(AppFacade.Instance.CharacterManager.GetCharacter(2));
             AssertRewarded(1005, 150);
         }
 
@@ -141,9 +146,6 @@ namespace Game.Tests.Town
         {
             Town.Start();
             Town.LoadMap();
-            // the town's HUD, as GameManager opens it after login (the camera task shows it again)
-            var open = IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.instance.OpenUI("GameView");
-            Assert.True(EngineHost.RunUntil(() => !open.keepWaiting, 100));
             var camera = CameraController.camera;
             bool locked = false;
             Assert.True(Player.TaskLogic.OpenTaskSubMission(1008));

@@ -50,7 +50,7 @@ namespace Game.Tests.Town
             return new Vector3(col - row, col / 2f + row / 2f - 1f, 0f);
         }
 
-        /// <summary>The town scene with its map, loaded around the camera over grid 8 (column 0).</summary>
+        /// <summary>The town scene with its map, loaded around the camera over grid 8 (column 0), and its HUD.</summary>
         public static MapManager LoadMap()
         {
             new GameObject("TileContent");
@@ -74,6 +74,9 @@ namespace Game.Tests.Town
             MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadFinished, e => loaded = true);
             Assert(EngineHost.RunUntil(() => map.State == MapManager.eInitState.LoadFinished), "the map loads");
             Assert(EngineHost.RunUntil(() => loaded), "the map's first streaming finishes");
+            // the town's HUD, as GameManager opens it with the town
+            var hud = MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.instance.OpenUI("GameView");
+            Assert(EngineHost.RunUntil(() => !hud.keepWaiting, 100), "the HUD opens");
             return map;
         }
 

@@ -53,6 +53,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnStartAction()
         {
+            LogicSingleton<PlayerLogic>.GetInstance().CharacterLogic.AddCharacterData(_characterId.Value);
             _character = AppFacade.Instance.CharacterManager.GetOrNewCharacter(_characterId.Value);
 
             if(_character != null)
