@@ -161,9 +161,9 @@ public class UIUpdateInfoPanel : MonoBehaviour
                 ShowSingleDialog(stateCode, errCode, otherInfo);
                 break;
             case UpdateController.UpdateControlState.CC_ForceUpgrade:
-            case UpdateController.UpdateControlState.CC_CanUpgrade:
                 ShowSingleDialog(stateCode, errCode, otherInfo);
                 break;
+            case UpdateController.UpdateControlState.CC_CanUpgrade:
             case UpdateController.UpdateControlState.CC_ResSizeMore:
                 ShowDoubleDialog(stateCode, errCode, otherInfo);
                 break;

@@ -94,5 +94,39 @@ namespace Game.Tests.Network
             }
             Directory.Delete(root, true);
         }
+        [Fact]
+        public void DecliningTheRecommendedUpgradeGoesOnToTheResources()
+        {
+            EngineHost.Reset();
+            string root = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
+            EngineHost.PersistentDataPath = Path.Combine(root, "device");
+            using (var server = new GameServer.Server { HttpPort = 0, SocketPort = 0, FilesRoot = root })
+            {
+                server.Start();
+                int app = ServiceManager.PackResVersion.AppVersionInt;
+                Write(Path.Combine(root, "update_control.xml"), string.Format("<update_control version=\"1\"><version_control>" +
+                    "<available client_top=\"{0}\"><version_info client_version=\"{1}\" data_version=\"{1}\"/></available></version_control></update_control>", app + 1, app));
+                Write(ResourcesPath.localBundlePath + "filelist.txt", JsonMapper.ToJson(List()));
+                PlayerPrefs.SetInt(ServiceManager.ResVersionKey, app);
+                ServiceManager.StartUpdate = ServiceManager.HasUpdateAppState = true;
+                ServiceManager.UpdateControlUrl = string.Format("http://127.0.0.1:{0}/update_control.xml", server.HttpPort);
+                var panel = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Update/UpdatePanel"), new GameObject("Canvas0").transform);
+                panel.AddComponent<UIUpdateInfoPanel>();
+                var states = new List<State>();
+                UpdateController.instance.AddCtrlDelegate((state, err, info) => states.Add(state));
+                UpdateController.instance.BeginUpdate();
+                for (int i = 0; i < 500 && !states.Contains(State.CC_CanUpgrade); i++) { EngineHost.Frame(); Thread.Sleep(5); }
+
+                // a newer app is recommended, not forced: the player may decline it
+                var cancel = panel.transform.Find("MsgBox/Cancel");
+                Assert.True(cancel.gameObject.activeInHierarchy);
+                cancel.GetComponent<Button>().onClick.Invoke();
+                Assert.Contains(State.CC_UpdateEnd, states);
+                UpdateController.instance.Free();
+                ServiceManager.StartUpdate = ServiceManager.HasUpdateAppState = false;
+                ServiceManager.UpdateControlUrl = string.Empty;
+            }
+            Directory.Delete(root, true);
+        }
     }
 }
