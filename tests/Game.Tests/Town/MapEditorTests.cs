@@ -9,34 +9,6 @@ namespace Game.Tests.Town
 {
     public class MapEditorTests
     {
-        /// <summary>
-        /// Opens the map in the editor scene as its inspector does: the grids, a MapElement for each of their layers,
-        /// and the areas' steps.
-        /// </summary>
-        static MapEditor Open(string mapId)
-        {
-            var editor = new GameObject("MapEditor").AddComponent<MapEditor>();
-            PBMap map = MapUtility.DeserializeMapData(mapId);
-            editor.gridContainer = new GridContainer(map);
-            editor.gridContainer.CreateGrid(null, map, null);
-            foreach (var grid in map.chunks.SelectMany(c => c.grids))
-            {
-                var gridElement = editor.gridContainer[grid.grid_idx];
-                gridElement.available = grid.available;
-                foreach (var layer in grid.layers)
-                {
-                    var obj = new GameObject(Path.GetFileName(layer.asset_path));
-                    var element = obj.AddComponent<MapElement>();
-                    element.renderer = obj.AddComponent<SpriteRenderer>();
-                    MapUtility.DeserializeMapGridLayer(element, layer, false);
-                    obj.transform.position = gridElement.pivot + new Vector3(layer.offset_x, layer.offset_y, layer.offset_z);
-                    gridElement[layer.layer, MapElementPlanes.Real] = element;
-                }
-            }
-            editor.mapDataWithQuest = MapUtility.DeserializeMapStatusData(mapId);
-            return editor;
-        }
-
         [Fact]
         public void EditorSavesTheMapItLoadedAndItsAreas()
         {
@@ -55,7 +27,7 @@ namespace Game.Tests.Town
                     File.Copy(f, Path.Combine(GameDefines.DIRECTORY_SAVEDATA_QUEST, "MapTest", Path.GetFileName(f)));
                 Assert.Null(MapUtility.DeserializeMapStatusData("NoQuestsYet"));
 
-                var editor = Open("MapTest");
+                var editor = TownMapEditor.Open("MapTest");
                 Assert.Equal(4, editor.mapDataWithQuest.Count);
                 editor.mapDataWithQuest.RemoveQuestArea("NoSuchArea");
                 // the editor marks grid 10 of area A1's step as not walkable
@@ -92,5 +64,27 @@ namespace Game.Tests.Town
                 GameDefines.DIRECTORY_SAVEDATA_QUEST = questDir;
             }
         }
+
+        [Fact]
+        public void ExampleSavesThePaintedGridItsAreaTheNavigationPointsAndTheRoad() => Start.ProgramTests.InNewProgram(() =>
+        {
+            string data = Path.Combine(Path.GetTempPath(), "town-tests", Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(Path.Combine(EngineHost.DataPath, "StreamingAssets"), "*", SearchOption.AllDirectories))
+            {
+                string copy = data + file.Substring(EngineHost.DataPath.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+
+            Assert.Equal(0, TownMapEditor.Main(new[] { "--data", data, "--grid", "15", "--asset", "Map/road", "--area", "A5" }));
+
+            var grid = MapUtility.DeserializeMapData("MapTest").chunks.SelectMany(c => c.grids).Single(g => g.grid_idx == 15);
+            Assert.Equal("Map/road", grid.layers.Single(l => l.layer == EMapGridLayer.ML_SecondTile).asset_path);
+            var area = MapUtility.DeserializeMapStatusData("MapTest").questAreaList.Single(a => a.questID == "A5");
+            Assert.Equal(new[] { 15 }, area.gridsIndex);
+            Assert.Equal("Map/road", area.steps[0].gridDataList.Single()[(int)EMapGridLayer.ML_SecondTile].assetsPath);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5 }, MapUtility.DserializeNavPointData().OrderBy(id => id));
+            Assert.Equal(new[] { 15 }, MapUtility.DeserializeRoadData().mapRoads.Single().gridIndex);
+        });
     }
 }
