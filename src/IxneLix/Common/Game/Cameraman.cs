@@ -15,6 +15,7 @@ namespace IxneLix.Common.Game
         Anchor anchor;
         Vector2 scale = Vector2.one;
         Vector3 offset = Vector3.zero;
+        bool offsetRecorded;
         Vector4 tempWorldclip = Vector4.zero;
 
         public Cameraman(List<PBCameraInfo> data, PBChessBoard chessBoard, Anchor anchor = Anchor.LeftBottom) : base(data)
@@ -168,9 +169,10 @@ namespace IxneLix.Common.Game
                 pos.x += entireRect.center.x * scale.x;
                 pos.y += entireRect.center.y * scale.y;
             }
-            if(offset == Vector3.zero)
+            if(!offsetRecorded)
             {
                 offset = target.position;
+                offsetRecorded = true;
             }
             pos += offset;
             SetWorldClip(rect, offset, during);
