@@ -1,6 +1,6 @@
 /*
- * Exposes EntityManagerToLua's static calls to Lua scripts as one global library: the user's entity id and the
- * user's auto-move to a point (EntityManagerToLua.AutoMove(mapId, x, y, z, range, onArrived)). Each callback checks
+ * Exposes EntityManagerToLua's static calls to Lua scripts as one global library: the user's entity id, the
+ * user's auto-move to a point (EntityManagerToLua.AutoMove(mapId, x, y, z, range, onArrived)) and SetPosition. Each callback checks
  * the argument count, returns its pushed result count and turns exceptions into Lua errors.
  */
 using System;
@@ -13,6 +13,7 @@ public class EntityManagerToLuaWrap
 		L.BeginStaticLibs("EntityManagerToLua");
 		L.RegFunction("GetUserEntityID", new LuaCSFunction(GetUserEntityID));
 		L.RegFunction("AutoMove", new LuaCSFunction(AutoMove));
+		L.RegFunction("SetPosition", new LuaCSFunction(SetPosition));
 		L.EndStaticLibs();
 	}
 
@@ -46,6 +47,25 @@ public class EntityManagerToLuaWrap
 			float targetRange = (float)LuaDLL.luaL_checknumber(L, 5);
 			LuaFunction func = ToLua.CheckLuaFunction(L, 6);
 			EntityManagerToLua.AutoMove(mapID, x, y, z, targetRange, func);
+			return 0;
+		}
+		catch (Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int SetPosition(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 4);
+			int id = (int)LuaDLL.luaL_checknumber(L, 1);
+			float x = (float)LuaDLL.luaL_checknumber(L, 2);
+			float y = (float)LuaDLL.luaL_checknumber(L, 3);
+			float z = (float)LuaDLL.luaL_checknumber(L, 4);
+			EntityManagerToLua.SetPosition(id, x, y, z);
 			return 0;
 		}
 		catch (Exception e)

@@ -11,11 +11,13 @@ public static class LuaBinder
         L.BeginModule(null);
         NetManagertoLuaWrap.Register(L);
         EntityManagerToLuaWrap.Register(L);
+        BuildingManagerWrap.Register(L);
         L.BeginModule("LuaFramework");
         LuaFramework_LuaHelperWrap.Register(L);
         LuaFramework_PanelManagerWrap.Register(L);
         LuaFramework_ResourceManagerWrap.Register(L);
         LuaFramework_PlayerDataProxyWrap.Register(L);
+        LuaFramework_UtilWrap.Register(L);
         L.EndModule();
         L.BeginModule("DG");
         L.BeginModule("Tweening");

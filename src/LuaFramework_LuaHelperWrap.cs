@@ -1,7 +1,8 @@
 /*
  * Exposes LuaHelper to Lua scripts as one static library in the LuaFramework module, so a script reaches the managers
- * it calls through it: LuaFramework.LuaHelper.GetPanelManager(), GetResManager(), GetNetManager(). Each callback
- * takes no arguments, pushes the manager (nil when the facade has none) and turns exceptions into Lua errors.
+ * it calls through it: LuaFramework.LuaHelper.GetPanelManager(), GetResManager(), GetNetManager(), GetBuildingManager().
+ * Each callback takes no arguments, pushes the manager (nil when the facade has none) and turns exceptions into Lua
+ * errors.
  */
 using System;
 using LuaInterface;
@@ -15,6 +16,7 @@ public class LuaFramework_LuaHelperWrap
 		L.RegFunction("GetPanelManager", new LuaCSFunction(GetPanelManager));
 		L.RegFunction("GetResManager", new LuaCSFunction(GetResManager));
 		L.RegFunction("GetNetManager", new LuaCSFunction(GetNetManager));
+		L.RegFunction("GetBuildingManager", new LuaCSFunction(GetBuildingManager));
 		L.EndStaticLibs();
 	}
 
@@ -55,6 +57,21 @@ public class LuaFramework_LuaHelperWrap
 		{
 			ToLua.CheckArgsCount(L, 0);
 			ToLua.Push(L, LuaHelper.GetNetManager());
+			return 1;
+		}
+		catch (Exception e)
+		{
+			return LuaDLL.toluaL_exception(L, e);
+		}
+	}
+
+	[MonoPInvokeCallback(typeof(LuaCSFunction))]
+	private static int GetBuildingManager(IntPtr L)
+	{
+		try
+		{
+			ToLua.CheckArgsCount(L, 0);
+			ToLua.Push(L, LuaHelper.GetBuildingManager());
 			return 1;
 		}
 		catch (Exception e)

@@ -468,7 +468,7 @@ public class NetManagertoLua : Manager {
     }
 
     private void LoginEnd(ClientEvent eve) {
-        if (m_LoginEnd != null) {
+        if (m_LoginEnd != null && eve.GetParameter<object>(0) is bool) {
             bool login_status = eve.GetParameter<bool>(0); 
             m_LoginEnd.Call(login_status);
         }

@@ -125,6 +125,7 @@ public class ShareManager : MonoBehaviour
         string filename = Application.persistentDataPath + "/ScreenCapture.jpg";
         File.WriteAllBytes(filename, bytes);
         Debug.LogError(string.Format("截屏了一张图片: {0}", filename));
+        SDKManager.instance.SDKShare(m_platform, 0, string.Empty, string.Empty, string.Empty, string.Empty, filename, string.Empty, string.Empty, string.Empty);
         return screenShot;
     }
 

@@ -22,6 +22,7 @@ public class StartUpCommand : ControllerCommand
         // EntityManagerToLua use keys equal to their class names.
         AppFacade.Instance.AddManager<LuaManager>(ManagerName.Lua);
         AppFacade.Instance.AddManager<PanelManager>(ManagerName.Panel);
+        AppFacade.Instance.AddManager<ResourceManager>(ManagerName.Resource);
         AppFacade.Instance.AddManager<SoundManager>(ManagerName.Sound);
         AppFacade.Instance.AddManager<TimerManager>(ManagerName.Timer);
         AppFacade.Instance.AddManager<ObjectPoolManager>(ManagerName.ObjectPool);

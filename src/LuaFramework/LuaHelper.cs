@@ -19,5 +19,10 @@ namespace LuaFramework
         {
             return AppFacade.Instance.NetManager;
         }
+
+        public static BuildingManager GetBuildingManager()
+        {
+            return AppFacade.Instance.BuildingManager;
+        }
     }
 }

@@ -28,7 +28,7 @@ public static class Player
     };
     static readonly Dictionary<string, string[][]> s_Scenes = new Dictionary<string, string[][]>
     {
-        { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" } } },
+        { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" }, new[] { "BuglySDK", "BuglySDK" } } },
         { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager", "cam=Main Camera" },
             new[] { "GoldFinger", "view:UI/GoldFinger" } } },
         { "Portrait_Game", s_GameScene },
@@ -54,6 +54,7 @@ public static class Player
             int ahead = (int)((n + 1) * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
             if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
+        EngineHost.Reset(); // as the engine exits: every object is destroyed (GameManager closes Lua)
         return 0;
     }
 

@@ -1,8 +1,8 @@
 // Stand-in for ToLua's LuaState over KeraLua (Lua 5.4): runs scripts read through LuaFileUtils (DoFile, Require,
 // DoString), finds functions by dotted name, and binds C# classes the way the generated wraps register them
-// (BeginModule/BeginClass/RegFunction/RegVar/BeginStaticLibs). A C# object goes to Lua as a userdata holding an index
-// into this state's object list, with the metatable of its nearest registered class; the same object is the same
-// userdata while Lua holds it, and __gc drops it from the list.
+// (BeginModule/BeginClass/RegFunction/RegVar/BeginStaticLibs; a static library's vars are read as its fields). A C#
+// object goes to Lua as a userdata holding an index into this state's object list, with the metatable of its nearest
+// registered class; the same object is the same userdata while Lua holds it, and __gc drops it from the list.
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -60,6 +60,14 @@ function T.class(cls, base)
         error('field or property ' .. tostring(key) .. ' does not exist', 2)
     end)
     if base then setmetatable(cls, base) end
+end
+function T.static(lib)
+    rawset(lib, '.get', {})
+    rawset(lib, '.set', {})
+    setmetatable(lib, { __index = function(_, key)
+        local get = rawget(lib, '.get')[key]
+        if get then return get() end
+    end })
 end
 function T.traceback(msg) return debug.traceback(tostring(msg), 2) end
 function T.install(log, readfile)
@@ -304,6 +312,7 @@ return T";
         {
             lua.NewTable();
             targetRef = lua.Ref(LuaRegistry.Index);
+            CallHelper("static", targetRef);
             AddToModule(name);
         }
 

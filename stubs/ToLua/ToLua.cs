@@ -191,7 +191,8 @@ namespace LuaInterface
             LuaType lt = LuaDLL.Get(L).Type(pos);
             if (t == typeof(object)) return lt != LuaType.None;
             if (t == typeof(bool)) return lt == LuaType.Boolean;
-            if (t.IsPrimitive) return lt == LuaType.Number;
+            if (t == typeof(float) || t == typeof(double)) return lt == LuaType.Number;
+            if (t.IsPrimitive) return lt == LuaType.Number && LuaDLL.Get(L).ToNumber(pos) == Math.Floor(LuaDLL.Get(L).ToNumber(pos));
             if (lt == LuaType.Nil) return !t.IsValueType;
             if (t == typeof(string)) return lt == LuaType.String || lt == LuaType.Number;
             if (t == typeof(LuaByteBuffer)) return lt == LuaType.String;

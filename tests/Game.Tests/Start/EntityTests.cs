@@ -16,8 +16,7 @@ namespace Game.Tests.Start
         public void EntityCreatedFromLuaMovesAlongItsPath() => InNewProgram(() =>
         {
             StartProgram();
-            string file = Path.Combine(Application.persistentDataPath, "EntityScript.lua");
-            File.WriteAllText(file, @"
+            Require("EntityScript", @"
                 EntityScript = {}
                 function EntityScript.Create(info)
                     LuaFramework.LuaHelper.GetNetManager():AddRoleEntity(info, 0, 0, 0, 0)
@@ -25,7 +24,6 @@ namespace Game.Tests.Start
                     return EntityManagerToLua.GetUserEntityID()
                 end
                 function EntityScript.Arrived() return arrived end");
-            AppFacade.Instance.LuaManager.RequireFile(file);
             var info = new MemoryStream();
             ProtoBuf.Serializer.Serialize(info, new PBEntityInfo { entity_id = 7, entity_type = EEntityType.ET_User, sheet_id = 1, speed = 2 });
 
@@ -39,27 +37,52 @@ namespace Game.Tests.Start
             EngineHost.RunSeconds(2f);
             Assert.True((user.GetPosition() - new Vector3(3, 0, 4)).magnitude <= 0.1f);
             Assert.Equal(true, Util.CallMethod("EntityScript", "Arrived")[0]);
+            Assert.NotNull(user.GetInstance().ActorObj);
         });
     
         [Fact]
-        public void PooledObjectOfAnEntityIsTakenAndGivenBack() => InNewProgram(() =>
+        public void PooledObjectOfAnEntityIsTakenAndGivenBackFromLua() => InNewProgram(() =>
         {
             StartProgram();
-            NetManagertoLua net = AppFacade.Instance.NetManager;
+            Require("PoolScript", @"
+                PoolScript = {}
+                function PoolScript.Create()
+                    local net = LuaFramework.LuaHelper.GetNetManager()
+                    net:CreatePool('weeds', net:CreateItemEntity(8, 2), 1, 2)
+                end
+                function PoolScript.Take() return LuaFramework.Util.GetObjByPoolName('weeds') end
+                function PoolScript.Give(id) LuaFramework.Util.ReleaseObjByPoolName('weeds', id) end");
             ObjectPoolManager pools = AppFacade.Instance.ObjPoolManager;
-            Assert.Equal(8, net.CreateItemEntity(8, 2));
-            net.CreatePool("weeds", 8, 1, 2);
+            Util.CallMethod("PoolScript", "Create");
 
-            int id = Util.GetObjByPoolName("weeds");
+            int id = (int)(double)Util.CallMethod("PoolScript", "Take")[0];
             GameObject taken = pools.GetObjById("weeds", id);
             Assert.True(taken.activeSelf);
-            Util.ReleaseObjByPoolName("weeds", id);
+            Util.CallMethod("PoolScript", "Give", id);
             Assert.False(taken.activeSelf);
             Assert.Null(pools.GetObjById("weeds", id));
 
-            int again = Util.GetObjByPoolName("weeds");
+            int again = (int)(double)Util.CallMethod("PoolScript", "Take")[0];
             Assert.NotEqual(id, again);
             Assert.Same(taken, pools.GetObjById("weeds", again));
+        });
+
+        [Fact]
+        public void ItemEntityGetsItsModelAndLuaDestroysIt() => InNewProgram(() =>
+        {
+            StartProgram();
+            Require("ItemScript", @"
+                ItemScript = {}
+                function ItemScript.Create() LuaFramework.LuaHelper.GetNetManager():AddItemEntity(9, 2, 1, 0, 2) end
+                function ItemScript.Destroy() LuaFramework.Util.DistroyEntity(9) end");
+            Util.CallMethod("ItemScript", "Create");
+            EntityBase item = SingletonBase<EntityManager>.GetInstance().GetEntity(9);
+
+            Assert.True(Run(() => item.GetInstance().ActorObj != null, 30));
+            GameObject model = item.GetInstance().ActorObj;
+            Assert.Equal(new Vector3(1, 0, 2), item.GetPosition());
+            Util.CallMethod("ItemScript", "Destroy");
+            Assert.True(model == null);
         });
     }
 }

@@ -1,21 +1,29 @@
 using System.IO;
+using System.Linq;
+using IxneLix.Common.Config;
+using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
+using IxneLix.Match3;
+using JALDATIX;
 using LuaFramework;
+using LuaInterface;
 using UnityEngine;
 using Xunit;
 using static Game.Tests.Start.ProgramTests;
+using Util = LuaFramework.Util;
 
 namespace Game.Tests.Start
 {
     /// <summary>Lua scripts calling the game through the wraps, in the program as it starts (see ProgramTests).</summary>
     public class LuaBridgeTests
     {
-        /// <summary>Loads a script into the program's Lua, as a module of the game's scripts is required.</summary>
-        static void Require(string name, string script)
+        static PlayerLogic Player => LogicSingleton<PlayerLogic>.GetInstance();
+
+        static void EnterTheTown()
         {
-            string file = Path.Combine(Application.persistentDataPath, name + ".lua");
-            File.WriteAllText(file, script);
-            AppFacade.Instance.LuaManager.RequireFile(file);
+            StartToLogin();
+            Click("Login", "Enter_btn");
+            Assert.True(Run(() => IsOpened("GameView"), 60));
         }
 
         [Fact]
@@ -87,6 +95,125 @@ namespace Game.Tests.Start
 
             Assert.Equal(false, Util.CallMethod("LanguageScript", "Learn", "French")[0]);
             Assert.Equal("Not enough coins.", texts.GetStrById("dlg_nocoin"));
+        });
+
+        [Fact]
+        public void TaskButtonOpensTheQuestPanelThroughLua() => InNewProgram(() =>
+        {
+            EnterTheTown();
+            Click("GameView", "Anchor_BottomLeft/btn_task");
+
+            Assert.True(Run(() => GameObject.Find("p_taskPanel") != null && GameObject.Find("p_taskPanel").activeInHierarchy, 60));
+            var panel = GameObject.Find("p_taskPanel").GetComponent<TaskUIPanel>();
+            Assert.Equal("Clear the weeds", panel.m_QuestElements[0].GetComponent<TaskScrollElement>().m_Description.text);
+        });
+
+        [Fact]
+        public void LuaChoosesTheShopsLookInTheEditModeAndFinishesItsBuild() => InNewProgram(() =>
+        {
+            EnterTheTown();
+            Require("EditScript", @"
+                function p_editModeCtrl.InitAppearanceIcons(icons, index) shown = index end
+                EditScript = {}
+                function EditScript.Choose(index)
+                    local buildings = LuaFramework.LuaHelper.GetBuildingManager()
+                    local isLock, money, name, first, enough = buildings:SetAppearance(index)
+                    buildings:ConfirmAppearance()
+                    return shown, isLock, money, name, first, enough
+                end
+                function EditScript.FinishBuild(taskId) LuaFramework.LuaHelper.GetNetManager():FinishBuild(taskId) end");
+            Assert.True(Player.TaskLogic.OpenTaskSubMission(1004));
+            Assert.True(Run(() => AppFacade.Instance.BuildingManager.GetNormalBuilding(501000002).Any(b => b.enterEdit), 300));
+
+            Assert.Equal(new object[] { 1.0, true, 20.0, "Blue shop", true, false }, Util.CallMethod("EditScript", "Choose", 2));
+            Assert.True(Run(() => Player.BuildingLogic.GetBuildingState(501000002) == EBuildingState.BS_Building, 300));
+            Assert.Equal(2, Player.BuildingLogic.GetBuildingAppearenceId(501000002));
+
+            Util.CallMethod("EditScript", "FinishBuild", 1004);
+            Assert.True(Run(() => Player.TaskLogic.GetTaskRecord(1004).done_step == 1, 300));
+            Assert.Equal(EBuildingState.BS_Done, Player.BuildingLogic.GetBuildingState(501000002));
+        });
+
+        [Fact]
+        public void QuestsConversationOpensThroughLuaAndLuaFinishesIt() => InNewProgram(() =>
+        {
+            EnterTheTown();
+            Require("TalkScript", @"
+                TalkScript = {}
+                function TalkScript.Finish(dialogId) LuaFramework.LuaHelper.GetNetManager():FinishConversation(dialogId) end");
+            Assert.True(Player.TaskLogic.OpenTaskSubMission(1007));
+
+            Assert.True(Run(() => GameObject.Find("p_conversationPanel") != null && GameObject.Find("p_conversationPanel").activeInHierarchy, 100));
+            var dialog = (TaskLogic.DialogNode)LogicSingleton<UIPanelManager>.GetInstance().GetLastParam();
+            Util.CallMethod("TalkScript", "Finish", dialog.GetDialogId());
+
+            Assert.True(Run(() => Player.TaskLogic.GetTaskRecord(1007).done_step > 0, 100));
+        });
+
+        [Fact]
+        public void LuaLocksAndUnlocksTheCamera() => InNewProgram(() =>
+        {
+            StartToLogin();
+            Require("CameraScript", @"
+                CameraScript = {}
+                function CameraScript.Lock(state) LuaFramework.LuaHelper.GetNetManager():LockCamera(state) end");
+
+            Util.CallMethod("CameraScript", "Lock", true);
+            Assert.True(Run(() => CameraController.IsLock, 30));
+            Util.CallMethod("CameraScript", "Lock", false);
+            Assert.True(Run(() => !CameraController.IsLock, 30));
+        });
+
+        [Fact]
+        public void LuaReceivesTheLevelGoalsWhenALevelStarts() => InNewProgram(() =>
+        {
+            EnterTheTown();
+            Require("GoalScript", @"
+                GoalScript = {}
+                function GoalScript.Listen()
+                    LuaFramework.LuaHelper.GetNetManager():RegisterCsToLua('PBLevelGoal', function(id, goal) received = goal end)
+                end
+                function GoalScript.Received(expected) return received == expected end");
+            Util.CallMethod("GoalScript", "Listen");
+
+            Click("GameView", "Anchor_BottomRight/btn_match3");
+            Assert.True(Run(() => IsOpened("LevelPreview"), 60));
+            Click("LevelPreview", "bg/BtnStart");
+            Assert.True(Run(() => !LevelController.IsNull && LevelController.Inst.Level != null, 300));
+
+            var goal = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(goal, SingletonBase<GlobalProfileData>.GetInstance().GetData().level_goal);
+            Assert.Equal(true, Util.CallMethod("GoalScript", "Received", new LuaByteBuffer(goal.ToArray()))[0]);
+        });
+
+        [Fact]
+        public void LuaAsksTheSdkToSignInPayAndShareAndGetsItsAnswers() => InNewProgram(() =>
+        {
+            StartProgram();
+            Require("SdkScript", @"
+                answers = {}
+                SdkScript = {}
+                function SdkScript.Ask()
+                    local net = LuaFramework.LuaHelper.GetNetManager()
+                    net:SDKLogin(function(signedIn) answers.login = signedIn end)
+                    net:SDKPay('{""product_id"":""gold_100""}', function(state) answers.pay = state end)
+                    net:SDKShareImage('wechat', 'http://127.0.0.1/share.png', function(state) answers.share = state end)
+                    net:SDKShareScreenShot('wechat', 0, 0, 8, 8, '', 1, 0, function(state) answers.screenshot = state end)
+                    return answers.login, answers.pay, answers.share, answers.screenshot
+                end");
+
+            Assert.Equal(new object[] { false, 2.0, 1.0, 1.0 }, Util.CallMethod("SdkScript", "Ask"));
+        });
+
+        [Fact]
+        public void LuaGetsTheResourceManager() => InNewProgram(() =>
+        {
+            StartProgram();
+            Require("ResourceScript", @"
+                ResourceScript = {}
+                function ResourceScript.Get() return LuaFramework.LuaHelper.GetResManager() end");
+
+            Assert.IsType<ResourceManager>(Util.CallMethod("ResourceScript", "Get")[0]);
         });
     }
 }

@@ -72,6 +72,14 @@ namespace Game.Tests.Start
             Assert.True(Run(() => IsOpened("Login"), 900, realTime));
         }
 
+        /// <summary>Loads a script into the program's Lua, as a module of the game's scripts is required.</summary>
+        internal static void Require(string name, string script)
+        {
+            string file = Path.Combine(Application.persistentDataPath, name + ".lua");
+            File.WriteAllText(file, script);
+            AppFacade.Instance.LuaManager.RequireFile(file);
+        }
+
         internal static bool Run(Func<bool> until, int maxFrames, bool realTime = false)
         {
             return EngineHost.RunUntil(() => { if (realTime) Thread.Sleep(33); return until(); }, maxFrames);

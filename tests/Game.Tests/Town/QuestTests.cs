@@ -102,6 +102,9 @@ namespace Game.Tests.Town
             Town.LoadMap();
             int stars = Player.BalanceLogic.GetMoney(ECurrencyXType.Currency_Star);
             Assert.True(Player.TaskLogic.OpenTaskSubMission(1004));
+            // its look is chosen in the building edit mode (Lua's panel confirms it), then it goes up
+            Assert.True(EngineHost.RunUntil(() => AppFacade.Instance.BuildingManager.GetNormalBuilding(501000002).Any(b => b.enterEdit), 300));
+            AppFacade.Instance.BuildingManager.ConfirmAppearance();
             Assert.True(EngineHost.RunUntil(() => Player.BuildingLogic.GetBuildingState(501000002) == EBuildingState.BS_Building, 300));
             var shop = AppFacade.Instance.BuildingManager.GetNormalBuilding(501000002);
             Assert.Single(shop);
