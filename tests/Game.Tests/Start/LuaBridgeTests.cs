@@ -42,7 +42,8 @@ namespace Game.Tests.Start
                     LuaFramework.LuaHelper.GetPanelManager():ShowPanel('p_loading', show, function(id) shown = id end)
                 end
                 function PanelScript.Calls() return table.concat(calls, ','), shown end
-                function PanelScript.CanPay(gold) return LuaFramework.PlayerDataProxy.JudgeGold(gold) end");
+                function PanelScript.CanPay(gold) return LuaFramework.PlayerDataProxy.JudgeGold(gold) end
+                function PanelScript.Pay(gold) return LuaFramework.PlayerDataProxy.JudgeGold(gold, true) end");
 
             Util.CallMethod("PanelScript", "Show", 1);
             Assert.True(Run(() => (string)Util.CallMethod("PanelScript", "Calls")[0] != "", 30));
@@ -56,6 +57,28 @@ namespace Game.Tests.Start
 
             Assert.Equal(true, Util.CallMethod("PanelScript", "CanPay", 100)[0]);
             Assert.Equal(false, Util.CallMethod("PanelScript", "CanPay", 101)[0]);
+            Assert.Equal(true, Util.CallMethod("PanelScript", "Pay", 30)[0]);
+            Assert.Equal(70, Player.BalanceLogic.GetMoney(ECurrencyXType.Currency_Coin));
+        });
+
+        [Fact]
+        public void LuaHandlesAClickOnItsPanel() => InNewProgram(() =>
+        {
+            StartToLogin();
+            Require("ClickScript", @"
+                ClickScript = {}
+                function ClickScript.Open()
+                    LuaFramework.LuaHelper.GetPanelManager():ShowPanel('p_taskPanel', 1, function(id)
+                        local close = LuaFramework.PanelManager.GetPanelComponent(id, 3, 'Panel/close')
+                        LuaFramework.PanelManager.ButtonAddClick(id, close, function() clicked = true end)
+                    end)
+                end
+                function ClickScript.Clicked() return clicked end");
+            Util.CallMethod("ClickScript", "Open");
+            Assert.True(Run(() => GameObject.Find("p_taskPanel") != null, 60));
+
+            GameObject.Find("p_taskPanel").transform.Find("Panel/close").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.Equal(true, Util.CallMethod("ClickScript", "Clicked")[0]);
         });
 
         [Fact]
