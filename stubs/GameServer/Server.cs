@@ -1,8 +1,9 @@
 // Stand-in for the game's servers, on one process: an HTTP port (login/save at /login, the analytics upload at /bi,
 // the level server at /, files for the resource update from a folder, the editor's sign-in) and the socket gateway.
-// What it is sent it keeps in memory, and it answers from that. The sign-in is refused at each step: the provider's
-// page sends the browser back with error=access_denied, its token endpoint answers invalid_grant, and the level
-// server's /getGoogleDriveAPIBack answers {"code":401}: no one is signed in.
+// What it is sent it keeps in memory, and it answers from that. The sign-in grants one local account at each step: the
+// provider's page sends the browser back with a new code, its token endpoint trades a code it gave for an access token,
+// and the level server's /getGoogleDriveAPIBack trades an access token it gave for the account's device token, time
+// and user id; an unknown code or token is refused (invalid_grant, {"code":401}).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,12 +26,13 @@ namespace GameServer
         public readonly LevelService Levels = new LevelService();
         /// <summary>Analytics files received: name and content, in order.</summary>
         public readonly List<KeyValuePair<string, byte[]>> Analytics = new List<KeyValuePair<string, byte[]>>();
-        /// <summary>Steps of a sign-in refused so far (the provider's page, its token endpoint, the level server's sign-in).</summary>
-        public int SignInsRefused;
+        /// <summary>The user id of the local account the sign-in grants.</summary>
+        public const int LocalUserId = 1;
         public Gateway Gateway { get; private set; }
 
         HttpListener m_Http;
         Thread m_HttpThread;
+        readonly HashSet<string> m_Codes = new HashSet<string>(), m_Tokens = new HashSet<string>();
 
         public void Start()
         {
@@ -80,27 +82,39 @@ namespace GameServer
                 string path = req.Url.AbsolutePath;
                 if (req.HttpMethod == "GET" && req.QueryString["redirect_uri"] != null)
                 {
-                    // the sign-in provider's page: back to the client's redirect_uri, refused
-                    string back = req.QueryString["redirect_uri"], state = req.QueryString["state"];
-                    location = back + (back.Contains("?") ? "&" : "?") + "error=access_denied" + (state == null ? "" : "&state=" + Uri.EscapeDataString(state));
+                    // the sign-in provider's page: the local account signs in; back to the client's redirect_uri with a code
+                    string back = req.QueryString["redirect_uri"], state = req.QueryString["state"], code = NewSecret(m_Codes);
+                    location = back + (back.Contains("?") ? "&" : "?") + "code=" + code + (state == null ? "" : "&state=" + Uri.EscapeDataString(state));
                     status = 302;
                     reply = new byte[0];
-                    Interlocked.Increment(ref SignInsRefused);
                 }
                 else if (req.HttpMethod == "POST" && (req.ContentType ?? "").StartsWith("application/x-www-form-urlencoded")
                     && Array.Exists(Encoding.UTF8.GetString(body).Split('&'), p => p.StartsWith("grant_type=")))
                 {
-                    // the sign-in provider's token endpoint: it gave no code, so there is no grant
-                    status = 400;
+                    // the sign-in provider's token endpoint: a code it gave, once, for an access token
                     type = "application/json";
-                    reply = Encoding.UTF8.GetBytes("{\"error\":\"invalid_grant\"}");
-                    Interlocked.Increment(ref SignInsRefused);
+                    string code = Uri.UnescapeDataString(Array.Find(Encoding.UTF8.GetString(body).Split('&'), p => p.StartsWith("code=")) ?? "code=").Substring(5);
+                    bool known;
+                    lock (m_Codes) known = m_Codes.Remove(code);
+                    if (known)
+                        reply = Encoding.UTF8.GetBytes("{\"access_token\":\"" + NewSecret(m_Tokens) + "\",\"token_type\":\"Bearer\",\"expires_in\":3600}");
+                    else
+                    {
+                        status = 400;
+                        reply = Encoding.UTF8.GetBytes("{\"error\":\"invalid_grant\"}");
+                    }
                 }
                 else if (req.HttpMethod == "POST" && path == "/getGoogleDriveAPIBack")
                 {
+                    // the level server's sign-in: an access token the provider gave, for the local account's device token
                     type = "application/json";
-                    reply = Encoding.UTF8.GetBytes("{\"code\":401}");
-                    Interlocked.Increment(ref SignInsRefused);
+                    var token = LitJson.JsonMapper.ToObject(Encoding.UTF8.GetString(body));
+                    string access = token.ContainsKey("access_token") ? (string)token["access_token"] : null;
+                    bool known;
+                    lock (m_Tokens) known = access != null && m_Tokens.Contains(access);
+                    reply = Encoding.UTF8.GetBytes(!known ? "{\"code\":401}" : string.Format(
+                        "{{\"code\":200,\"md5Token\":\"{0}\",\"timestamp\":{1},\"user\":{{\"id\":{2}}}}}",
+                        Md5(access + (token.ContainsKey("device_id") ? (string)token["device_id"] : "")), DateTimeOffset.UtcNow.ToUnixTimeSeconds(), LocalUserId));
                 }
                 else if (req.HttpMethod == "POST" && path == "/login")
                     reply = Login.Handle(body);
@@ -146,6 +160,20 @@ namespace GameServer
                 ctx.Response.Close();
             }
             catch (Exception) { }
+        }
+
+        /// <summary>A new random secret, kept in the set it is issued from.</summary>
+        static string NewSecret(HashSet<string> issued)
+        {
+            string secret = Guid.NewGuid().ToString("N");
+            lock (issued) issued.Add(secret);
+            return secret;
+        }
+
+        static string Md5(string text)
+        {
+            using (var md5 = System.Security.Cryptography.MD5.Create())
+                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
         }
     }
 

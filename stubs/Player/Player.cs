@@ -54,7 +54,10 @@ public static class Player
             int ahead = (int)((n + 1) * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
             if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
-        EngineHost.Reset(); // as the engine exits: every object is destroyed (GameManager closes Lua)
+        // as the engine exits: every object is destroyed (GameManager closes Lua), then the process ends with the threads
+        // the game left running (the socket session's)
+        EngineHost.Reset();
+        Environment.Exit(0);
         return 0;
     }
 

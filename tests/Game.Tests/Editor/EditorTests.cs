@@ -337,11 +337,14 @@ namespace Game.Tests.Editor
             {
                 server.Start();
                 EngineHost.Hosts["dev.game-server.example"] = "127.0.0.1:" + server.HttpPort;
-                PlayerPrefs.SetInt("token", 5);
+                foreach (var name in Network.SignInTests.SignInHosts) EngineHost.Hosts[name] = "http://127.0.0.1:" + server.HttpPort;
                 File.Create(Library + "9.id").Dispose();
                 StartEditor();
                 NewLevel();
                 SaveAs("river");
+                Network.SignInTests.WaitForLoopback();
+                Click(Find("LeftPanel/Login"));
+                Assert.True(EngineHost.RunUntil(() => { System.Threading.Thread.Sleep(5); return PlayerPrefs.HasKey("token"); }, 1000));
 
                 Click(Find("LeftPanel/Push"));
                 Assert.True(EngineHost.RunUntil(() => { lock (server.Levels) return server.Levels.Levels.Values.Any(l => l.Value.modify_time != 0); }));
@@ -352,6 +355,7 @@ namespace Game.Tests.Editor
                 string pulled = ResourcesPath.AppContentPath + "Levels/M3 Level Lib/";
                 Assert.True(EngineHost.RunUntil(() => Directory.Exists(pulled) && Directory.GetFiles(pulled, "*_" + id + ".xml", SearchOption.AllDirectories).Length == 1));
             }
+            foreach (var name in Network.SignInTests.SignInHosts) EngineHost.Hosts.Remove(name);
         }
 
         [Fact]

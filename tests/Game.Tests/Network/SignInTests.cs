@@ -13,6 +13,15 @@ namespace Game.Tests.Network
     {
         const string Loopback = "http://localhost:25667/"; // LoginManager's redirect address
 
+        /// <summary>The host names of the editor's sign-in (the provider's page and token endpoint, the level server's sign-in).</summary>
+        internal static readonly string[] SignInHosts = { "accounts.google.com", "www.googleapis.com", "levels.example" };
+
+        /// <summary>Waits until no other test run holds the redirect address.</summary>
+        internal static void WaitForLoopback()
+        {
+            for (int i = 0; i < 100 && !LoopbackFree(); i++) Thread.Sleep(100);
+        }
+
         static bool LoopbackFree()
         {
             var listener = new HttpListener();
@@ -22,28 +31,28 @@ namespace Game.Tests.Network
             finally { listener.Close(); }
         }
 
-        // EditorOpLeftPanel.OnLoginGoogle: the provider refuses, the attempt ends signed out and frees its listener
+        // EditorOpLeftPanel.OnLoginGoogle: the provider grants the local account, the level server's sign-in gives its
+        // token, which the client keeps; the attempt frees its listener
         [Fact]
-        public void RefusedSignInEndsWithoutToken()
+        public void SignInGivesTheLocalAccountsToken()
         {
             EngineHost.Reset();
             EngineHost.PersistentDataPath = Path.Combine(Path.GetTempPath(), "signin-" + Guid.NewGuid().ToString("N"));
-            for (int i = 0; i < 100 && !LoopbackFree(); i++) Thread.Sleep(100); // another test run may hold the port
-            string[] names = { "accounts.google.com", "www.googleapis.com", "levels.example" };
+            WaitForLoopback();
             using (var server = new GameServer.Server { HttpPort = 0, SocketPort = 0 })
             {
                 server.Start();
-                foreach (var name in names) EngineHost.Hosts[name] = "http://127.0.0.1:" + server.HttpPort;
+                foreach (var name in SignInHosts) EngineHost.Hosts[name] = "http://127.0.0.1:" + server.HttpPort;
                 var login = MonoBehaviourSingle<LoginManager>.GetInstance();
                 login.StartLoginGoogle();
 
-                Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return server.SignInsRefused == 3; }, 1000));
-                EngineHost.RunFrames(2);
-                Assert.Null(login.M3LoginToken);
-                Assert.False(PlayerPrefs.HasKey("token"));
+                Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return login.M3LoginToken != null; }, 1000));
+                Assert.Equal(GameServer.Server.LocalUserId, login.M3LoginToken.user.id);
+                Assert.Equal(GameServer.Server.LocalUserId, PlayerPrefs.GetInt("token"));
+                Assert.Equal(32, PlayerPrefs.GetString("token2").Length);
                 Assert.True(LoopbackFree());
             }
-            foreach (var name in names) EngineHost.Hosts.Remove(name);
+            foreach (var name in SignInHosts) EngineHost.Hosts.Remove(name);
         }
     }
 }

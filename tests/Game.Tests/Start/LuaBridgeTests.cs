@@ -1,5 +1,9 @@
+using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using BelreDex;
+using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using IxneLix.Common.Utility;
@@ -210,7 +214,43 @@ namespace Game.Tests.Start
         });
 
         [Fact]
-        public void LuaAsksTheSdkToSignInPayAndShareAndGetsItsAnswers() => InNewProgram(() =>
+        public void LuaSignsInThroughTheSdkAndTheSocketSessionRuns() => InNewProgram(() =>
+        {
+            using (GameServer.Server server = StartServer(13002))
+            {
+                StartProgram();
+                Require("SessionScript", @"
+                    SessionScript = {}
+                    function SessionScript.SignIn(verified, answered)
+                        local net = LuaFramework.LuaHelper.GetNetManager()
+                        net:Register(verified, function() SessionScript.verified = true end)
+                        net:Register(answered, function(id, body) SessionScript.answer = body end)
+                        net:SDKInit()
+                        net:SDKLogin()
+                    end
+                    function SessionScript.Send(id, body) LuaFramework.LuaHelper.GetNetManager():SendFromLua(id, body) end
+                    function SessionScript.Got(body) return SessionScript.verified, SessionScript.answer == body end
+                    function SessionScript.SignOut() LuaFramework.LuaHelper.GetNetManager():SDKLogout() end");
+                Func<Func<bool>, bool> runUntil = until => Run(() => { Thread.Sleep(5); return until(); }, 900);
+                var move = new MemoryStream();
+                ProtoBuf.Serializer.Serialize(move, new PBEntityMovingRequest { angle = 90f });
+                var body = new LuaByteBuffer(move.ToArray());
+
+                Util.CallMethod("SessionScript", "SignIn", (int)GameMsg.SC_VERIFY_VERSION_CORRECT, (int)JALDATIX.EMessageId.MSG_EntityMoving_Request + (int)JALDATIX.EMessageId.MSG_S2C_Mask);
+                Assert.True(runUntil(() => true.Equals(Util.CallMethod("SessionScript", "Got", body)[0])));
+                Util.CallMethod("SessionScript", "Send", (int)JALDATIX.EMessageId.MSG_EntityMoving_Request, body);
+                Assert.True(runUntil(() => true.Equals(Util.CallMethod("SessionScript", "Got", body)[1])));
+                Assert.True(runUntil(() => NetManager.GetInstance().PingValue > 0));
+
+                string signedOut = null;
+                MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(NetManagertoLua.GameEventID.LogoutEvent, e => signedOut = e.GetParameter<string>(0));
+                Util.CallMethod("SessionScript", "SignOut");
+                Assert.Contains("\"state\":0", signedOut);
+            }
+        });
+
+        [Fact]
+        public void LuaAsksTheSdkToPayAndShareAndGetsItsAnswers() => InNewProgram(() =>
         {
             StartProgram();
             Require("SdkScript", @"
@@ -218,14 +258,13 @@ namespace Game.Tests.Start
                 SdkScript = {}
                 function SdkScript.Ask()
                     local net = LuaFramework.LuaHelper.GetNetManager()
-                    net:SDKLogin(function(signedIn) answers.login = signedIn end)
                     net:SDKPay('{""product_id"":""gold_100""}', function(state) answers.pay = state end)
                     net:SDKShareImage('wechat', 'http://127.0.0.1/share.png', function(state) answers.share = state end)
                     net:SDKShareScreenShot('wechat', 0, 0, 8, 8, '', 1, 0, function(state) answers.screenshot = state end)
-                    return answers.login, answers.pay, answers.share, answers.screenshot
+                    return answers.pay, answers.share, answers.screenshot
                 end");
 
-            Assert.Equal(new object[] { false, 2.0, 1.0, 1.0 }, Util.CallMethod("SdkScript", "Ask"));
+            Assert.Equal(new object[] { 2.0, 1.0, 1.0 }, Util.CallMethod("SdkScript", "Ask"));
         });
 
         [Fact]

@@ -95,10 +95,11 @@ namespace Game.Tests.Start
             MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>(ui).transform.Find(button).GetComponent<Button>().onClick.Invoke();
         }
 
-        /// <summary>The server stand-in where server_config points the game (127.0.0.1:13001), once that port is free.</summary>
-        static GameServer.Server StartServer()
+        /// <summary>The server stand-in where server_config points the game (127.0.0.1:13001), once that port is free; its
+        /// socket gateway on a free port, or where service_conf's login_addr points the SDK's sign-in (13002).</summary>
+        internal static GameServer.Server StartServer(int socketPort = 0)
         {
-            var server = new GameServer.Server { SocketPort = 0 };
+            var server = new GameServer.Server { SocketPort = socketPort };
             for (int i = 0; ; i++)
             {
                 try { server.Start(); return server; }
