@@ -80,6 +80,8 @@ namespace Game.Tests.Display
             GlobalProfileData.GetInstance().CurLevelIndex = levelIdx;
             GlobalProfileData.GetInstance().SetLevelData(level);
             GlobalProfileData.GetInstance().GameState = mode;
+            // the profile outlives a test: no replay left by the editor's tests (a replay takes no input)
+            GlobalProfileData.GetInstance().ReplayData = null;
 
             new GameObject("GeneralInput").AddComponent<GeneralInput>();
             var game = new GameObject("Match3Game").AddComponent<Match3Game>();
