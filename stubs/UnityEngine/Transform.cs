@@ -115,7 +115,8 @@ namespace UnityEngine
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         // ---- space
-        public Vector3 localPosition { get => m_LocalPosition; set { m_LocalPosition = value; hasChanged = true; } }
+        public Vector3 localPosition { get => LocalPosition; set { LocalPosition = value; hasChanged = true; } }
+        internal virtual Vector3 LocalPosition { get => m_LocalPosition; set => m_LocalPosition = value; }
         public Quaternion localRotation { get => m_LocalRotation; set { m_LocalRotation = value.normalized; hasChanged = true; } }
         public Vector3 localScale { get => m_LocalScale; set { m_LocalScale = value; hasChanged = true; } }
         public Vector3 localEulerAngles { get => m_LocalRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
@@ -124,7 +125,7 @@ namespace UnityEngine
         {
             get
             {
-                var m = Matrix4x4.TRS(m_LocalPosition, m_LocalRotation, m_LocalScale);
+                var m = Matrix4x4.TRS(LocalPosition, m_LocalRotation, m_LocalScale);
                 return m_Parent != null ? m_Parent.localToWorldMatrix * m : m;
             }
         }
@@ -132,7 +133,7 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get => m_Parent != null ? m_Parent.TransformPoint(m_LocalPosition) : m_LocalPosition;
+            get => m_Parent != null ? m_Parent.TransformPoint(LocalPosition) : LocalPosition;
             set => localPosition = m_Parent != null ? m_Parent.InverseTransformPoint(value) : value;
         }
         public Quaternion rotation
@@ -204,7 +205,7 @@ namespace UnityEngine
         {
             var rt = new RectTransform();
             rt.m_GameObject = go;
-            rt.m_Parent = m_Parent; rt.m_LocalPosition = m_LocalPosition; rt.m_LocalRotation = m_LocalRotation; rt.m_LocalScale = m_LocalScale;
+            rt.m_Parent = m_Parent; rt.LocalPosition = m_LocalPosition; rt.m_LocalRotation = m_LocalRotation; rt.m_LocalScale = m_LocalScale;
             rt.m_Children.AddRange(m_Children);
             foreach (var c in m_Children) c.m_Parent = rt;
             if (m_Parent != null) m_Parent.m_Children[m_Parent.m_Children.IndexOf(this)] = rt;
@@ -225,6 +226,8 @@ namespace UnityEngine
         [SerializeField] Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         [SerializeField] Vector2 m_SizeDelta = new Vector2(100f, 100f);
         [SerializeField] Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
+        // as the engine keeps it: the local position follows the anchors and the parent's current rect
+        [SerializeField] Vector2 m_AnchoredPosition;
 
         Rect ParentRect => m_Parent is RectTransform p ? p.rect : new Rect(0, 0, 0, 0);
         Vector2 AnchorReference
@@ -236,15 +239,16 @@ namespace UnityEngine
                 return new Vector2(pr.x + pr.width * a.x, pr.y + pr.height * a.y);
             }
         }
-        public Vector2 anchorMin { get => m_AnchorMin; set { var ap = anchoredPosition; m_AnchorMin = value; anchoredPosition = ap; } }
-        public Vector2 anchorMax { get => m_AnchorMax; set { var ap = anchoredPosition; m_AnchorMax = value; anchoredPosition = ap; } }
-        public Vector2 pivot { get => m_Pivot; set { var ap = anchoredPosition; m_Pivot = value; anchoredPosition = ap; } }
-        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
-        public Vector2 anchoredPosition
+        internal override Vector3 LocalPosition
         {
-            get => (Vector2)localPosition - AnchorReference;
-            set { var r = AnchorReference; localPosition = new Vector3(r.x + value.x, r.y + value.y, localPosition.z); }
+            get { var r = AnchorReference; return new Vector3(r.x + m_AnchoredPosition.x, r.y + m_AnchoredPosition.y, m_LocalPosition.z); }
+            set { var r = AnchorReference; m_AnchoredPosition = new Vector2(value.x - r.x, value.y - r.y); m_LocalPosition = value; }
         }
+        public Vector2 anchorMin { get => m_AnchorMin; set => m_AnchorMin = value; }
+        public Vector2 anchorMax { get => m_AnchorMax; set => m_AnchorMax = value; }
+        public Vector2 pivot { get => m_Pivot; set => m_Pivot = value; }
+        public Vector2 sizeDelta { get => m_SizeDelta; set => m_SizeDelta = value; }
+        public Vector2 anchoredPosition { get => m_AnchoredPosition; set { m_AnchoredPosition = value; hasChanged = true; } }
         public Vector3 anchoredPosition3D
         {
             get { var a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
