@@ -70,10 +70,13 @@ public static class Player
     {
         Debug.Log("Player: scene " + scene.name);
         BuildUIRoot();
+        // where a scene's default camera stands, looking at the scene's plane; the town's taps reach its colliders
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-        if (scene.name == "MetaGame") AddComponent(camera, "CameraController");
+        camera.transform.position = new Vector3(0f, 0f, -10f);
+        if (scene.name == "MetaGame") { AddComponent(camera, "CameraController"); camera.AddComponent<Physics2DRaycaster>(); }
         string[][] objects;
         if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        if (objects == s_GameScene) AddComponent(camera, "Resolution");
         // as the engine loads a scene: every object with its components and references first, then awake
         var built = new Dictionary<string, GameObject> { { camera.name, camera } };
         foreach (var o in objects)
@@ -118,7 +121,9 @@ public static class Player
         }
         var events = new GameObject("EventSystem", typeof(EventSystem));
         UnityEngine.Object.DontDestroyOnLoad(events);
-        UnityEngine.Object.DontDestroyOnLoad(new GameObject("GuiCamera", typeof(Camera)));
+        var gui = new GameObject("GuiCamera", typeof(Camera));
+        gui.GetComponent<Camera>().cullingMask = 1 << 5;
+        UnityEngine.Object.DontDestroyOnLoad(gui);
     }
 
     static void AddComponent(GameObject go, string typeName)

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: UnityEngine.EventSystems.EventSystem with the work of its standalone input module.
 // Each frame the current EventSystem reads the mouse buttons or the touches that the host feeds (EngineHost.SetMouse*,
 // SetTouches), casts the pointer into the UI (the active Graphics with raycastTarget whose rect holds the point, the
-// topmost first) and sends enter/exit, down, up, click, drag (begin, drag, end) and scroll to the handlers up the
-// hierarchy of the object hit, as the engine's module does. A press selects (currentSelectedGameObject).
+// topmost first) and into the world (the colliders that the cameras' ray casters hit) and sends enter/exit, down, up,
+// click, drag (begin, drag, end) and scroll to the handlers up the hierarchy of the object hit, as the engine's module
+// does. A press selects (currentSelectedGameObject).
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.UI;
@@ -56,13 +57,21 @@ namespace UnityEngine.EventSystems
 
         // ---- ray casts
 
-        /// <summary>Every active Graphic with raycastTarget under the point, topmost first: overlay canvases above camera
-        /// ones, then by camera depth, canvas sortingOrder, and draw order (later siblings and children above).</summary>
+        /// <summary>Every active Graphic with raycastTarget under the point, and every object a camera's ray caster hits,
+        /// topmost first: overlay canvases above camera ones, then by camera depth, canvas sortingOrder (world objects
+        /// below a camera's canvases), and draw order (later siblings and children above; the ray caster's order).</summary>
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
         {
             raycastResults.Clear();
             var hits = new List<(RaycastResult r, int overlay, float camDepth, int order, int draw)>();
             foreach (var root in Engine.AllRoots()) Collect(root.transform, null, eventData.position, hits);
+            foreach (var caster in FindObjectsOfType<BaseRaycaster>())
+            {
+                if (!caster.isActiveAndEnabled || caster.eventCamera == null) continue;
+                var world = new List<RaycastResult>();
+                caster.Raycast(eventData, world);
+                for (int i = 0; i < world.Count; i++) hits.Add((world[i], 0, caster.eventCamera.depth, int.MinValue, -i));
+            }
             raycastResults.AddRange(hits.OrderByDescending(h => h.overlay).ThenByDescending(h => h.camDepth).ThenByDescending(h => h.order)
                 .ThenByDescending(h => h.draw).Select(h => h.r));
         }
@@ -220,6 +229,30 @@ namespace UnityEngine.EventSystems
                 ExecuteEvents.Execute(t.gameObject, p, ExecuteEvents.pointerEnterHandler);
                 p.hovered.Add(t.gameObject);
             }
+        }
+    }
+
+    /// <summary>A camera's ray caster: finds the world objects under a screen point for the event system.</summary>
+    public abstract class BaseRaycaster : UIBehaviour
+    {
+        public abstract Camera eventCamera { get; }
+        public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
+    }
+
+    /// <summary>Casts the camera's ray through the 2D colliders under the point, those drawn on top (sortingOrder of their
+    /// renderer) first.</summary>
+    [RequireComponent(typeof(Camera))]
+    public class Physics2DRaycaster : BaseRaycaster
+    {
+        public override Camera eventCamera => GetComponent<Camera>();
+
+        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        {
+            var cam = eventCamera;
+            var ray = cam.ScreenPointToRay(eventData.position);
+            foreach (var hit in Physics2D.GetRayIntersectionAll(ray, cam.farClipPlane - cam.nearClipPlane, cam.cullingMask)
+                .OrderByDescending(h => h.collider.GetComponent<Renderer>() is Renderer r ? r.sortingOrder : 0))
+                resultAppendList.Add(new RaycastResult { gameObject = hit.collider.gameObject, m_EventCamera = cam });
         }
     }
 }
