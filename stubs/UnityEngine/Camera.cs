@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Camera with the projection math that screen/world conversions and ray casts need;
-// it renders nothing.
+// it renders nothing, but tells renderers when they come into or leave a camera's view (OnBecameVisible/Invisible).
+using System.Collections.Generic;
 using System.Linq;
 
 namespace UnityEngine
@@ -96,5 +97,37 @@ namespace UnityEngine
             return new Ray(near, far - near);
         }
         public Ray ScreenPointToRay(Vector3 s) => ViewportPointToRay(ScreenToViewportPoint(s));
+
+        static HashSet<Renderer> s_Visible = new HashSet<Renderer>();
+        internal static bool IsVisible(Renderer r) => s_Visible.Contains(r);
+
+        /// <summary>Called by the frame loop when it would render: a renderer that came into the view of an enabled camera
+        /// (its layer in the culling mask, its bounds within the viewport) is sent OnBecameVisible, one that left every
+        /// camera's view OnBecameInvisible.</summary>
+        internal static void Cull()
+        {
+            var views = allCameras.Where(c => c.isActiveAndEnabled).Select(c => (c.m_CullingMask, c.projectionMatrix * c.worldToCameraMatrix)).ToArray();
+            var now = new HashSet<Renderer>(Object.FindObjectsOfType<Renderer>().Where(r => r.enabled && views.Any(v => Sees(v.Item1, v.Item2, r))));
+            var before = s_Visible;
+            s_Visible = now;
+            foreach (var r in before.Where(r => !r.m_Destroyed && !now.Contains(r)).ToList()) r.SendMessage("OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+            foreach (var r in now.Where(r => !before.Contains(r)).ToList()) r.SendMessage("OnBecameVisible", SendMessageOptions.DontRequireReceiver);
+        }
+
+        static bool Sees(int cullingMask, Matrix4x4 worldToClip, Renderer r)
+        {
+            if ((cullingMask & (1 << r.gameObject.layer)) == 0) return false;
+            Bounds b = r.bounds;
+            Vector2 min = new Vector2(float.MaxValue, float.MaxValue), max = new Vector2(float.MinValue, float.MinValue);
+            for (int i = 0; i < 8; i++)
+            {
+                var p = b.center + Vector3.Scale(b.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
+                var c = worldToClip * new Vector4(p.x, p.y, p.z, 1f);
+                float w = c.w == 0f ? 1f : c.w;
+                var v = new Vector2((c.x / w + 1f) / 2f, (c.y / w + 1f) / 2f);
+                min = Vector2.Min(min, v); max = Vector2.Max(max, v);
+            }
+            return min.x <= 1f && max.x >= 0f && min.y <= 1f && max.y >= 0f;
+        }
     }
 }

@@ -112,6 +112,7 @@ namespace UnityEngine
                 Engine.Broadcast("LateUpdate");
                 foreach (var op in Engine.PendingOperations.ToArray()) if (op.Poll()) Engine.PendingOperations.Remove(op);
                 Canvas.SendWillRenderCanvases();
+                Camera.Cull();
                 Engine.Broadcast("OnGUI");
                 Coroutines.Resume(1);
                 Engine.ProcessDestroyQueue(true);

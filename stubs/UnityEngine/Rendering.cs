@@ -346,7 +346,7 @@ namespace UnityEngine
         [SerializeField] Material[] m_Materials = new Material[0];
         [SerializeField] bool m_Enabled = true;
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
-        public bool isVisible => m_Enabled && gameObject.activeInHierarchy;
+        public bool isVisible => Camera.IsVisible(this);
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public int sortingLayerID { get; set; }
