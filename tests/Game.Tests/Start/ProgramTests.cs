@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -8,6 +9,7 @@ using IxneLix.Common.BI;
 using IxneLix.Common.ClientEvents;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
+using IxneLix.Common.Game.Display;
 using IxneLix.Common.Utility;
 using IxneLix.Match3;
 using LuaFramework;
@@ -82,9 +84,27 @@ namespace Game.Tests.Start
             return MonoBehaviourSingle<UIManager>.instance != null && MonoBehaviourSingle<UIManager>.instance.IsUIOpened(ui);
         }
 
+        /// <summary>A pointer click on the middle of a screen's object once the screen and the object are up (the screens'
+        /// canvas is an overlay: its world space is the screen's).</summary>
         internal static void Click(string ui, string button)
         {
-            MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>(ui).transform.Find(button).GetComponent<Button>().onClick.Invoke();
+            UIBase screen = MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>(ui);
+            var rect = (RectTransform)screen.transform.Find(button);
+            Assert.True(Run(() => screen.State == eUIState.Opened && rect.gameObject.activeInHierarchy, 60));
+            Press(rect.TransformPoint(rect.rect.center), rect.TransformPoint(rect.rect.center));
+        }
+
+        /// <summary>The mouse's left button pressed at a point of the screen and released at another, a frame each.</summary>
+        static void Press(Vector2 at, Vector2 releasedAt)
+        {
+            Assert.True(new Rect(0, 0, Screen.width, Screen.height).Contains(at), at + " is off the screen");
+            EngineHost.SetMousePosition(at);
+            EngineHost.SetMouseButton(0, true);
+            EngineHost.Frame();
+            EngineHost.SetMousePosition(releasedAt);
+            EngineHost.Frame();
+            EngineHost.SetMouseButton(0, false);
+            EngineHost.Frame();
         }
 
         /// <summary>The server stand-in where server_config points the game (127.0.0.1:13001), once that port is free.</summary>
@@ -140,6 +160,28 @@ namespace Game.Tests.Start
         });
 
         [Fact]
+        public void EachHudButtonTakesItsClick() => InNewProgram(() =>
+        {
+            StartToLogin();
+            Click("Login", "Enter_btn");
+            Assert.True(Run(() => IsOpened("GameView"), 60));
+            Transform hud = MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>("GameView").transform;
+            // its groups stand in the screen's corners
+            Assert.Equal(new Vector3(0f, Screen.height, 0f), hud.Find("Anchor_TopLeft").position);
+            Assert.Equal(new Vector3(Screen.width, 0f, 0f), hud.Find("Anchor_BottomRight").position);
+            var clicked = new List<string>();
+            // the task button (last) hands the HUD over to the task panel
+            string[] buttons = { "Anchor_TopLeft/image_power/add", "Anchor_TopRight/btn_settings", "Anchor_BottomLeft/btn_task" };
+            foreach (string button in buttons)
+            {
+                hud.Find(button).GetComponent<Button>().onClick.AddListener(() => clicked.Add(button));
+                Click("GameView", button);
+            }
+
+            Assert.Equal(buttons, clicked);
+        });
+
+        [Fact]
         public void LevelIsEnteredAndLeftWithHeartsAndBoostersAdjusted() => InNewProgram(() =>
         {
             StartToLogin();
@@ -165,6 +207,48 @@ namespace Game.Tests.Start
             Assert.True(Run(() => SceneManager.GetActiveScene().name == "MetaGame" && IsOpened("GameView") && !IsOpened("LevelLoading"), 300));
             Assert.Equal(5, Money(ECurrencyXType.Currency_Heart));
             Assert.Equal(1u, items.GetBoosterQuantity(11));
+        });
+
+        [Fact]
+        public void ASwapByPointerMovesTheChipsAndCountsDownTheMoves() => InNewProgram(() =>
+        {
+            StartToLogin();
+            Click("Login", "Enter_btn");
+            Assert.True(Run(() => IsOpened("GameView"), 60));
+            Click("GameView", "Anchor_BottomRight/btn_match3");
+            Assert.True(Run(() => IsOpened("LevelPreview"), 60));
+            Click("LevelPreview", "bg/BtnStart");
+            Assert.True(Run(() => !LevelController.IsNull && LevelController.Inst.Level != null && FSMManager.Inst.IsWaitState()
+                && FSMManager.Inst.InputStateMachine.GetCurrentStateType() == InputStateMachine.eStateType.WaitUserInput, 600));
+            SwapTips.Result tip = LevelController.Inst.SwapTips.GetSwapTipsResult(2);
+            DisplayChip moved = DisplayContent.Inst.GetChipObj(tip.OriginCell.FirstChip);
+            Vector3 target = LevelDisplayController.Inst.GetPos(tip.SwapTargetCell);
+
+            Press(Camera.main.WorldToScreenPoint(moved.transform.position), Camera.main.WorldToScreenPoint(target));
+
+            Assert.True(Run(() => moved == null || Vector3.Distance(moved.transform.position, target) < 0.2f, 100));
+            Assert.True(Run(() => LevelController.Inst.Level.LevelGoal.LeftSteps == 14, 300));
+        });
+
+        [Fact]
+        public void ATapOnAHouseScalesIt() => InNewProgram(() =>
+        {
+            StartToLogin();
+            Click("Login", "Enter_btn");
+            Assert.True(Run(() => IsOpened("GameView"), 60));
+            // the house goes up when its quest is started (as the task panel starts it), and the user drags the town to it
+            Assert.True(LogicSingleton<PlayerLogic>.GetInstance().TaskLogic.OpenTaskSubMission(1003));
+            Assert.True(Run(() => LogicSingleton<PlayerLogic>.GetInstance().TaskLogic.GetTaskRecord(1003).done_step > 0, 600));
+            Transform house = AppFacade.Instance.BuildingManager.GetNormalBuilding(501000001)[0].transform;
+            Camera camera = Camera.main;
+            Vector3 last = Vector3.zero;
+            Assert.True(Run(() => { bool still = camera.transform.position == last; last = camera.transform.position; return still; }, 300));
+            camera.transform.position = new Vector3(house.position.x, house.position.y, camera.transform.position.z);
+
+            Vector2 at = camera.WorldToScreenPoint(house.position + Vector3.up * 0.5f);
+            Press(at, at);
+
+            Assert.True(Run(() => house.localScale.x > 1.05f, 10));
         });
 
         [Fact]
