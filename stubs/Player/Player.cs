@@ -31,7 +31,7 @@ public static class Player
     };
     static readonly Dictionary<string, string[][]> s_Scenes = new Dictionary<string, string[][]>
     {
-        { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" } } },
+        { LaunchScene, new[] { new[] { "UpdateProxy", "UpdateProxy" }, new[] { "BuglySDK", "BuglySDK" } } },
         { "MetaGame", new[] { new[] { "TileContent" }, new[] { "TempContent" }, new[] { "MapManager", "MapManager", "cam=Main Camera" },
             new[] { "GoldFinger", "view:UI/GoldFinger" } } },
         { "Portrait_Game", s_GameScene },
@@ -60,6 +60,10 @@ public static class Player
             int ahead = (int)((n + 1) * EngineHost.FrameTime * 1000 - clock.ElapsedMilliseconds);
             if (ahead > 0) System.Threading.Thread.Sleep(ahead);
         }
+        // as the engine exits: every object is destroyed (GameManager closes Lua), then the process ends with the threads
+        // the game left running (the socket session's)
+        EngineHost.Reset();
+        Environment.Exit(0);
         return 0;
     }
 
@@ -78,10 +82,13 @@ public static class Player
         Debug.Log("Player: scene " + scene.name);
         if (scene.name.StartsWith("LevelEditor")) s_Scenes[scene.name] = s_EditorScene;
         BuildUIRoot();
+        // where a scene's default camera stands, looking at the scene's plane; the town's taps reach its colliders
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
-        if (scene.name == "MetaGame") AddComponent(camera, "CameraController");
+        camera.transform.position = new Vector3(0f, 0f, -10f);
+        if (scene.name == "MetaGame") { AddComponent(camera, "CameraController"); camera.AddComponent<Physics2DRaycaster>(); }
         string[][] objects;
         if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        if (objects == s_GameScene) AddComponent(camera, "Resolution");
         // as the engine loads a scene: every object with its components and references first, then awake
         var built = new Dictionary<string, GameObject> { { camera.name, camera } };
         foreach (var o in objects)
@@ -128,7 +135,9 @@ public static class Player
         }
         var events = new GameObject("EventSystem", typeof(EventSystem));
         UnityEngine.Object.DontDestroyOnLoad(events);
-        UnityEngine.Object.DontDestroyOnLoad(new GameObject("GuiCamera", typeof(Camera)));
+        var gui = new GameObject("GuiCamera", typeof(Camera));
+        gui.GetComponent<Camera>().cullingMask = 1 << 5;
+        UnityEngine.Object.DontDestroyOnLoad(gui);
     }
 
     static void AddComponent(GameObject go, string typeName)
