@@ -69,10 +69,27 @@ namespace Game.Tests.Editor
         static GameObject Find(string path) => GameObject.Find("Canvas_Editor").transform.Find(path).gameObject;
         static T Panel<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-        static void Click(GameObject go)
+        /// <summary>A pointer click on the middle of an object of the editor's overlay canvases (their world space is the screen's).</summary>
+        static void Click(GameObject go, int button = 0)
         {
-            ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+            var rect = (RectTransform)go.transform;
+            Pointer(button, rect.TransformPoint(rect.rect.center));
             EngineHost.RunFrames(2);
+        }
+
+        /// <summary>The mouse's button pressed and released at the points given (a frame each, moving between them).</summary>
+        static void Pointer(int button, params Vector2[] path)
+        {
+            EngineHost.SetMousePosition(path[0]);
+            EngineHost.Frame();
+            EngineHost.SetMouseButton(button, true);
+            foreach (var at in path)
+            {
+                EngineHost.SetMousePosition(at);
+                EngineHost.Frame();
+            }
+            EngineHost.SetMouseButton(button, false);
+            EngineHost.Frame();
         }
 
         static void Type(InputField field, string text)
@@ -84,11 +101,7 @@ namespace Game.Tests.Editor
         /// <summary>Presses and releases a pointer button over a cell of the grid (or over the edge of it nearest to 'at').</summary>
         static void Press(int x, int y, PointerEventData.InputButton button = PointerEventData.InputButton.Left, Vector2? at = null)
         {
-            var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
-            var rect = grid.GetGridRect(x, y);
-            var data = new PointerEventData(EventSystem.current) { button = button, position = at ?? rect.center };
-            grid.OnPointerDown(data);
-            grid.OnPointerUp(data);
+            Pointer((int)button, at ?? Find("EditorGridPanel").GetComponent<EditorGridPanel>().GetGridRect(x, y).center);
             EngineHost.RunFrames(30);
         }
 
@@ -96,19 +109,13 @@ namespace Game.Tests.Editor
         static void Drag(params (int x, int y)[] cells)
         {
             var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
-            PointerEventData At((int x, int y) c) => new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = grid.GetGridRect(c.x, c.y).center };
-            grid.OnPointerDown(At(cells[0]));
-            foreach (var c in cells.Skip(1))
-                grid.OnDrag(At(c));
-            grid.OnPointerUp(At(cells[cells.Length - 1]));
+            Pointer(0, cells.Select(c => grid.GetGridRect(c.x, c.y).center).ToArray());
             EngineHost.RunFrames(30);
         }
 
         static void Select(EChipType type)
         {
-            var menu = Find("ChipMenu").GetComponent<EditorChipMenuPanel>();
-            var item = menu.ContentGridLayoutGroup.GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == type);
-            menu.HandleMouse(PointerEventData.InputButton.Left, item);
+            Click(Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == type).gameObject);
             Assert.Equal(type, EditorBrush.Current.BrushType);
         }
 
@@ -128,9 +135,9 @@ namespace Game.Tests.Editor
             Click(Find("LeftPanel/SaveAs"));
             EngineHost.RunFrames(5);
             var dialog = Panel<EditorUISaveLevel>("UISaveLevel");
-            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First().isOn = true;
+            Click(dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First().gameObject);
             dialog.InputField.text = name;
-            dialog.OnClickOk();
+            Click(dialog.transform.Find("ok").gameObject);
             EngineHost.RunFrames(5);
             return Data.CurrentLevel.FullPath;
         }
@@ -275,6 +282,7 @@ namespace Game.Tests.Editor
             var item = GameObject.Find("UIChanceSetting").GetComponentsInChildren<EditorChanceSettingItemPanel>()[0];
             item.ChanceInputField.text = "40";
             Assert.Equal(40u, level.level_bp.chips[0].weight);
+            Click(GameObject.Find("UIChanceSetting").transform.Find("close").gameObject);
 
             uint colour = Chips.GetChipByType(EChipType.CT_Color).chip_id;
             AddPattern(EChipType.CT_BirthPointWeight, "brithpoint_weightPanel", colour);
@@ -311,22 +319,21 @@ namespace Game.Tests.Editor
         {
             Click(button.gameObject);
             var goals = GameObject.Find("CollectionSettingPanel").transform;
-            goals.Find("bg/chips_menu/Viewport/Content/" + chip).GetComponent<Toggle>().isOn = true;
+            Click(goals.Find("bg/chips_menu/Viewport/Content/" + chip).gameObject);
             goals.Find("bg/InputField").GetComponent<InputField>().text = number.ToString();
             Click(goals.Find("bg/enter_btn").gameObject);
+            Click(goals.Find("bg/cancel_btn").gameObject);
         }
 
         /// <summary>Selects the brush, opens its pattern panel (right click in the menu), adds a pattern and puts a chip in it.</summary>
         static void AddPattern(EChipType brush, string panel, uint chip)
         {
             Select(brush);
-            Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == brush)
-                .OnSelect(PointerEventData.InputButton.Right, Find("ChipMenu").GetComponent<EditorChipMenuPanel>(), null);
+            Click(Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == brush).gameObject, 1);
             EngineHost.RunFrames(5);
             var patterns = GameObject.Find(panel).transform;
             Click(patterns.Find("loop/pattern/Viewport/Content/Button").gameObject);
-            ExecuteEvents.Execute(patterns.Find("loop/chips").GetComponentsInChildren<Image>().First(i => i.name == Chips.GetEditorTipName(chip)).gameObject,
-                new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerDownHandler);
+            Click(patterns.Find("loop/chips").GetComponentsInChildren<Image>().First(i => i.name == Chips.GetEditorTipName(chip)).gameObject);
             Click(patterns.Find("loop/close_btn").gameObject);
         }
 
@@ -344,7 +351,7 @@ namespace Game.Tests.Editor
             NewLevel();
             Click(Find("LeftPanel/Open"));
             var dialog = Panel<EditorUILoadLevel>("UILoadLevel");
-            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").isOn = true;
+            Click(dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").gameObject);
             Click(dialog.FilesRectTransform.GetComponentsInChildren<Button>().First(b => b.GetComponentInChildren<Text>().text == "garden - ").gameObject);
             EngineHost.RunSeconds(2f);
 
@@ -415,7 +422,7 @@ namespace Game.Tests.Editor
             EngineHost.SetKey(KeyCode.E, true);
             EngineHost.Frame();
             EngineHost.SetKey(KeyCode.E, false);
-            Object.FindObjectOfType<CheatsPanel>().transform.Find("buttons/btn_editor").GetComponent<Button>().onClick.Invoke();
+            Click(Object.FindObjectOfType<CheatsPanel>().transform.Find("buttons/btn_editor").gameObject);
             Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
             EngineHost.RunSeconds(2f);
         }
