@@ -1,24 +1,24 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using IxneLix.Common.Config;
+using IxneLix.Common.Game;
 using LuaFramework;
 using MatchGame.MatchEditor;
-using ProtoBuf;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Start.ProgramTests;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Editor
 {
     /// <summary>
-    /// The level editor as the engine starts it: its scene is loaded, and the test builds the scene's objects from
-    /// EditorScene.prefab - the scene's part. The test then plays the user: it clicks the editor's buttons and presses
-    /// and releases the pointer over the grid's cells.
+    /// The level editor as the engine starts it: its scene is loaded, and the Player builds the scene's objects from
+    /// the view EditorUI/EditorScene. The test then plays the user: it clicks the editor's buttons and presses and
+    /// releases the pointer over the grid's cells.
     /// </summary>
     public class EditorTests : IDisposable
     {
@@ -27,7 +27,6 @@ namespace Game.Tests.Editor
         readonly int m_ScreenWidth = EngineHost.ScreenWidth, m_ScreenHeight = EngineHost.ScreenHeight;
         readonly GlobalProfileData.PlayState m_State = GlobalProfileData.GetInstance().GameState;
 
-        static string Here([CallerFilePath] string file = "") => Path.GetDirectoryName(file);
         static EditorLevelDataMgr Data => EditorLevelDataMgr.GetInstance();
         static EditorChipResourceMgr Chips => EditorChipResourceMgr.GetInstance();
         string Library => ResourcesPath.AppContentPath + "Levels/Local/Tests/";
@@ -38,24 +37,18 @@ namespace Game.Tests.Editor
             EngineHost.PersistentDataPath = m_Data;
             EngineHost.ScreenWidth = 1920;
             EngineHost.ScreenHeight = 1080;
-            EngineHost.SceneBuilding += BuildEditorScene;
+            EngineHost.SceneBuilding += Player.BuildScene;
             Directory.CreateDirectory(Library);
         }
 
         public void Dispose()
         {
-            EngineHost.SceneBuilding -= BuildEditorScene;
+            EngineHost.SceneBuilding -= Player.BuildScene;
             EngineHost.Reset();
             EngineHost.ScreenWidth = m_ScreenWidth;
             EngineHost.ScreenHeight = m_ScreenHeight;
             GlobalProfileData.GetInstance().GameState = m_State;
             Directory.Delete(m_Data, true);
-        }
-
-        static void BuildEditorScene(Scene scene)
-        {
-            if (scene.name.StartsWith(EditorSceneName))
-                Object.Instantiate(AssetBundle.LoadFromFile(Here()).LoadAsset<GameObject>("EditorScene"));
         }
 
         /// <summary>
@@ -76,10 +69,27 @@ namespace Game.Tests.Editor
         static GameObject Find(string path) => GameObject.Find("Canvas_Editor").transform.Find(path).gameObject;
         static T Panel<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
 
-        static void Click(GameObject go)
+        /// <summary>A pointer click on the middle of an object of the editor's overlay canvases (their world space is the screen's).</summary>
+        static void Click(GameObject go, int button = 0)
         {
-            ExecuteEvents.Execute(go, new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerClickHandler);
+            var rect = (RectTransform)go.transform;
+            Pointer(button, rect.TransformPoint(rect.rect.center));
             EngineHost.RunFrames(2);
+        }
+
+        /// <summary>The mouse's button pressed and released at the points given (a frame each, moving between them).</summary>
+        static void Pointer(int button, params Vector2[] path)
+        {
+            EngineHost.SetMousePosition(path[0]);
+            EngineHost.Frame();
+            EngineHost.SetMouseButton(button, true);
+            foreach (var at in path)
+            {
+                EngineHost.SetMousePosition(at);
+                EngineHost.Frame();
+            }
+            EngineHost.SetMouseButton(button, false);
+            EngineHost.Frame();
         }
 
         static void Type(InputField field, string text)
@@ -91,11 +101,7 @@ namespace Game.Tests.Editor
         /// <summary>Presses and releases a pointer button over a cell of the grid (or over the edge of it nearest to 'at').</summary>
         static void Press(int x, int y, PointerEventData.InputButton button = PointerEventData.InputButton.Left, Vector2? at = null)
         {
-            var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
-            var rect = grid.GetGridRect(x, y);
-            var data = new PointerEventData(EventSystem.current) { button = button, position = at ?? rect.center };
-            grid.OnPointerDown(data);
-            grid.OnPointerUp(data);
+            Pointer((int)button, at ?? Find("EditorGridPanel").GetComponent<EditorGridPanel>().GetGridRect(x, y).center);
             EngineHost.RunFrames(30);
         }
 
@@ -103,19 +109,13 @@ namespace Game.Tests.Editor
         static void Drag(params (int x, int y)[] cells)
         {
             var grid = Find("EditorGridPanel").GetComponent<EditorGridPanel>();
-            PointerEventData At((int x, int y) c) => new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, position = grid.GetGridRect(c.x, c.y).center };
-            grid.OnPointerDown(At(cells[0]));
-            foreach (var c in cells.Skip(1))
-                grid.OnDrag(At(c));
-            grid.OnPointerUp(At(cells[cells.Length - 1]));
+            Pointer(0, cells.Select(c => grid.GetGridRect(c.x, c.y).center).ToArray());
             EngineHost.RunFrames(30);
         }
 
         static void Select(EChipType type)
         {
-            var menu = Find("ChipMenu").GetComponent<EditorChipMenuPanel>();
-            var item = menu.ContentGridLayoutGroup.GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == type);
-            menu.HandleMouse(PointerEventData.InputButton.Left, item);
+            Click(Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == type).gameObject);
             Assert.Equal(type, EditorBrush.Current.BrushType);
         }
 
@@ -129,30 +129,37 @@ namespace Game.Tests.Editor
             EngineHost.RunSeconds(1f);
         }
 
-        string SaveAs(string name)
+        /// <summary>Saves the level as a new one into the library's (first) folder.</summary>
+        static string SaveAs(string name)
         {
             Click(Find("LeftPanel/SaveAs"));
             EngineHost.RunFrames(5);
             var dialog = Panel<EditorUISaveLevel>("UISaveLevel");
-            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").isOn = true;
+            Click(dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First().gameObject);
             dialog.InputField.text = name;
-            dialog.OnClickOk();
+            Click(dialog.transform.Find("ok").gameObject);
             EngineHost.RunFrames(5);
             return Data.CurrentLevel.FullPath;
         }
 
+        /// <summary>The Player's editor start (--editor): the launcher opens the editor, which makes the level library
+        /// on the first start and reloads the last level.</summary>
         [Fact]
-        public void StartReloadsTheLastLevel()
+        public void StartMakesTheLibraryAndReloadsTheLastLevel() => InNewProgram(() =>
         {
-            string file = Library + "start_7.xml";
+            Player.EditorScene = "LevelEditor";
+            StartProgram();
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null, 30));
+            EngineHost.RunFrames(2);
+            Assert.Equal(GlobalProfileData.PlayState.E_Editor, GlobalProfileData.GetInstance().GameState);
+            string file = ResourcesPath.AppContentPath + "Levels/M3 Level Lib/Local/start_7.xml";
             File.Copy(Path.Combine(Application.streamingAssetsPath, "default_landscape.xml"), file);
             PlayerPrefs.SetString("LastLevelFile", file);
-
-            StartEditor();
+            EngineHost.RunSeconds(2f);
 
             Assert.Equal(file, Data.CurrentLevel.FullPath);
             Assert.Equal(99, Find("EditorGridPanel/Content/GridChipPanel").GetComponent<EditorGridChipPanel>().ECells.Count);
-        }
+        });
 
         [Fact]
         public void NewLevelStartsFromTheDefaultBoard()
@@ -210,6 +217,9 @@ namespace Game.Tests.Editor
             Press(507, -504);
             Press(507, -504);
             Assert.Equal(ESide.Side_Right, Data.GetBoardCell(507, -504).gravity_side);
+            Press(506, -504, PointerEventData.InputButton.Right);
+            Assert.Equal(ESide.Side_Bottom, Data.GetBoardCell(506, -504).gravity_side);
+            Assert.Equal(ESide.Side_Bottom, Find("EditorGridPanel/Content/GridChipPanel").GetComponent<EditorGridChipPanel>().ECells[new Pos(506, -504)].gravity_side);
 
             Select(EChipType.CT_Wall);
             var cell = grid.GetGridRect(508, -504);
@@ -262,17 +272,17 @@ namespace Game.Tests.Editor
             Click(GameObject.Find("UIScorePanel").transform.Find("bg/close_btn").gameObject);
 
             uint goal = Chips.GetChipByType(EChipType.CT_Block).chip_id;
-            Click(Find("TargetSetPanel/Scroll_View/Viewport/root").GetComponentsInChildren<Button>().First(b => !b.transform.Find("number").gameObject.activeSelf).gameObject);
-            var goals = GameObject.Find("CollectionSettingPanel").transform;
-            goals.Find("bg/chips_menu/Viewport/Content/" + goal).GetComponent<Toggle>().isOn = true;
-            goals.Find("bg/InputField").GetComponent<InputField>().text = "12";
-            Click(goals.Find("bg/enter_btn").gameObject);
-            Assert.Equal(12u, level.level_goal.collections.Single(c => c.chip_id == goal).number);
+            var goalButtons = Find("TargetSetPanel/Scroll_View/Viewport/root");
+            SetGoal(goalButtons.GetComponentsInChildren<Button>().First(b => !b.transform.Find("number").gameObject.activeSelf), goal, 12);
+            SetGoal(goalButtons.GetComponentsInChildren<Button>().First(b => b.transform.Find("number").GetComponent<Text>().text == "10"), 2, 5);
+            Assert.Equal(new[] { "5", "12" }, goalButtons.GetComponentsInChildren<Text>().Select(t => t.text));
+            Assert.Equal(new[] { (2u, 5u), (goal, 12u) }, level.level_goal.collections.Select(c => (c.chip_id, c.number)));
 
             Click(Find("OperationPanel/Chance"));
             var item = GameObject.Find("UIChanceSetting").GetComponentsInChildren<EditorChanceSettingItemPanel>()[0];
             item.ChanceInputField.text = "40";
             Assert.Equal(40u, level.level_bp.chips[0].weight);
+            Click(GameObject.Find("UIChanceSetting").transform.Find("close").gameObject);
 
             uint colour = Chips.GetChipByType(EChipType.CT_Color).chip_id;
             AddPattern(EChipType.CT_BirthPointWeight, "brithpoint_weightPanel", colour);
@@ -286,22 +296,49 @@ namespace Game.Tests.Editor
             Assert.Contains(Data.GetBoardCell(507, -504).cell_layers, l => l.chip_id == Chips.GetChipByType(EChipType.CT_InitRandom).chip_id);
         }
 
+        [Fact]
+        public void HeroesAndBackgroundsAreSet()
+        {
+            StartEditor();
+            NewLevel();
+
+            Click(Find("OperationPanel/Heroes"));
+            var heroes = GameObject.Find("UIHeroSettingPanel").transform;
+            Click(heroes.Find("heros/content/btns/add_btn").gameObject);
+            Type(heroes.Find("setting_bg/bg/chips/InputField").GetComponent<InputField>(), "3");
+            Assert.Equal(3, Data.CurrentLevel.level_heros.Single().skill.init_item.number);
+
+            Click(Find("OperationPanel/Backgrounds"));
+            var background = GameObject.Find("UIBackgroundPanel").transform.Find("All/Viewport/Content").GetComponentsInChildren<Button>()[0];
+            Click(background.gameObject);
+            Assert.Contains(background.name, Data.CurrentLevel.level_background);
+        }
+
+        /// <summary>Clicks a goal button (the add button or a goal's) and sets its chip and number in the goal panel.</summary>
+        static void SetGoal(Button button, uint chip, int number)
+        {
+            Click(button.gameObject);
+            var goals = GameObject.Find("CollectionSettingPanel").transform;
+            Click(goals.Find("bg/chips_menu/Viewport/Content/" + chip).gameObject);
+            goals.Find("bg/InputField").GetComponent<InputField>().text = number.ToString();
+            Click(goals.Find("bg/enter_btn").gameObject);
+            Click(goals.Find("bg/cancel_btn").gameObject);
+        }
+
         /// <summary>Selects the brush, opens its pattern panel (right click in the menu), adds a pattern and puts a chip in it.</summary>
         static void AddPattern(EChipType brush, string panel, uint chip)
         {
             Select(brush);
-            Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == brush)
-                .OnSelect(PointerEventData.InputButton.Right, Find("ChipMenu").GetComponent<EditorChipMenuPanel>(), null);
+            Click(Find("ChipMenu/Content").GetComponentsInChildren<UIChipMenu>().First(m => m.ChipTool.chip_type == brush).gameObject, 1);
             EngineHost.RunFrames(5);
             var patterns = GameObject.Find(panel).transform;
             Click(patterns.Find("loop/pattern/Viewport/Content/Button").gameObject);
-            ExecuteEvents.Execute(patterns.Find("loop/chips").GetComponentsInChildren<Image>().First(i => i.name == Chips.GetEditorTipName(chip)).gameObject,
-                new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left }, ExecuteEvents.pointerDownHandler);
+            Click(patterns.Find("loop/chips").GetComponentsInChildren<Image>().First(i => i.name == Chips.GetEditorTipName(chip)).gameObject);
             Click(patterns.Find("loop/close_btn").gameObject);
         }
 
         [Fact]
-        public void SavedLevelLoadsBackEqual()
+        public void SavedLevelLoadsBackEqualAndNeighboursStepThroughTheFolder()
         {
             StartEditor();
             NewLevel();
@@ -314,7 +351,7 @@ namespace Game.Tests.Editor
             NewLevel();
             Click(Find("LeftPanel/Open"));
             var dialog = Panel<EditorUILoadLevel>("UILoadLevel");
-            dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").isOn = true;
+            Click(dialog.FoldersRectTransform.GetComponentsInChildren<Toggle>().First(t => t.GetComponentInChildren<Text>().text == "Tests").gameObject);
             Click(dialog.FilesRectTransform.GetComponentsInChildren<Button>().First(b => b.GetComponentInChildren<Text>().text == "garden - ").gameObject);
             EngineHost.RunSeconds(2f);
 
@@ -328,6 +365,10 @@ namespace Game.Tests.Editor
             Data.LoadFileFromLocal(Library + "garden_Copy_.xml");
             Assert.Equal("garden_Copy", Data.CurrentLevel.level_name);
             Assert.Equal(string.Empty, Data.CurrentLevel.LevelId);
+            Click(Find("LeftPanel/Pre"));
+            Assert.Equal(file, Data.CurrentLevel.FullPath);
+            Click(Find("LeftPanel/Next"));
+            Assert.Equal(Library + "garden_Copy_.xml", Data.CurrentLevel.FullPath);
         }
 
         [Fact]
@@ -358,20 +399,44 @@ namespace Game.Tests.Editor
             foreach (var name in Network.SignInTests.SignInHosts) EngineHost.Hosts.Remove(name);
         }
 
-        [Fact]
-        public void TestPlayRunsTheLevelAndComesBack()
+        /// <summary>The program's editor start, as the Player's --editor gives it, up to the editor's last level.</summary>
+        static void StartProgramEditor()
         {
-            StartEditor();
+            Player.EditorScene = "LevelEditor";
+            StartProgram();
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null, 30));
+            EngineHost.RunSeconds(2f);
+        }
+
+        /// <summary>Runs the level being edited (Run) until the game waits for the player's move.</summary>
+        static void TestPlay()
+        {
+            Click(Find("LeftPanel/Run"));
+            Assert.True(EngineHost.RunUntil(() => LevelController.Inst.Level?.ChessBoard != null && FSMManager.Inst.IsWaitState()
+                && FSMManager.Inst.InputStateMachine.GetCurrentStateType() == InputStateMachine.eStateType.WaitUserInput, 900));
+        }
+
+        /// <summary>E opens the cheats panel, whose button goes back to the editor.</summary>
+        static void BackByCheats()
+        {
+            EngineHost.SetKey(KeyCode.E, true);
+            EngineHost.Frame();
+            EngineHost.SetKey(KeyCode.E, false);
+            Click(Object.FindObjectOfType<CheatsPanel>().transform.Find("buttons/btn_editor").gameObject);
+            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
+            EngineHost.RunSeconds(2f);
+        }
+
+        [Fact]
+        public void TestPlayRunsTheLevelAndComesBack() => InNewProgram(() =>
+        {
+            StartProgramEditor();
             NewLevel();
             SaveAs("meadow");
 
-            Click(Find("LeftPanel/Run"));
-            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName));
+            TestPlay();
             Assert.Same(Data.CurrentLevel, GlobalProfileData.GetInstance().LevelData);
-
-            SceneManager.LoadScene(EditorSceneName);
-            Assert.True(EngineHost.RunUntil(() => EditorMainWindow.Inst != null));
-            EngineHost.RunSeconds(2f);
+            BackByCheats();
             Assert.Equal("meadow", Data.CurrentLevel.level_name);
             Select(EChipType.CT_BirthPointWeight);
             var patterns = EditorBrithPointMgr.GetInstance();
@@ -381,23 +446,30 @@ namespace Game.Tests.Editor
             Press(506, -503);
             patterns.DeleteWeightPoint(0);
             Assert.Equal(0u, Data.GetBoardCell(506, -503).birth_point.pattern_id);
-        }
+        });
 
         [Fact]
-        public void ReplayFileRunsTheLevelWithItsRecord()
+        public void ReplayOfATestPlayIsListedAndPlaysBack() => InNewProgram(() =>
         {
-            StartEditor();
+            StartProgramEditor();
             NewLevel();
             SaveAs("bay");
-            string replay = Path.Combine(m_Data, "bay.replay");
-            using (var file = File.Create(replay))
-                Serializer.Serialize(file, new PBMatch3Replay { seed = 3, level_folder = "Local/Tests/bay_.xml", level_name = "bay" });
-            NewLevel();
+            TestPlay();
+            SwapTips.Result tip = LevelController.Inst.SwapTips.GetSwapTipsResult(2);
+            LevelController.Inst.Level.ChessBoard.SetSelectedPos(tip.OriginCell.Pos);
+            LevelController.Inst.Level.ChessBoard.SetSelectedPos(tip.SwapTargetCell.Pos);
+            EngineHost.RunFrames(5);
+            uint seed = LevelController.Inst.Random.Seed;
+            BackByCheats();
 
-            EditorMainWindow.Inst.StartCoroutine(EditorReplayMonitor.GetInstance().BeginReplay(replay));
+            Click(Find("OperationPanel/Replay"));
+            Transform record = GameObject.Find("UIReplayPanel").transform.Find("record0");
+            Assert.StartsWith("bay_", record.Find("Text").GetComponent<Text>().text);
+            Click(record.gameObject);
             Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == DisplayResolution.GameViewUtils.GameSceneName));
-            Assert.Equal(3u, GlobalProfileData.GetInstance().ReplayData.seed);
+            PBMatch3Replay replay = GlobalProfileData.GetInstance().ReplayData;
+            Assert.Equal((seed, EMatch3RecordType.MR_Swap), (replay.seed, replay.records.Single().record_type));
             Assert.Equal("bay", Data.CurrentLevel.level_name);
-        }
+        });
     }
 }
