@@ -73,21 +73,21 @@ public static class Player
         System.Reflection.Assembly.Load("Game");
         EngineHost.SceneBuilding -= BuildScene;
         EngineHost.SceneBuilding += BuildScene;
-        if (EditorScene.Length > 0) s_Scenes[LaunchScene] = new[] { new[] { "UpdateProxy", "UpdateProxy" }, new[] { "LauncherGame", "LauncherGame" } };
         SceneManager.LoadScene(LaunchScene);
     }
 
     public static void BuildScene(Scene scene)
     {
         Debug.Log("Player: scene " + scene.name);
-        if (scene.name.StartsWith("LevelEditor")) s_Scenes[scene.name] = s_EditorScene;
         BuildUIRoot();
         // where a scene's default camera stands, looking at the scene's plane; the town's taps reach its colliders
         var camera = new GameObject("Main Camera", typeof(Camera)) { tag = "MainCamera" };
         camera.transform.position = new Vector3(0f, 0f, -10f);
         if (scene.name == "MetaGame") { AddComponent(camera, "CameraController"); camera.AddComponent<Physics2DRaycaster>(); }
         string[][] objects;
-        if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        if (scene.name.StartsWith("LevelEditor")) objects = s_EditorScene;
+        else if (!s_Scenes.TryGetValue(scene.name, out objects)) return;
+        if (scene.name == LaunchScene && EditorScene.Length > 0) objects = objects.Append(new[] { "LauncherGame", "LauncherGame" }).ToArray();
         if (objects == s_GameScene) AddComponent(camera, "Resolution");
         // as the engine loads a scene: every object with its components and references first, then awake
         var built = new Dictionary<string, GameObject> { { camera.name, camera } };
