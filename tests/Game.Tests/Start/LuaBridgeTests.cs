@@ -23,13 +23,6 @@ namespace Game.Tests.Start
     {
         static PlayerLogic Player => LogicSingleton<PlayerLogic>.GetInstance();
 
-        static void EnterTheTown()
-        {
-            StartToLogin();
-            Click("Login", "Enter_btn");
-            Assert.True(Run(() => IsOpened("GameView"), 60));
-        }
-
         [Fact]
         public void LuaShowsAPanelThatForwardsItsLifeCycleAndReadsPlayerData() => InNewProgram(() =>
         {

@@ -74,6 +74,14 @@ namespace Game.Tests.Start
             Assert.True(Run(() => IsOpened("Login"), 900, realTime));
         }
 
+        /// <summary>Starts the program and enters the town by the Login screen's Enter.</summary>
+        internal static void EnterTheTown()
+        {
+            StartToLogin();
+            Click("Login", "Enter_btn");
+            Assert.True(Run(() => IsOpened("GameView") && !IsOpened("Login"), 60));
+        }
+
         /// <summary>Loads a script into the program's Lua, as a module of the game's scripts is required.</summary>
         internal static void Require(string name, string script)
         {
@@ -171,9 +179,7 @@ namespace Game.Tests.Start
         [Fact]
         public void EachHudButtonTakesItsClick() => InNewProgram(() =>
         {
-            StartToLogin();
-            Click("Login", "Enter_btn");
-            Assert.True(Run(() => IsOpened("GameView"), 60));
+            EnterTheTown();
             Transform hud = MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>("GameView").transform;
             // its groups stand in the screen's corners
             Assert.Equal(new Vector3(0f, Screen.height, 0f), hud.Find("Anchor_TopLeft").position);
@@ -193,9 +199,7 @@ namespace Game.Tests.Start
         [Fact]
         public void LevelIsEnteredAndLeftWithHeartsAndBoostersAdjusted() => InNewProgram(() =>
         {
-            StartToLogin();
-            Click("Login", "Enter_btn");
-            Assert.True(Run(() => IsOpened("GameView"), 60));
+            EnterTheTown();
             PlayerItemLogic items = LogicSingleton<PlayerLogic>.GetInstance().ItemLogic;
             items.AddBooster(11, 1);
 
@@ -221,9 +225,7 @@ namespace Game.Tests.Start
         [Fact]
         public void ASwapByPointerMovesTheChipsAndCountsDownTheMoves() => InNewProgram(() =>
         {
-            StartToLogin();
-            Click("Login", "Enter_btn");
-            Assert.True(Run(() => IsOpened("GameView"), 60));
+            EnterTheTown();
             Click("GameView", "Anchor_BottomRight/btn_match3");
             Assert.True(Run(() => IsOpened("LevelPreview"), 60));
             Click("LevelPreview", "bg/BtnStart");
@@ -242,9 +244,7 @@ namespace Game.Tests.Start
         [Fact]
         public void ATapOnAHouseScalesIt() => InNewProgram(() =>
         {
-            StartToLogin();
-            Click("Login", "Enter_btn");
-            Assert.True(Run(() => IsOpened("GameView"), 60));
+            EnterTheTown();
             // the house goes up when its quest is started (as the task panel starts it), and the user drags the town to it
             Assert.True(LogicSingleton<PlayerLogic>.GetInstance().TaskLogic.OpenTaskSubMission(1003));
             Assert.True(Run(() => LogicSingleton<PlayerLogic>.GetInstance().TaskLogic.GetTaskRecord(1003).done_step > 0, 600));

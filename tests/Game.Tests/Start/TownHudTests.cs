@@ -15,13 +15,6 @@ namespace Game.Tests.Start
     {
         static PlayerLogic Player => LogicSingleton<PlayerLogic>.GetInstance();
 
-        static void EnterTown()
-        {
-            StartToLogin();
-            Click("Login", "Enter_btn");
-            Assert.True(Run(() => IsOpened("GameView") && !IsOpened("Login"), 60));
-        }
-
         static void Opens(string ui) => Assert.True(Run(() => MonoBehaviourSingle<UIManager>.instance.IsShow(ui), 100), ui);
 
         static void Closes(string ui) => Assert.True(Run(() => !IsOpened(ui), 100), ui);
@@ -33,7 +26,7 @@ namespace Game.Tests.Start
         [Fact]
         public void LivesAndBoostersAreBoughtWithCoins() => InNewProgram(() =>
         {
-            EnterTown();
+            EnterTheTown();
             Player.BalanceLogic.AddMoney(ECurrencyXType.Currency_Coin, 1200, eBITokenActionSource.Auto);
             Player.BalanceLogic.AddMoney(ECurrencyXType.Currency_Heart, -5, eBITokenActionSource.StartLevel);
 
@@ -58,7 +51,7 @@ namespace Game.Tests.Start
         [Fact]
         public void SettingsSwitchTheMusicOff() => InNewProgram(() =>
         {
-            EnterTown();
+            EnterTheTown();
             Click("GameView", "Anchor_TopRight/btn_settings");
             Opens("Setting");
             View("Setting").Find("bg/music_toggle").GetComponent<Toggle>().isOn = true;
@@ -70,7 +63,7 @@ namespace Game.Tests.Start
         [Fact]
         public void PublicAreaIsEditedAndTheHudComesBack() => InNewProgram(() =>
         {
-            EnterTown();
+            EnterTheTown();
             Click("GameView", "Anchor_BottomLeft/btn_public");
             Assert.False(HudWorks);
             Opens("p_publicEditPanel");
@@ -87,7 +80,7 @@ namespace Game.Tests.Start
         [Fact]
         public void NewBluePrintIsShownWithTheTasksAndClosed() => InNewProgram(() =>
         {
-            EnterTown();
+            EnterTheTown();
             // a blueprint area the player's profile holds as new
             Player.EventLogic.AddPlayerEvent(new PBPlayerEventData { evt_type = EPlayerEventType.PE_NewBluePrint, int_param1 = 1 });
             Click("GameView", "Anchor_BottomLeft/btn_task");
