@@ -111,7 +111,7 @@ namespace Game.Tests.Start
         }
 
         /// <summary>The mouse's left button pressed at a point of the screen and released at another, a frame each.</summary>
-        static void Press(Vector2 at, Vector2 releasedAt)
+        internal static void Press(Vector2 at, Vector2 releasedAt)
         {
             Assert.True(new Rect(0, 0, Screen.width, Screen.height).Contains(at), at + " is off the screen");
             EngineHost.SetMousePosition(at);

@@ -1,3 +1,4 @@
+using System.IO;
 using IxneLix.Common.BI;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
@@ -20,6 +21,16 @@ namespace Game.Tests.Start
         static void Closes(string ui) => Assert.True(Run(() => !IsOpened(ui), 100), ui);
 
         static Transform View(string ui) => MonoBehaviourSingle<UIManager>.instance.GetUI<UIBase>(ui).transform;
+
+        /// <summary>A tap on a thing of the town once it can take it and the camera has stopped.</summary>
+        static void TapOnceTheCameraStops(Transform thing, System.Func<bool> ready)
+        {
+            Camera camera = Camera.main;
+            Vector3 last = Vector3.zero;
+            Assert.True(Run(() => { bool still = ready() && camera.transform.position == last; last = camera.transform.position; return still; }, 300));
+            Vector2 at = camera.WorldToScreenPoint(thing.position);
+            Press(at, at);
+        }
 
         static bool HudWorks => View("GameView").GetComponent<CanvasGroup>().interactable;
 
@@ -78,23 +89,69 @@ namespace Game.Tests.Start
         });
 
         [Fact]
-        public void NewBluePrintIsShownWithTheTasksAndClosed() => InNewProgram(() =>
+        public void ATapOnTheSquaresTriggerPutsItsBuildingUpAndTheSavedProfileHoldsIt() => InNewProgram(() =>
         {
+            EnterTheTown();
+            Click("GameView", "Anchor_BottomLeft/btn_public");
+            Opens("p_publicEditPanel");
+            Transform bubble = AppFacade.Instance.BuildingManager.GetPublicTrigger(101).transform;
+            TapOnceTheCameraStops(bubble, () => bubble.gameObject.activeInHierarchy);
+
+            Assert.True(Run(() => Player.MapLogic.GetPublicAreaMilestone(1) == 100, 300));
+            Assert.NotNull(AppFacade.Instance.BuildingManager.GetNormalBuilding(501000003));
+            EngineHost.SetPaused(true);
+            PBPublicAreaData square = PlayerDataManager.GetPlayerProfile().public_datas[0];
+            Assert.True(square.done && square.milestone == 100 && square.unlockedTriggers.Count == 0);
+        });
+
+        /// <summary>A copy of the program's data where blueprint area 1 has an item, a bubble on grid 21 of the map.</summary>
+        static void UseDataWithABluePrintItem()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "program-tests", System.Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(EngineHost.DataPath, "*", SearchOption.AllDirectories))
+            {
+                string copy = data + file.Substring(EngineHost.DataPath.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            void Edit(string file, string text, string with) => File.WriteAllText(Path.Combine(data, file),
+                File.ReadAllText(Path.Combine(data, file)).Replace(text, with));
+            Edit("StreamingAssets/MapData/MapTest.map", "<grids grid_idx=\"21\" available=\"true\" />", "<grids grid_idx=\"21\" "
+                + "available=\"true\"><layers id=\"1\" layer=\"ML_FirstDecorate\" type=\"MBT_BluePrint\" asset_path=\"Map/public_trigger\" /></grids>");
+            Edit("Resources/xml/sheets/PBBluePrintAreaConfig.xml", "focusId=\"5\" />", "focusId=\"5\"><itemIds>1</itemIds></PBBluePrintAreaConfig>");
+            File.WriteAllText(Path.Combine(data, "Resources/xml/sheets/PBBluePrintItemConfig.xml"), "<ArrayOfPBBluePrintItemConfig>"
+                + "<PBBluePrintItemConfig id=\"1\" iconName=\"well\" areaName=\"The well\" areaDescription=\"Water\" /></ArrayOfPBBluePrintItemConfig>");
+            EngineHost.DataPath = data;
+        }
+
+        [Fact]
+        public void NewBluePrintIsShownWithTheTasksAndItsItemIsChosenEachTime() => InNewProgram(() =>
+        {
+            UseDataWithABluePrintItem();
             EnterTheTown();
             // a blueprint area the player's profile holds as new
             Player.EventLogic.AddPlayerEvent(new PBPlayerEventData { evt_type = EPlayerEventType.PE_NewBluePrint, int_param1 = 1 });
-            Click("GameView", "Anchor_BottomLeft/btn_task");
-            Opens("p_bluePrintPanel");
-            Assert.Equal("The east side", View("p_bluePrintPanel").Find("curtain/name").GetComponent<Text>().text);
-            // the task panel, which the Lua layer shows for the task button, is hidden while the blueprint is looked at
-            if (Object.FindObjectOfType<TaskUIPanel>() == null)
-                Object.Instantiate(Resources.Load<GameObject>("UI/p_taskPanel"), GameObject.Find("Canvas2").transform);
+            Player.MapLogic.AddNewBluePrintData(1);
+            Transform bubble = AppFacade.Instance.BuildingManager.GetBluePrint(1).transform;
+            for (int opening = 0; opening < 2; opening++)
+            {
+                Click("GameView", "Anchor_BottomLeft/btn_task");
+                Opens("p_bluePrintPanel");
+                Assert.Equal("The east side", View("p_bluePrintPanel").Find("curtain/name").GetComponent<Text>().text);
+                // the task panel, which the Lua layer shows for the task button, is hidden while the blueprint is looked at
+                if (Object.FindObjectOfType<TaskUIPanel>() == null)
+                    Object.Instantiate(Resources.Load<GameObject>("UI/p_taskPanel"), GameObject.Find("Canvas2").transform);
+                Click("p_bluePrintPanel", "curtain/open");
+                // once the curtain is up and the camera on the area
+                TapOnceTheCameraStops(bubble, () => View("p_bluePrintPanel").Find("curtain").localPosition.y == 1200f);
 
-            Click("p_bluePrintPanel", "curtain/open");
-            Assert.True(Run(() => View("p_bluePrintPanel").Find("close").gameObject.activeSelf, 100));
-            Click("p_bluePrintPanel", "close");
-            Closes("p_bluePrintPanel");
-            Assert.True(HudWorks);
+                Transform description = View("p_bluePrintPanel").Find("description");
+                Assert.True(description.gameObject.activeSelf, "opening " + opening);
+                Assert.Equal("The well", description.Find("name").GetComponent<Text>().text);
+                Click("p_bluePrintPanel", "close");
+                Closes("p_bluePrintPanel");
+                Assert.True(HudWorks);
+            }
         });
     }
 }

@@ -28,7 +28,7 @@ namespace Game.Tests.Town
                 Assert.Null(MapUtility.DeserializeMapStatusData("NoQuestsYet"));
 
                 var editor = TownMapEditor.Open("MapTest");
-                Assert.Equal(4, editor.mapDataWithQuest.Count);
+                Assert.Equal(5, editor.mapDataWithQuest.Count);
                 editor.mapDataWithQuest.RemoveQuestArea("NoSuchArea");
                 // the editor marks grid 10 of area A1's step as not walkable
                 var weeds = editor.mapDataWithQuest.questAreaList[editor.mapDataWithQuest.questIDList.IndexOf("A1")];

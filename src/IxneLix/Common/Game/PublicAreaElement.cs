@@ -34,7 +34,7 @@ namespace IxneLix.Common.Game
         public void Start()
         {
 
-            MonoBehaviourSingle<ClientEvents.ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_PublicComplete, PublicComplete);
+            MonoBehaviourSingle<ClientEvents.ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_PublicEdit_Complete, PublicComplete);
         }
 
 

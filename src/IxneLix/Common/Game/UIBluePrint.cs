@@ -115,6 +115,7 @@ namespace IxneLix.Common.Game
             if(currentBluePrint != null)
             {
                 currentBluePrint.OnSelectBubble(false);
+                currentBluePrint = null;
             }
 
             MonoBehaviourSingle<UIManager>.GetInstance().CloseUI("p_bluePrintPanel", () =>
