@@ -110,6 +110,27 @@ namespace Game.Tests.Start
             Press(rect.TransformPoint(rect.rect.center), rect.TransformPoint(rect.rect.center));
         }
 
+        /// <summary>Runs until the thing waited for is ready and the camera has stopped.</summary>
+        internal static bool RunUntilTheCameraStops(Func<bool> ready)
+        {
+            Camera camera = Camera.main;
+            Vector3 last = Vector3.zero;
+            return Run(() => { bool still = ready() && camera.transform.position == last; last = camera.transform.position; return still; }, 300);
+        }
+
+        /// <summary>A new folder holding a copy of the program's data, or of one of its folders at the same place.</summary>
+        internal static string CopyOfTheData(string folder = "")
+        {
+            string data = Path.Combine(Path.GetTempPath(), "program-tests", Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(Path.Combine(EngineHost.DataPath, folder), "*", SearchOption.AllDirectories))
+            {
+                string copy = data + file.Substring(EngineHost.DataPath.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            return data;
+        }
+
         /// <summary>The mouse's left button pressed at a point of the screen and released at another, a frame each.</summary>
         internal static void Press(Vector2 at, Vector2 releasedAt)
         {
@@ -250,8 +271,7 @@ namespace Game.Tests.Start
             Assert.True(Run(() => LogicSingleton<PlayerLogic>.GetInstance().TaskLogic.GetTaskRecord(1003).done_step > 0, 600));
             Transform house = AppFacade.Instance.BuildingManager.GetNormalBuilding(501000001)[0].transform;
             Camera camera = Camera.main;
-            Vector3 last = Vector3.zero;
-            Assert.True(Run(() => { bool still = camera.transform.position == last; last = camera.transform.position; return still; }, 300));
+            Assert.True(RunUntilTheCameraStops(() => true));
             camera.transform.position = new Vector3(house.position.x, house.position.y, camera.transform.position.z);
 
             Vector2 at = camera.WorldToScreenPoint(house.position + Vector3.up * 0.5f);

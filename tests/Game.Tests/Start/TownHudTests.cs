@@ -25,10 +25,8 @@ namespace Game.Tests.Start
         /// <summary>A tap on a thing of the town once it can take it and the camera has stopped.</summary>
         static void TapOnceTheCameraStops(Transform thing, System.Func<bool> ready)
         {
-            Camera camera = Camera.main;
-            Vector3 last = Vector3.zero;
-            Assert.True(Run(() => { bool still = ready() && camera.transform.position == last; last = camera.transform.position; return still; }, 300));
-            Vector2 at = camera.WorldToScreenPoint(thing.position);
+            Assert.True(RunUntilTheCameraStops(ready));
+            Vector2 at = Camera.main.WorldToScreenPoint(thing.position);
             Press(at, at);
         }
 
@@ -107,13 +105,7 @@ namespace Game.Tests.Start
         /// <summary>A copy of the program's data where blueprint area 1 has an item, a bubble on grid 21 of the map.</summary>
         static void UseDataWithABluePrintItem()
         {
-            string data = Path.Combine(Path.GetTempPath(), "program-tests", System.Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(EngineHost.DataPath, "*", SearchOption.AllDirectories))
-            {
-                string copy = data + file.Substring(EngineHost.DataPath.Length);
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string data = CopyOfTheData();
             void Edit(string file, string text, string with) => File.WriteAllText(Path.Combine(data, file),
                 File.ReadAllText(Path.Combine(data, file)).Replace(text, with));
             Edit("StreamingAssets/MapData/MapTest.map", "<grids grid_idx=\"21\" available=\"true\" />", "<grids grid_idx=\"21\" "
@@ -142,8 +134,9 @@ namespace Game.Tests.Start
                 if (Object.FindObjectOfType<TaskUIPanel>() == null)
                     Object.Instantiate(Resources.Load<GameObject>("UI/p_taskPanel"), GameObject.Find("Canvas2").transform);
                 Click("p_bluePrintPanel", "curtain/open");
-                // once the curtain is up and the camera on the area
-                TapOnceTheCameraStops(bubble, () => View("p_bluePrintPanel").Find("curtain").localPosition.y == 1200f);
+                // once the curtain has come down and gone up again (the close button shows) and the camera is on the area
+                TapOnceTheCameraStops(bubble, () => View("p_bluePrintPanel").Find("close").gameObject.activeSelf
+                    && View("p_bluePrintPanel").Find("curtain").localPosition.y == 1200f);
 
                 Transform description = View("p_bluePrintPanel").Find("description");
                 Assert.True(description.gameObject.activeSelf, "opening " + opening);

@@ -68,13 +68,7 @@ namespace Game.Tests.Town
         [Fact]
         public void ExampleSavesThePaintedGridItsAreaTheNavigationPointsAndTheRoad() => Start.ProgramTests.InNewProgram(() =>
         {
-            string data = Path.Combine(Path.GetTempPath(), "town-tests", Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(Path.Combine(EngineHost.DataPath, "StreamingAssets"), "*", SearchOption.AllDirectories))
-            {
-                string copy = data + file.Substring(EngineHost.DataPath.Length);
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string data = Start.ProgramTests.CopyOfTheData("StreamingAssets");
 
             Assert.Equal(0, TownMapEditor.Main(new[] { "--data", data, "--grid", "15", "--asset", "Map/road", "--area", "A5" }));
 
