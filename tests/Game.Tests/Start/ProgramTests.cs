@@ -250,7 +250,9 @@ namespace Game.Tests.Start
             Click("GameView", "Anchor_BottomRight/btn_match3");
             Assert.True(Run(() => IsOpened("LevelPreview"), 60));
             Click("LevelPreview", "bg/BtnStart");
+            // the cells filled at the start ask the waiting board for one more match check, which turns input off for a frame
             Assert.True(Run(() => !LevelController.IsNull && LevelController.Inst.Level != null && FSMManager.Inst.IsWaitState()
+                && !FSMManager.Inst.NeedCheckWaitToExecuteMatch
                 && FSMManager.Inst.InputStateMachine.GetCurrentStateType() == InputStateMachine.eStateType.WaitUserInput, 600));
             SwapTips.Result tip = LevelController.Inst.SwapTips.GetSwapTipsResult(2);
             DisplayChip moved = DisplayContent.Inst.GetChipObj(tip.OriginCell.FirstChip);
