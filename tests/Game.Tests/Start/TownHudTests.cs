@@ -130,9 +130,6 @@ namespace Game.Tests.Start
                 Click("GameView", "Anchor_BottomLeft/btn_task");
                 Opens("p_bluePrintPanel");
                 Assert.Equal("The east side", View("p_bluePrintPanel").Find("curtain/name").GetComponent<Text>().text);
-                // the task panel, which the Lua layer shows for the task button, is hidden while the blueprint is looked at
-                if (Object.FindObjectOfType<TaskUIPanel>() == null)
-                    Object.Instantiate(Resources.Load<GameObject>("UI/p_taskPanel"), GameObject.Find("Canvas2").transform);
                 Click("p_bluePrintPanel", "curtain/open");
                 // once the curtain has come down and gone up again (the close button shows) and the camera is on the area
                 TapOnceTheCameraStops(bubble, () => View("p_bluePrintPanel").Find("close").gameObject.activeSelf
@@ -144,6 +141,9 @@ namespace Game.Tests.Start
                 Click("p_bluePrintPanel", "close");
                 Closes("p_bluePrintPanel");
                 Assert.True(HudWorks);
+                // the player comes back later: the task panel, hidden while the blueprint was looked at, has been removed
+                // by then, and the task button loads it again while the blueprint panel opens
+                EngineHost.RunSeconds(11);
             }
         });
     }
