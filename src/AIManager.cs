@@ -32,10 +32,10 @@ public class AIManager
 
     public ActionType GetFreeAction()
     {
-        var rand = GetRandomValue(101);
+        var rand = GetRandomValue(100);
         foreach (var action in actions)
         {
-            if (rand <= action.m_Rate)
+            if (rand < action.m_Rate)
             {
                 return action.m_Action;
             }
