@@ -18,6 +18,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         private float currentPos;
         public override void OnStartAction()
         {
+            this._end = false;
             MapManager.instance.StartCoroutine(this.OnStartActionAsync());
         }
 
