@@ -31,6 +31,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnStartAction()
         {
+            end = false;
             switch (type)
             {
                 case Type.Remove:
