@@ -33,10 +33,7 @@ namespace BehaviorDesigner.Runtime.Tasks
             Debug.LogError(scaleDelta);
             // A zero time makes OnUpdateAction snap the size to the target in one tick instead of
             // stepping.
-            if (_scaleTime.Value == 0)
-            {
-                immediately = true;
-            }
+            immediately = _scaleTime.Value == 0;
         }
 
         public override TaskStatus OnUpdateAction()
