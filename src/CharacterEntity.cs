@@ -183,7 +183,7 @@ public abstract class CharacterEntity : EntityBase
             }
             else if (mInstance != null)
             {
-                mInstance.transform.rotation = Quaternion.Slerp(mInstance.transform.rotation, m_DirectionQuaternion, mChangeDirectionLeftSeconds / allChangeSeconds);
+                mInstance.transform.rotation = Quaternion.Slerp(mInstance.transform.rotation, m_DirectionQuaternion, deltaTime / allChangeSeconds);
             }
         }
     }
