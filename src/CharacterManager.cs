@@ -113,7 +113,8 @@ public class CharacterManager : Manager {
     if (noHeroCharacterBase == null) {
       var character = GetCharacterData(id);
       if (character != null) {
-        var characterPrefabObj = characterNodeDic[id].m_CharPrefeb;
+        var characterNode = GetCharacterNode(id);
+        var characterPrefabObj = characterNode != null ? characterNode.m_CharPrefeb : null;
         if (characterPrefabObj != null) {
           var prefabCharacterObj = GameObject.Instantiate(characterPrefabObj);
           Character characterInstance = prefabCharacterObj.GetComponent<Character>();
@@ -171,6 +172,10 @@ public class CharacterManager : Manager {
     if (eventConfig.m_AnimChar != null)
     {
       CharacterBase mCharacter = GetCharacter(eventConfig.m_AnimChar.m_TmpCharId);
+      if (mCharacter == null)
+      {
+        return;
+      }
       if (!string.IsNullOrEmpty(eventConfig.m_AnimName))
       {
         mCharacter.PlayAnim(eventConfig.m_AnimName, null);
@@ -273,7 +278,7 @@ public class CharacterManager : Manager {
   /// <returns></returns>
   public IxneLix.Common.Config.PBLoginCharacter GetLoginCharacter(List<IxneLix.Common.Config.PBLoginCharacter> characters)
   {
-    var randomIndex = Random.Range(0, 101);
+    var randomIndex = Random.Range(0, 100);
     foreach (var c in characters)
     {
       if (randomIndex < c.display_rate)
