@@ -149,7 +149,7 @@ public class EntityMsgHandler : MsgHandlerBase
 			if (entity == null)
 			{
 				Debug.LogError ("cannot find entity:" + pb.entities [i].entity_id.ToString ());
-				return;
+				continue;
 			}
 
 			EntityUpdatePosition(entity, pb.entities [i].angle, pb.entities[i].state, pb.entities[i].position);
