@@ -32,12 +32,14 @@ public class FileHelper
         yield return www;
         if ((www.error != null) || (www.bytes.Length < 1))
         {
+            www.Dispose();
             yield break;
         }
 
         byte[] bs = www.bytes;
-        // Write errors are swallowed, so the caller cannot tell from the coroutine whether the
-        // file was written.
+        www.Dispose();
+        // Write errors are logged but not rethrown, so the caller cannot tell from the coroutine
+        // whether the file was written.
         try
         {
             using (FileStream fs = new FileStream(destFile, FileMode.Create, FileAccess.Write))
@@ -46,8 +48,9 @@ public class FileHelper
                 fs.Close();
             }
         }
-        catch (Exception)
+        catch (Exception ex)
         {
+            Debug.LogWarning(ex.ToString());
         }
     }
 
