@@ -238,7 +238,7 @@ public class GridContainer : IEnumerable
         Vector3 transPos = TransCoordinate(pos);
         Vector3 backPos = DeTransCoordinate(transPos);
 
-        if (transPos.x < 0 || transPos.y < 0 || transPos.x > Max_X || transPos.y > Max_Y)
+        if (transPos.x < 0 || transPos.y < 0 || transPos.x >= Max_X || transPos.y >= Max_Y)
         {
             return -1;
         }
