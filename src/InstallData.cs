@@ -104,11 +104,11 @@ public class InstallData : MonoBehaviour
         long m = (size / (1024 * 1024));
         if (m < minWriteSize)
         { //提示太小无法拷贝
-            return false;
+            return true;
         }
         else
         {
-            return true;
+            return false;
         }
     }
 }
