@@ -59,12 +59,15 @@ public class ItemTool:MonoBehaviour
     private void LoadModle()
     {
 
+        int entity_id, template_id;
+        if (!Int32.TryParse(m_entity_id, out entity_id) || !Int32.TryParse(m_body_id, out template_id))
+            return;
         EntityData data = new EntityData();
-        data.entity_id = Int32.Parse(m_entity_id);
+        data.entity_id = entity_id;
         data.angle = 0;
         data.position = Vector3.zero;
         data.entity_type = JALDATIX.EEntityType.ET_Item;
-        data.template_id = Int32.Parse(m_body_id);
+        data.template_id = template_id;
         EntityBase entity = SingletonBase<EntityManager>.GetInstance().AddEntity(data);
         entity.SetPosition(new Vector3(0, 1, 60));
         entity.SetRotation(new Vector3(0, 180, 0));
