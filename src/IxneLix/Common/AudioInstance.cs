@@ -35,6 +35,8 @@ namespace IxneLix.Common
         /// </summary>
         private bool mIsPlayed;
 
+        private bool mIsPaused;
+
         private int mPlayTimes;
 
         private float mDelayTime;
@@ -95,8 +97,8 @@ namespace IxneLix.Common
             {
                 mAudioSource.Stop();
             }
-            Init();
             ClearAudioClip();
+            Init();
         }
 
         /// <summary>
@@ -370,7 +372,7 @@ namespace IxneLix.Common
             if (mPlayTimes > 0)
             {
                 mDuration = mPlayTimes * mAudioSource.clip.length;
-                vp_Timer.In(mDuration, new vp_Timer.Callback(Stop), null);
+                vp_Timer.In(mDuration + Mathf.Max(0f, mDelayTime), new vp_Timer.Callback(Stop), null);
             }
             PlayAudioSrc(mDelayTime);
         }
@@ -379,7 +381,7 @@ namespace IxneLix.Common
         {
             // Playback has ended, so release the clip and clear mIsPlayed so this branch runs only
             // once per play.
-            if (mAudioSource != null && mAudioSource.clip != null && mIsPlayed && !mAudioSource.isPlaying)
+            if (mAudioSource != null && mAudioSource.clip != null && mIsPlayed && !mIsPaused && !mAudioSource.isPlaying)
             {
                 PlayEnd();
                 mIsPlayed = false;
@@ -401,6 +403,7 @@ namespace IxneLix.Common
                 mAudioSource.Play();
             }
             mIsPlayed = true;
+            mIsPaused = false;
             return true;
         }
 
@@ -415,6 +418,7 @@ namespace IxneLix.Common
             {
                 mAudioSource.Stop();
             }
+            mIsPaused = false;
         }
 
         public void Pause()
@@ -422,6 +426,7 @@ namespace IxneLix.Common
             if (mAudioSource != null && mAudioSource.clip != null)
             {
                 mAudioSource.Pause();
+                mIsPaused = true;
             }
         }
 
@@ -431,6 +436,7 @@ namespace IxneLix.Common
             {
                 mAudioSource.UnPause();
             }
+            mIsPaused = false;
         }
 
         /// <summary>
@@ -453,6 +459,10 @@ namespace IxneLix.Common
         private void OnAudioStopEnd()
         {
             mbAutoStop = false;
+            if (!string.IsNullOrEmpty(mWillLoadName))
+            {
+                ClearAudioClip();
+            }
             Create();
             mPreGradualVolume = 0f;
             vp_Timer.In(0f, OnAudioStartChanged, OnAudioStartEnd, mGradualTime, 0.03f, null);
