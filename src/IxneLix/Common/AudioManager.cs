@@ -189,6 +189,7 @@ namespace IxneLix.Common
             {
                 return;
             }
+            mAudioList.RemoveValue(audio.audioType, audio);
             audio.Clear();
             audio.transform.parent = rootTran;
             audio.gameObject.SetActive(false);
@@ -211,7 +212,8 @@ namespace IxneLix.Common
                 volume = 1f;
             }
             soundVolume = volume;
-            AudioInstance audioInstance = GetAudioInstance(AudioManager.EAudioType.Music_Type, false);
+            List<AudioInstance> musicList = mAudioList.GetList(AudioManager.EAudioType.Music_Type, false);
+            AudioInstance audioInstance = (musicList != null && musicList.Count > 0) ? musicList[0] : null;
             if (audioInstance != null)
             {
                 if (audioInstance.volume <= 0f && volume > 0f)
