@@ -297,6 +297,11 @@ namespace IxneLix.Common.BI
                     }
                 }
             }
+
+            if (androidUtil != null)
+                androidUtil.Dispose();
+            if (activity != null)
+                activity.Dispose();
         }
 
         #endregion
