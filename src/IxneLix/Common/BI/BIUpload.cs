@@ -117,6 +117,11 @@ namespace IxneLix.Common.BI
             }
             catch (Exception ex)
             {
+                WebException webEx = ex as WebException;
+                if (webEx != null && webEx.Response != null)
+                {
+                    webEx.Response.Close();
+                }
                 _waitResponse = false;
                 Debug.LogErrorFormat("BI上传文件响应解析失败：{0} {1}", _uploadingFileName, ex.ToString());
                 return;
