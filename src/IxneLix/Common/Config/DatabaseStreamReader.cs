@@ -20,21 +20,33 @@ namespace IxneLix.Common.Config
         /// </summary>
         private static byte[] reader_buffer = new byte[4];
 
+        private static void FillBuffer(Stream stream, int count)
+        {
+            int offset = 0;
+            while (offset < count)
+            {
+                int n = stream.Read(reader_buffer, offset, count - offset);
+                if (n <= 0)
+                    throw new EndOfStreamException();
+                offset += n;
+            }
+        }
+
         public static WORD ReadUShort(Stream stream)
         {
-            stream.Read(reader_buffer, 0, 2);
+            FillBuffer(stream, 2);
             return BitConverter.ToUInt16(reader_buffer, 0);
         }
 
         public static int ReadInt(Stream stream)
         {
-            stream.Read(reader_buffer, 0, 4);
+            FillBuffer(stream, 4);
             return BitConverter.ToInt32(reader_buffer, 0);
         }
 
         public static DWORD ReadUInt(Stream stream)
         {
-            stream.Read(reader_buffer, 0, 4);
+            FillBuffer(stream, 4);
             return BitConverter.ToUInt32(reader_buffer, 0);
         }
     }
