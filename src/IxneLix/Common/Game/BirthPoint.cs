@@ -74,6 +74,7 @@ namespace IxneLix.Common.Game
             _spawnDeltaFrameCount--;
             if (_spawnDeltaFrameCount == 0)
             {
+                _spawnDeltaFrameCount = Match3Config.ChipSpawnDeltaFrame;
                 Acceleration += Match3Config.ChipSpawnAccelerationAdditive;
                 if (Acceleration > Match3Config.ChipSpawnAccelerationMaxAdditive)
                 {
