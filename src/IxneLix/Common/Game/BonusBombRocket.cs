@@ -225,8 +225,8 @@ namespace IxneLix.Common.Game
         {
             var chessBoard = SingletonDestroyOnLoad<LevelController>.Inst.Level.ChessBoard;
             triggerList.Add(pos, eBonusTriggerType.VRocket);
-            int upEnd = pos.Y + (topCells.Count - 1);
-            int downEnd = pos.Y - (bottomCells.Count - 1);       
+            int upEnd = pos.Y + (topCells.Count - 2);
+            int downEnd = pos.Y - (bottomCells.Count - 2);       
             SingletonDestroyOnLoad<BonusLogicDelegate>.Inst.RaiseBonusVRoketEffect(pos, new Position(pos.X, upEnd), new Position(pos.X, downEnd));
 
             FrameSchedule.Inst.RegisterDelayAction(eFrameActionPriority.Other, () =>
