@@ -278,7 +278,7 @@ namespace IxneLix.Common.Game {
             Queue<ICell> bottomCells;
             BonusTriggerRocket.LockVRocket(container, pos, out nearCells2, out topCells, out bottomCells, triggerList2);
             int pos1Y = (pos.Y + (topCells.Count - 1));
-            int pos2Y = (pos.Y + (bottomCells.Count - 1));
+            int pos2Y = (pos.Y - (bottomCells.Count - 1));
             FrameSchedule.Inst.RegisterDelayAction(eFrameActionPriority.Other, delegate() {
                 BonusTriggerRocket.TriggerRocket(container, pos, nearCells1, leftCells, rightCells, triggerList1, true);
                 BonusTriggerRocket.TriggerRocket(container, pos, nearCells2, topCells, bottomCells, triggerList2, false);
