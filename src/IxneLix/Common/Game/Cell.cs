@@ -199,7 +199,7 @@ namespace IxneLix.Common.Game
                             {
                                 targetCell.AddOccupiedChip(chip);
                             }
-                            chip.AdditionalCells = new ICell[] { targetCell };
+                            chip.AdditionalCells = targetCell != null ? new ICell[] { targetCell } : new ICell[0];
                         }
                         break;
                     case EChipType.CT_Case2x1: //2x1 障碍块:占 2 个cell
@@ -215,7 +215,7 @@ namespace IxneLix.Common.Game
                             {
                                 targetCell.AddOccupiedChip(chip);
                             }
-                            chip.AdditionalCells = new ICell[] { targetCell };
+                            chip.AdditionalCells = targetCell != null ? new ICell[] { targetCell } : new ICell[0];
                         }
                         break;
                     case EChipType.CT_Case2x2: //2x2 障碍块:占 4 个cell
@@ -357,7 +357,7 @@ namespace IxneLix.Common.Game
                 AddChip(chip, null);
             }
 
-            if (SingletonBase<MatchGame.MatchEditor.UtilLayer>.GetInstance().IsMutex(chip.Data.group_index, Match3Config.ColorChipGroupIndex))
+            if (chip != null && SingletonBase<MatchGame.MatchEditor.UtilLayer>.GetInstance().IsMutex(chip.Data.group_index, Match3Config.ColorChipGroupIndex))
             {
                 if (this.State == eCellState.Wait)
                 {
