@@ -40,6 +40,7 @@ namespace IxneLix.Common.Game
         public CellDestroyParam(eCellDestroyType dt, bool collect)
         {
             _dt = dt;
+            _lockFrame = Match3Config.CellDestroyLockFrame;
             _bonusPos = new Position();
             _destroyEndLayer = -1;
             _collect = collect;
