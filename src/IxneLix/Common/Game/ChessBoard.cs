@@ -476,7 +476,7 @@ namespace IxneLix.Common.Game
 				cells[0].SpawnChip(LevelController.GetChipData(EBonusType.Bonus_Rainbow));
 			}, Match3Config.UseFrontBoosterFrame);
 
-			CellLogicDelegate.Inst.RaiseCellUseBooster(eBoosterType.Front_RocketBomb, cells[0], null, true);
+			CellLogicDelegate.Inst.RaiseCellUseBooster(eBoosterType.Front_Rainbow, cells[0], null, true);
 
 			return true;
 		}
@@ -687,7 +687,10 @@ namespace IxneLix.Common.Game
 			{
 				if (HasBonusInChessBoard())
 				{
-					EndingTriggerBonus();
+					if (!EndingTriggerBonus() && !Array.Exists(_runtimeCells, c => c.FirstDestroyableChip != null && c.FirstDestroyableChip.ChipType == EChipType.CT_Bonus))
+					{
+						this._processEndingFinished = true;
+					}
 				}
 				else
 				{
