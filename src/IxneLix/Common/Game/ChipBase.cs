@@ -304,7 +304,7 @@ namespace IxneLix.Common.Game
             if (Destroyed)
             {
                 var tempCell = Cell;
-                tempCell.EnterState(eCellState.JudgeFalling, new CellStateJudgeFallingParam()
+                tempCell?.EnterState(eCellState.JudgeFalling, new CellStateJudgeFallingParam()
                 {
                     LockFrame = param.LockFrame,
                     DestroyProtect = param.CellDestroyProtect
