@@ -423,6 +423,10 @@ namespace IxneLix.Common.Game
                     {
                         return 0;
                     }
+                    else if (nextPos.X > curPos.X)
+                    {
+                        return 90;
+                    }
                     else
                     {
                         return (nextPipes.Side == 3) ? 0 : 90;
