@@ -416,6 +416,7 @@ namespace IxneLix.Common.Game
                     {
                         flowerBeds.Watering(1);
                     }, Match3Config.PipesWaterFlowFrame);
+                    ignoreNextPipes.Add(pipes);
                 }
             }
             else
@@ -429,9 +430,10 @@ namespace IxneLix.Common.Game
                             Flow();
                         }
                         RecusivePrePipes(t, pipes, null);
-                        if (Filled && flowerBeds != null)
+                        if (Filled && flowerBeds != null && !ignoreNextPipes.Contains(pipes))
                         {
                             flowerBeds.Watering(1);
+                            ignoreNextPipes.Add(pipes);
                         }
                         ignoreNextPipes.Add(t);
                     }
@@ -459,15 +461,20 @@ namespace IxneLix.Common.Game
                 return;
             if (!curPipes.Filled)
                 return;
+            if (prePipesList == null)
+                prePipesList = new List<ChipPipes>();
+            if (prePipesList.Contains(curPipes))
+                return;
+            prePipesList.Add(curPipes);
             curPipes.Flow();
             var pipesLink = GetLinkedPipes(curPipes);
             foreach (ChipPipes item in pipesLink) 
             {
                 if (item == prePipes)
                     continue;
-                if (prePipesList != null && prePipesList.Contains(item))
+                if (prePipesList.Contains(item))
                     continue;
-                RecusivePrePipes(item, curPipes, pipesLink);
+                RecusivePrePipes(item, curPipes, prePipesList);
             }
         }
 
@@ -491,15 +498,17 @@ namespace IxneLix.Common.Game
                 }, Match3Config.PipesWaterFlowFrame);
             }
             var pipesLink = GetLinkedPipes(curPipes);
+            var visited = prePipesList != null ? prePipesList : new List<ChipPipes>();
             foreach (var item in pipesLink)
             {
                 if (item == prePipes)
                     continue;
-                if (prePipesList != null && prePipesList.Contains(item))
+                if (visited.Contains(item))
                     continue;
+                visited.Add(item);
                 FrameSchedule.Inst.RegisterDelayAction(eFrameActionPriority.Other, () =>
                 {
-                    RecusiveNextPipes(item, curPipes, pipesLink, ++distance);
+                    RecusiveNextPipes(item, curPipes, visited, ++distance);
                 }, Match3Config.PipesWaterFlowFrame);
             }
         }
