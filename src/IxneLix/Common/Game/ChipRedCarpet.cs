@@ -61,6 +61,7 @@ namespace IxneLix.Common.Game
                 item.LockFallingBy(item);
                 item.LockSwapBy(item);
                 path.Add(item);
+                int stepIndex = index;
                 FrameSchedule.Inst.RegisterDelayAction(eFrameActionPriority.Other, (object arg) =>
                 {
                     object[] arglist = (object[])arg;
@@ -77,7 +78,7 @@ namespace IxneLix.Common.Game
                         curItem.EnterState(eCellState.Wait);
                     }
                     if(nextItem.FirstDestroyableChip != null)
-                        nextItem.FirstDestroyableChip.Destroy(new CellDestroyParam(eCellDestroyType.Other, 25 * (index + 1), group: (int)Data.group_index), null, null);
+                        nextItem.FirstDestroyableChip.Destroy(new CellDestroyParam(eCellDestroyType.Other, 25 * (stepIndex + 1), group: (int)Data.group_index), null, null);
                     nextItem.AddChip(this);
                     nextItem.EnterState(eCellState.Filled);
                     nextItem.UnLockFallingBy(nextItem);
@@ -89,15 +90,15 @@ namespace IxneLix.Common.Game
                             ICellChip carpet = GetCarpet(cell.Pos);
                             if (carpet != null)
                             {
-                                carpet.Destroy(new CellDestroyParam(eCellDestroyType.Other, 10 * (1 + index), group: (int)carpet.Data.group_index), null, null);
+                                carpet.Destroy(new CellDestroyParam(eCellDestroyType.Other, 10 * (1 + stepIndex), group: (int)carpet.Data.group_index), null, null);
                             }
                         }
                         ICellChip carpetEnd = nextItem.GetChip(EChipType.CT_RedCarpetEnd);
                         if(carpetEnd != null)
                         {
-                            carpetEnd.Destroy(new CellDestroyParam(eCellDestroyType.Other, 10 * (1 + index), group: (int)carpetEnd.Data.group_index), null, null);
+                            carpetEnd.Destroy(new CellDestroyParam(eCellDestroyType.Other, 10 * (1 + stepIndex), group: (int)carpetEnd.Data.group_index), null, null);
                         }
-                        base.OnDamage(new CellDestroyParam(eCellDestroyType.Collect, 10 * (1 + index), group: (int)Data.group_index, chipDestroyProtect: true), null, null);
+                        base.OnDamage(new CellDestroyParam(eCellDestroyType.Collect, 10 * (1 + stepIndex), group: (int)Data.group_index, chipDestroyProtect: true), null, null);
                         isArrive = true;
                     }
                 }, 12 + 25 * index, new object[] { lastCell, item, curCellPos });
@@ -148,7 +149,7 @@ namespace IxneLix.Common.Game
             if (curCell.Portal != null)
             {
                 ChipRedCarpetPath tranCarpet = GetCarpet(curCell.Portal.DestPos) as ChipRedCarpetPath;
-                if (tranCarpet != null && tranCarpet.GroupInfo.group == curCarpet.GroupInfo.group && tranCarpet.GroupInfo.index - curCarpet.GroupInfo.index == 1)
+                if (tranCarpet != null && (curCarpet == null || (tranCarpet.GroupInfo.group == curCarpet.GroupInfo.group && tranCarpet.GroupInfo.index - curCarpet.GroupInfo.index == 1)))
                 {
                     return tranCarpet;
                 }
