@@ -233,7 +233,7 @@ namespace IxneLix.Common.Game.Display
 
         protected void AddAction(Action action)
         {
-            if (_action == null)
+            if (_action == null && _queuedActions.Count == 0)
             {
                 action.Start();
                 if (action is DueAction)
