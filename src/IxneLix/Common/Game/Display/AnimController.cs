@@ -30,6 +30,12 @@ namespace IxneLix.Common.Game.Display
                 _spineInstance.AddLoadedCallBack((SpineInstance pi) =>
                 {
                     _loaded = true;
+                    Spine.AnimationState loadedState = pi.AnimaState;
+                    if (loadedState != null)
+                    {
+                        loadedState.Event -= HandleEvent;
+                        loadedState.Event += HandleEvent;
+                    }
 
                     if (_cached.Valid)
                     {
