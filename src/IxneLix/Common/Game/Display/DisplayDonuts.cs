@@ -69,7 +69,7 @@ namespace IxneLix.Common.Game.Display
                 case (ESide.Side_Left):
                     return 90;
                 case (ESide.Side_Right):
-                    return 360;
+                    return 270;
                 case (ESide.Side_Top):
                     return 0;
             }
