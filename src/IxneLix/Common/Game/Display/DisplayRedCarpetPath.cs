@@ -16,6 +16,8 @@ namespace IxneLix.Common.Game.Display
         private float duringInterval = 0.25f;
         protected override void OnSpawn()
         {
+            list.Remove(this);
+            list.RemoveAll(p => p == null);
             if (m_spine.SpineObj)
             {
                 render = m_spine.SpineObj.GetComponent<SpriteRenderer>();
