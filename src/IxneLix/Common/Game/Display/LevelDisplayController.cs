@@ -1081,8 +1081,8 @@ namespace IxneLix.Common.Game.Display
                         queue.PushDelayAction(Match3Config.BombWaveFrame, () =>
                         {
                             Vector3 from = SingletonDestroyOnLoad<LevelDisplayController>.Inst.GetPos(cell);
-                            Vector3 to = Match3Game.Instance.GameCtrl.GetTargetPos(chip.ChipId);
                             uint collectChipId = SingletonDestroyOnLoad<LevelController>.Inst.Level.LevelGoal.GetCanCollectChipId(chip);
+                            Vector3 to = Match3Game.Instance.GameCtrl.GetTargetPos(collectChipId);
                             PlayCollectAnim(from, to, collectChipId, 1);
                             chipScript.Destroy(0f, param);
                         });
@@ -1096,11 +1096,17 @@ namespace IxneLix.Common.Game.Display
                 case eCellDestroyType.DevoteToSpawnBonus:
                     if (!chip.CouldMatch)
                     {
+                        SingletonDestroyOnLoad<DisplayContent>.Inst.RemoveChipObj(chip);
                         chipScript.Destroy(0.5f, param);
                     }
                     break;
                 case eCellDestroyType.OnlyDamage:
-                    chipScript.Damage();
+                    DisplayElement damaged = chipScript.Damage();
+                    if (damaged != chipScript)
+                    {
+                        SingletonDestroyOnLoad<DisplayContent>.Inst.RemoveChipObj(chip);
+                        SingletonDestroyOnLoad<DisplayContent>.Inst.AddChipObj(chip, damaged as DisplayChip);
+                    }
                     break;
                 default:
                     SingletonDestroyOnLoad<DisplayContent>.Inst.RemoveChipObj(chip);
