@@ -38,6 +38,7 @@ namespace IxneLix.Common.Game.Display
             if (DueFrame <= 0)
             {
                 Transform.position = DestPos;
+                _paused = true;
             }
         }
 
