@@ -241,7 +241,7 @@ namespace IxneLix.Common.Game.Display
                     Cached.Inst.ClearChipEffect(chip);
                 });
 
-                chipScript.Destroy();
+                if (chipScript != null) chipScript.Destroy();
                 DisplayContent.Inst.RemoveChipObj(chip);
             }, animFrame);
         }
@@ -271,7 +271,7 @@ namespace IxneLix.Common.Game.Display
             FrameSchedule.Inst.RegisterDelayAction(eFrameActionPriority.Other, () =>
             {
                 Cached.Inst.ClearChipEffect(chip);
-                chipScript.Destroy();
+                if (chipScript != null) chipScript.Destroy();
                 DisplayContent.Inst.RemoveChipObj(chip);
             }, animFrame);
         }
