@@ -78,20 +78,26 @@ namespace IxneLix.Common.Game.Display
         {
             //播放开火
             var chipScript1 = DisplayContent.Inst.GetChipObj(chip1);
-            var queue = chipScript1.AccquireActionQueue(false, true);
-            queue.RunAnim("fire", false);
-            queue.PushAction(() =>
+            if (chipScript1 != null)
             {
-                chipScript1.Destroy();
-            });
+                var queue = chipScript1.AccquireActionQueue(false, true);
+                queue.RunAnim("fire", false);
+                queue.PushAction(() =>
+                {
+                    chipScript1.Destroy();
+                });
+            }
 
             var chipScript2 = DisplayContent.Inst.GetChipObj(chip2);
-            queue = chipScript2.AccquireActionQueue(false, true);
-            queue.RunAnim("fire", false);
-            queue.PushAction(() =>
+            if (chipScript2 != null)
             {
-                chipScript2.Destroy();
-            });
+                var queue = chipScript2.AccquireActionQueue(false, true);
+                queue.RunAnim("fire", false);
+                queue.PushAction(() =>
+                {
+                    chipScript2.Destroy();
+                });
+            }
 
             //播放组合炸弹
             ParticleInstance bombParticle = MonoBehaviourSingle<ParticleManager>.GetInstance().GetParticleInstance(Match3Config.BombRocketCombineEffect,
