@@ -200,6 +200,7 @@ namespace IxneLix.Common.Game.Display
             {
                 Object.DestroyImmediate(obj);
                 MonoBehaviourSingle<SpineManager>.GetInstance().AddCache(spine, delay);
+                return;
             }
 
             Object.Destroy(spine.gameObject, delay);
