@@ -490,6 +490,17 @@ namespace IxneLix.Common.Game
                             tmp = chipMap[i, j];
                             chipMap[i, j] = chipMap[isrtPos.x, isrtPos.y];
                             chipMap[isrtPos.x, isrtPos.y] = tmp;
+
+                            if (!CanChipBeFillAt(i, j, nmFill.id, chipMap))
+                            {
+                                allPossibleFitter.RemoveAll(type => type.id == nmFill.id);
+                                if (allPossibleFitter.Count > 0)
+                                {
+                                    k = -1;
+                                    var randIndex = SingletonDestroyOnLoad<LevelController>.Inst.Random.NextInt((uint)allPossibleFitter.Count);
+                                    nmFill = allPossibleFitter[(int)randIndex];
+                                }
+                            }
                         }
 
                         chipMap[i, j] = nmFill;
