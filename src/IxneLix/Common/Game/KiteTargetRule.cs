@@ -256,7 +256,7 @@ namespace IxneLix.Common.Game
       ChooseCellType type = ChooseCellType.None;
       if (collectCells.Count > 0 && chooseCells.Count > 0)
       {
-        int level = 0;
+        int level = -1;
         for (int i = chooseCells.Count - 1; i > -1; i--)
         {
           if (chooseCells[i].BasePriority < _basePriorityOfCollect)
