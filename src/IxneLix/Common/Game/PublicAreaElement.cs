@@ -28,6 +28,7 @@ namespace IxneLix.Common.Game
         public bool selected = false;
 
         int currentMilestone;
+        int targetMilestone;
 
         PBPublicAreaConfig config;
 
@@ -50,6 +51,7 @@ namespace IxneLix.Common.Game
             area_Text.text = config.name;
             //读取进度
             currentMilestone = LogicSingleton<PlayerLogic>.GetInstance().MapLogic.GetPublicAreaMilestone(id);
+            targetMilestone = currentMilestone;
             InitMilestone();
             //设置镜头焦点
             focus = MonoBehaviourSingle<NavigationPointManager>.instance.GetNavPoint(config.focusPoint);
@@ -118,7 +120,9 @@ namespace IxneLix.Common.Game
             //获取里程碑数值
             var milestone = trigger.milestone;
             //更新slider
-            UpdateMilestone(currentMilestone + milestone);
+            targetMilestone += milestone;
+            StopAllCoroutines();
+            UpdateMilestone(targetMilestone);
             if(LogicSingleton<PlayerLogic>.GetInstance().MapLogic.CompletePublicAreaTrigger(config.id, trigger.id))
             {
                 //有解锁的东西
