@@ -106,6 +106,15 @@ namespace IxneLix.Common.Game
             }
         }
 
+        void OnDestroy()
+        {
+            if (_mat != null)
+            {
+                Destroy(_mat);
+                _mat = null;
+            }
+        }
+
         void OnPostRender()
         {
             Mat.SetPass(0);
