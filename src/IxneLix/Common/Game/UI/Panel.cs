@@ -10,12 +10,14 @@ namespace IxneLix.Common.Game.UI
         // Use this for initialization
         private void Start()
         {
-            dictAll.Add(this.name, this);
+            dictAll[this.name] = this;
         }
 
         private void OnDestroy()
         {
-            dictAll.Remove(this.name);
+            Panel registered;
+            if (dictAll.TryGetValue(this.name, out registered) && ReferenceEquals(registered, this))
+                dictAll.Remove(this.name);
         }
     }
 }
