@@ -75,6 +75,7 @@ namespace IxneLix.Common.Game
 
             _icon.gameObject.SetActive(true);
             _boosterCount.gameObject.SetActive(true);
+            _numBg.gameObject.SetActive(true);
             _icon.texture = request.Tex;
             _boosterCount.text = product.bind_count.ToString();
             _descText.text = product.description;
@@ -89,6 +90,7 @@ namespace IxneLix.Common.Game
             _product = null;
             _icon.gameObject.SetActive(false);
             _boosterCount.gameObject.SetActive(false);
+            _numBg.gameObject.SetActive(false);
         }
 
         private void OnClickContinue()
