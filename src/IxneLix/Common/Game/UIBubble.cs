@@ -40,20 +40,20 @@ namespace IxneLix.Common.Game
         private float limit_x = 40f;
         private float limit_y = 40f;
 
-        IEnumerator closeBubbleCoroutine;
-        IEnumerator showBubbleCoroutine;
+        Coroutine closeBubbleCoroutine;
+        Coroutine showBubbleCoroutine;
 
         public void ShowBubble(BubbleType type, string content, string bg = "1")
         {
-            showBubbleCoroutine = BubbleShowCoroutine(type, content, bg);
-            StartCoroutine(showBubbleCoroutine);
+            showBubbleCoroutine = StartCoroutine(BubbleShowCoroutine(type, content, bg));
         }
 
         IEnumerator BubbleShowCoroutine(BubbleType type, string content, string bg = "1")
         {
+            Coroutine pendingClose = closeBubbleCoroutine;
             yield return new WaitForSeconds(0.1f);
 
-            yield return closeBubbleCoroutine;
+            yield return pendingClose;
 
             switch (type)
             {
@@ -103,8 +103,7 @@ namespace IxneLix.Common.Game
         //关闭气泡
         public void CloseBubble()
         {
-            closeBubbleCoroutine = BubbleCloseCoroutine();
-            StartCoroutine(closeBubbleCoroutine);
+            closeBubbleCoroutine = StartCoroutine(BubbleCloseCoroutine());
         }
 
         IEnumerator BubbleCloseCoroutine()
