@@ -77,6 +77,7 @@ namespace IxneLix.Common.Game
             yield return request;
             _icon.gameObject.SetActive(true);
             _boosterCount.gameObject.SetActive(true);
+            _numBg.SetActive(true);
 
             _icon.texture = request.Tex;
             _boosterCount.text = product.bind_count.ToString();
