@@ -195,6 +195,7 @@ namespace IxneLix.Common.Game
 				}
 	        }
 	        _boosterRoot.DetachChildren();
+	        _addIcon.transform.SetParent(_boosterRoot);
 
 	        children = _targetRoot.GetChildren();
 	        for (int i = 0; i < children.Length; i++)
