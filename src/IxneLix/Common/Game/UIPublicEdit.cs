@@ -49,7 +49,10 @@ public class UIPublicEdit : UIBase {
 			areaDic.Add(comp.focus, comp);
 			areaList.Add(comp);
 		}
-		SelectArea(areaList[0]);
+		if (areaList.Count > 0)
+		{
+			SelectArea(areaList[0]);
+		}
 		// 监听移动事件，如果指向另一个区域则获取
 		CameraController.RegisterMoveCallback(JudgeCurrentArea);
 		UpdateDye();
