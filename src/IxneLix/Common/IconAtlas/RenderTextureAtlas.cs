@@ -454,6 +454,7 @@ namespace IxneLix.Common.IconAtlas
 				IconUsageData d = kvp.Value;
 				// Reuses the stored load key, so the loader's callbacks still pass the key check
 				// in BlitTexture.
+				d.isImageSet = false;
 				LoadIconImage(d.path, d.loadKey);
 			}
 
