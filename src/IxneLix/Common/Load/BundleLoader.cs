@@ -60,7 +60,7 @@ namespace IxneLix.Common.Load
         {
             get
             {
-                if (m_LoadedObjs == null)
+                if (m_LoadedObjs == null || m_LoadedObjs.Length < 1)
                 {
                     return null;
                 }
