@@ -31,6 +31,10 @@ namespace IxneLix.Common.Load
         /// Makes the handler run once even though every finishing loader calls CheckComplete.
         /// </summary>
         protected bool callCompleted = false;
+        /// <summary>
+        /// Set once CutAssetRefCount has given back the loaders' references.
+        /// </summary>
+        private bool m_LoadersReleased = false;
 
         /// <summary>
         /// Null entries are ignored, and an empty batch counts as done.
@@ -349,10 +353,11 @@ namespace IxneLix.Common.Load
         /// </summary>
         protected void CutAssetRefCount()
         {
-            if (!isDone || m_RefCount > 0)
+            if (!isDone || m_RefCount > 0 || m_LoadersReleased)
             {
                 return;
             }
+            m_LoadersReleased = true;
             Reset();
         }
     }
