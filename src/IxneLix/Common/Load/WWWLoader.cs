@@ -83,7 +83,7 @@ namespace IxneLix.Common.Load
             {
                 // MainObject only has a value after Instantiate or LoadAll has filled
                 // m_LoadedObjs; it is the first of the loaded assets.
-                if (m_LoadedObjs == null) return null;
+                if (m_LoadedObjs == null || m_LoadedObjs.Length == 0) return null;
                 return m_LoadedObjs[0];
             }
         }
@@ -147,6 +147,7 @@ namespace IxneLix.Common.Load
         {
             if (assetBundle == null) return;
 		    m_LoadedObjs = null;
+            m_Loaded = false;
             assetBundle.Unload(unloadAllLoadedObjects);
         }
 
@@ -157,6 +158,7 @@ namespace IxneLix.Common.Load
             if (m_CurWWW != null)
             {
                 UnLoad(false);
+                m_CurWWW.Dispose();
                 m_CurWWW = null;
             }
 
