@@ -205,7 +205,9 @@ namespace IxneLix.Common.Match3
         IEnumerator RoutineHttpRequest(WWWForm postForm)
         {
 
-            var w = new WWW(m_Url, postForm);
+            using (var w = new WWW(m_Url, postForm))
+            {
+            
 
             yield return w;
 
@@ -242,6 +244,7 @@ namespace IxneLix.Common.Match3
             }
 
             callback(header);
+            }
         }
 
         private void OnDestroy()
