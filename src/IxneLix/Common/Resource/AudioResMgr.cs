@@ -114,10 +114,15 @@ namespace IxneLix.Common.Resource {
             //获取已经加载的资源
             LoaderBatch batch = null;
             // One batch is kept per key until DestoryTemplete releases it, so later loads for the
-            // key reuse it.
+            // key reuse it. A batch that ended in error is released here and loaded again.
             if (mLoadingBatch.TryGetValue(key, out batch))
             {
-                return batch;
+                if (batch == null || !batch.isDone || !batch.isError)
+                {
+                    return batch;
+                }
+                batch.RemoveReference();
+                mLoadingBatch.Remove(key);
             }
             //获取需要加载路径的资源
             string[] strs = GetActorResPaths(key, foldName);
