@@ -218,6 +218,7 @@ namespace IxneLix.Common.Resource
             m_ActorOldElementData = mActorElementData;
             mActorElementData = actorElementData;
             m_ResCompleteFun = fun;
+            m_ActorElementList.Clear();
             CreateForActorElementData(mActorElementData);
 
             CreateActorByList();
