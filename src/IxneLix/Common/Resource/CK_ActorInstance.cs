@@ -296,7 +296,7 @@ namespace IxneLix.Common.Resource
                 }
                 else
                 {
-                    AttachObject(mTran, trans, nodeTran.position);
+                    AttachObject(tran, trans, tran.InverseTransformPoint(nodeTran.position) + offSet);
                 }
             }
 
@@ -328,6 +328,7 @@ namespace IxneLix.Common.Resource
 
             m_SelfOffsetIndex = -1;
             Transform nodeTran = GetBoneByIndex(attachPointIndex);
+            if (nodeTran == null) return false;
             Quaternion boneInverseRotation = Quaternion.Inverse(nodeTran.localRotation);
             SetLocalRotation(mTran.localRotation * boneInverseRotation);
             Vector3 offSet = mTran.transform.InverseTransformPoint(nodeTran.transform.position);
@@ -359,7 +360,7 @@ namespace IxneLix.Common.Resource
 
         public bool MoveObjectToPosition(Transform trans, Vector3 offset, bool isFollowRotate = false)
         {
-            if (trans == null || mTran == null) return false;
+            if (trans == null || tran == null) return false;
 
             MoveObject(mTran, trans, offset, isFollowRotate);
             return true;
