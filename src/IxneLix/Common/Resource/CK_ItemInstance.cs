@@ -65,13 +65,13 @@ namespace IxneLix.Common.Resource
 
         public override bool IsPlayOver()
         {
-            if (string.IsNullOrEmpty(m_AnimationName)) return true;
+            if (string.IsNullOrEmpty(m_AnimationName) || mAnimator == null) return true;
 
             var state = mAnimator.GetCurrentAnimatorStateInfo(0);
             if (state.loop) return false;
             if (!state.IsName(m_AnimationName)) return false;
 
-            return state.normalizedTime < 1.0f;
+            return state.normalizedTime >= 1.0f;
         }
     }
 
