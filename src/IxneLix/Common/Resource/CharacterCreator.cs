@@ -253,8 +253,8 @@ namespace IxneLix.Common.Resource
                 return false;
             }
             attchmentTran.parent = attachNodeTran;
-            attchmentTran.position = Vector3.zero;
-            attchmentTran.rotation = Quaternion.identity;
+            attchmentTran.localPosition = Vector3.zero;
+            attchmentTran.localRotation = Quaternion.identity;
             return true;
         }
 
