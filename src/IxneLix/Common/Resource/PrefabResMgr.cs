@@ -51,10 +51,15 @@ namespace IxneLix.Common.Resource
             }
 
             LoaderBatch batch = null;
-            // A cached batch calls back at once, synchronously, and its refCount is not increased
-            // again.
+            // A cached finished batch calls back at once, synchronously; an unfinished one calls
+            // back when its load completes. Its refCount is not increased again.
             if (batchDic.TryGetValue(name, out batch))
             {
+                if (!batch.isDone)
+                {
+                    batch.completeHandler += loaderBatch => OnLoadComplete(loaderBatch, callBack);
+                    return batch;
+                }
                 OnLoadComplete(batch, callBack);
                 return batch;
             }
