@@ -162,6 +162,7 @@ namespace IxneLix.Common.Resource
             if (string.Equals(sceneName, mCurrentSceneName))
             {
                 yield return 0;
+                mUnLoadSceneEnd = mUnloadUnuseEnd = mLoadSceneEnd = mLoadBundleEnd = true;
                 ActionDelegate(completeFun, sceneName, true, args);
                 yield break;
             }
@@ -171,7 +172,9 @@ namespace IxneLix.Common.Resource
             yield return this.StartCoroutine(UnLoadScene(sceneName));
             yield return this.StartCoroutine(LoadLevelAsync(sceneName));
 
-            ActionDelegate(completeFun, sceneName, true, args);
+            bool loaded = mLoadSceneOperation != null;
+            if (!loaded) mCurrentSceneName = string.Empty;
+            ActionDelegate(completeFun, sceneName, loaded, args);
         }
 
         public IEnumerator UnLoadScene(string sceneName)
@@ -313,7 +316,8 @@ namespace IxneLix.Common.Resource
                 // Local mode reads "{SceneBlockFolder}/{name}.obs" synchronously, so this
                 // coroutine ends in the same frame.
                 string path = string.Format("{0}/{1}.obs", ResourcesSetting.SceneBlockFolder, blockName);
-                this.m_BlockData = System.IO.File.ReadAllBytes(path);
+                if (System.IO.File.Exists(path))
+                    this.m_BlockData = System.IO.File.ReadAllBytes(path);
                 yield break;
             }
 
