@@ -227,7 +227,10 @@ namespace IxneLix.Common.Resource
 
             if (this.m_LoadingBatch.TryGetValue(key, out batch))
             {
-                return batch;
+                if (!batch.isError)
+                    return batch;
+                batch.RemoveReference();
+                this.m_LoadingBatch.Remove(key);
             }
 
             string[] paths = GetSpinePaths(key);
