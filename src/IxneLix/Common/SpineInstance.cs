@@ -245,6 +245,11 @@ namespace IxneLix.Common
         /// </summary>
         public void Play(bool p_isloop = true)
         {
+            if (SpineAnimations == null)
+            {
+                m_Playing = true;
+                return;
+            }
             Play(0, SpineAnimations[0], p_isloop);
         }
 
@@ -643,6 +648,11 @@ namespace IxneLix.Common
             if (m_Current == null)
             {
                 return false;
+            }
+
+            if (m_UseLogicDuration)
+            {
+                return Time.time - m_StartTime >= m_Duration;
             }
 
             if (m_Current.AnimationTime >= m_Current.AnimationEnd)
