@@ -172,6 +172,7 @@ namespace IxneLix.Common
             {
                 case ESpineState.State_Real: return m_SpineCounter.GetList(type, false);
                 case ESpineState.State_Failed: return m_SpineFailedCounter.GetList(type, false);
+                case ESpineState.State_All: return GetSpineList(type);
             }
             return null;
         }
