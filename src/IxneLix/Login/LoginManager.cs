@@ -83,6 +83,7 @@ namespace IxneLix.Login
             m_HttpHandle = new WWW( m_AuthTokenAddr, form );
             yield return m_HttpHandle;//等待post返回
 
+            m_GoogleToken = null;
             try
             {
                 m_GoogleToken = JsonMapper.ToObject<GoogleToken>( this.m_HttpHandle.text );//格式化post的Response
@@ -90,6 +91,11 @@ namespace IxneLix.Login
             catch ( Exception e )
             {
                 Debug.Log( e );
+            }
+            if ( m_GoogleToken == null )
+            {
+                m_HttpHandle.Dispose();
+                yield break;
             }
             m_GoogleToken.device_id = SystemInfo.deviceUniqueIdentifier;
             WWW m_ManagerPostHandle = new WWW( m_ManagerAddr, Encoding.UTF8.GetBytes( JsonMapper.ToJson( m_GoogleToken ) ) );
@@ -116,6 +122,10 @@ namespace IxneLix.Login
             catch ( Exception e )
             {
                 Console.WriteLine( e );
+            }
+            finally
+            {
+                m_ManagerPostHandle.Dispose();
             }
         }
         /// <summary>
