@@ -28,12 +28,12 @@ namespace IxneLix.Login
             m_IAsyncResult = null;
             IAsyncResult m_Result = this.m_Listener.BeginGetContext( ListenerCallbackAsync, m_Listener );
             m_Result.AsyncWaitHandle.WaitOne();//致使线程暂停
-            while ( m_IAsyncResult == null )
+            while ( !m_Result.IsCompleted )
             {
                 Thread.Sleep( 10 );//等待异步任务完成
             }
 
-            m_Code = GetResultFromListener( m_IAsyncResult, out m_State );
+            m_Code = GetResultFromListener( m_Result, out m_State );
             //关闭监听对象
             m_Listener.Close();
             //销毁对象
@@ -72,6 +72,11 @@ namespace IxneLix.Login
 
             //中断线程
             this.m_WorkingThread.Abort();
+            HttpListener t_Listener = this.m_Listener;
+            if ( t_Listener != null )
+            {
+                t_Listener.Close();
+            }
         }
         //获取最终监听的结果
         public string GetAuthCode()
@@ -103,9 +108,9 @@ namespace IxneLix.Login
 
         public static string NonblockingListener( string[] prefixes )
         {
+            HttpListener listener = new HttpListener();
             try
             {
-                HttpListener listener = new HttpListener();
                 foreach ( string s in prefixes )
                 {
                     listener.Prefixes.Add( s );
@@ -114,17 +119,18 @@ namespace IxneLix.Login
                 //异步语法写错有可能导致回调时表现出的效果不符合预期
                 IAsyncResult t_ast = listener.BeginGetContext( ListenerCallbackAsync, listener );
                 t_ast.AsyncWaitHandle.WaitOne();//致使线程暂停
-                while ( m_IAsyncResult == null )
+                while ( !t_ast.IsCompleted )
                 {
                     Thread.Sleep( 10 );//等待异步任务完成
                 }
-                string args = GetResultFromListener( m_IAsyncResult );
+                string args = GetResultFromListener( t_ast );
                 listener.Close();
                 return args;
             }
             catch ( Exception e )
             {
                 Console.WriteLine( e );
+                listener.Close();
                 throw;
             }
         }
