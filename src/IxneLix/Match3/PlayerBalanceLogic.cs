@@ -96,9 +96,11 @@ namespace IxneLix.Match3
 
                 case ECurrencyXType.Currency_Heart:
                     m_Balance.heart += amount;
-                    if (m_Balance.heart > 5)
+                    PBGameConfig heartConfig = AppFacade.Instance.gameConfigManager.GetXmlByName<PBGameConfig>("game_config");
+                    int maxHearts = heartConfig != null ? (int)heartConfig.max_lives : 5;
+                    if (m_Balance.heart > maxHearts)
                     {
-                        m_Balance.heart = 5;
+                        m_Balance.heart = maxHearts;
                     }
                     break;
 
