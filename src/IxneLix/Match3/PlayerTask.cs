@@ -36,6 +36,7 @@ namespace IxneLix.Match3
 
         private bool LoadData(PBTaskRecord data)
         {
+            m_Data = data;
             // 配置表加载检查
             m_TaskSheet = LogicSingleton<TaskManager>.GetInstance().GetTaskSheet(data.task_id);
             if (m_TaskSheet == null)
