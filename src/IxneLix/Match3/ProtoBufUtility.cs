@@ -30,18 +30,32 @@ public static class ProtoBufUtility
 	public static T LoadPbFromXmlFile<T>(String path) where T : class
 	{
 		XmlTextReader reader = new XmlTextReader(path);
-		reader.XmlResolver = null;
-		XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
-		T result = xmlSerializer.Deserialize(reader) as T;
-		reader.Close();
+		T result;
+		try
+		{
+			reader.XmlResolver = null;
+			XmlSerializer xmlSerializer = new XmlSerializer(typeof(T));
+			result = xmlSerializer.Deserialize(reader) as T;
+		}
+		finally
+		{
+			reader.Close();
+		}
 		return result;
 	}
 
 	public static T LoadPbFromBinFile<T>(String path) where T : class
 	{
 		FileStream stream = new FileStream(path, FileMode.Open);
-		T result = ProtoBuf.Serializer.Deserialize<T>(stream);
-		stream.Close();
+		T result;
+		try
+		{
+			result = ProtoBuf.Serializer.Deserialize<T>(stream);
+		}
+		finally
+		{
+			stream.Close();
+		}
 		return result;
 	}
 
