@@ -176,7 +176,7 @@ public class TaskUIPanel : UIPanelBase
 			return;
 		}
 		m_MstRecord = response.milstone;
-		m_MstSheet = TaskManager.GetInstance().GetTaskSheet(m_MstRecord.task_id);
+		m_MstSheet = m_MstRecord != null ? TaskManager.GetInstance().GetTaskSheet(m_MstRecord.task_id) : null;
 
 		// current quest list
 		m_QuestRecords = response.active_quests;
