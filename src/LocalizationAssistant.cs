@@ -39,7 +39,7 @@ public class LocalizationAssistant : MonoBehaviourSingle<LocalizationAssistant>
 
     void Awake()
     {
-        CurrentLanguage = Use_System_Language_By_Default ? m_default_language : Application.systemLanguage;
+        CurrentLanguage = Use_System_Language_By_Default && IsHave(Application.systemLanguage) ? Application.systemLanguage : m_default_language;
 
         PlayerPrefs.SetString("Language", CurrentLanguage.ToString());
 
