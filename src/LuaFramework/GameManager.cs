@@ -572,12 +572,13 @@ namespace LuaFramework
                     MonoBehaviourSingle<BIManager>.instance.LogLogin(BIHelper.Channel);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
-
+                UnityEngine.Debug.LogError(e.ToString());
             }
             finally
             {
+                response.Close();
                 
             }
         }
@@ -617,9 +618,16 @@ namespace LuaFramework
             var boundary = DateTime.Now.Ticks.ToString("X");
             request.ContentType = "multipart/form-data;charset=utf-8;boundary=" + boundary;
 
+            var t1 = Time.realtimeSinceStartup + LoginWaitSeconds;
             var async = request.BeginGetRequestStream((ar) => { return; }, request);
             while (!async.IsCompleted)
             {
+                if (Time.realtimeSinceStartup > t1)
+                {
+                    request.Abort();
+                    this._isuploadPlayerData = false;
+                    yield break;
+                }
                 yield return new WaitForSeconds(0.5f);
             }
 
@@ -696,6 +704,12 @@ namespace LuaFramework
             var asyncResponse = request.BeginGetResponse((ar) => { return; }, request);
             while (!asyncResponse.IsCompleted)
             {
+                if (Time.realtimeSinceStartup > t1)
+                {
+                    request.Abort();
+                    this._isuploadPlayerData = false;
+                    yield break;
+                }
                 yield return new WaitForSeconds(0.5f);
             }
 
@@ -753,6 +767,7 @@ namespace LuaFramework
             }
             finally
             {
+                response.Close();
 
             }
 
