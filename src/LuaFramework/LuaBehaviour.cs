@@ -258,6 +258,7 @@ namespace LuaFramework
             m_DotItems.Clear();
             m_UIIconList.Clear();
             m_UITextureList.Clear();
+            m_UISpineList.Clear();
         }
 
         /// <summary>
@@ -280,6 +281,9 @@ namespace LuaFramework
         /// time.
         /// </summary>
         private Dictionary<string, LuaFunction> buttons = new Dictionary<string, LuaFunction>();
+        // The listener that AddButtonClick, AddToggleChange, AddDropDownChange or AddSliderChange
+        // put on a component, so that its Remove method takes off that listener alone.
+        private Dictionary<UnityEngine.Object, Delegate> m_LuaListeners = new Dictionary<UnityEngine.Object, Delegate>();
         private List<Toggle> m_toggle = new List<Toggle>();
         private Dictionary<string, LuaFunction> toggles = new Dictionary<string, LuaFunction>();
         private List<Slider> m_slider = new List<Slider>();
@@ -701,10 +705,12 @@ namespace LuaFramework
             buttons.Add(btn.gameObject.name, luafunc);
             // The lambda captures luafunc, so the button calls it with no arguments for as long as
             // this listener stays attached.
-            btn.onClick.AddListener(() =>
+            UnityEngine.Events.UnityAction call = () =>
             {
                 luafunc.Call();
-            });
+            };
+            m_LuaListeners[btn] = call;
+            btn.onClick.AddListener(call);
             #endregion
         }
 
@@ -748,6 +754,10 @@ namespace LuaFramework
                     func.Dispose();
                     func = null;
                     buttons.Remove(btn.name);
+                    Delegate call;
+                    if (m_LuaListeners.TryGetValue(btn, out call))
+                        btn.onClick.RemoveListener((UnityEngine.Events.UnityAction)call);
+                    m_LuaListeners.Remove(btn);
                 }
             }
         }
@@ -766,12 +776,14 @@ namespace LuaFramework
 
             #region test
             toggles.Add(toggle.gameObject.name, luafunc);
-            toggle.onValueChanged.AddListener((value) =>
+            UnityEngine.Events.UnityAction<bool> call = (value) =>
             {
                 // The Toggle's onValueChanged supplies the new on/off state, so Lua receives a
                 // bool.
                 luafunc.Call(value);
-            });
+            };
+            m_LuaListeners[toggle] = call;
+            toggle.onValueChanged.AddListener(call);
             #endregion
         }
 
@@ -787,6 +799,10 @@ namespace LuaFramework
                     func.Dispose();
                     func = null;
                     toggles.Remove(toggle.name);
+                    Delegate call;
+                    if (m_LuaListeners.TryGetValue(toggle, out call))
+                        toggle.onValueChanged.RemoveListener((UnityEngine.Events.UnityAction<bool>)call);
+                    m_LuaListeners.Remove(toggle);
                 }
             }
         }
@@ -825,12 +841,14 @@ namespace LuaFramework
 
             #region test
             dropdowns.Add(dropdown.gameObject.name, luafunc);
-            dropdown.onValueChanged.AddListener((value) =>
+            UnityEngine.Events.UnityAction<int> call = (value) =>
             {
                 // The Dropdown's onValueChanged supplies the chosen option's position, so Lua
                 // receives an int.
                 luafunc.Call(value);
-            });
+            };
+            m_LuaListeners[dropdown] = call;
+            dropdown.onValueChanged.AddListener(call);
             #endregion
         }
 
@@ -844,6 +862,10 @@ namespace LuaFramework
                     func.Dispose();
                     func = null;
                     dropdowns.Remove(dropdown.name);
+                    Delegate call;
+                    if (m_LuaListeners.TryGetValue(dropdown, out call))
+                        dropdown.onValueChanged.RemoveListener((UnityEngine.Events.UnityAction<int>)call);
+                    m_LuaListeners.Remove(dropdown);
                 }
             }
         }
@@ -861,11 +883,13 @@ namespace LuaFramework
 
             #region test
             sliders.Add(slider.gameObject.name, luafunc);
-            slider.onValueChanged.AddListener((value) =>
+            UnityEngine.Events.UnityAction<float> call = (value) =>
             {
                 // The Slider's onValueChanged supplies the new value, so Lua receives a float.
                 luafunc.Call(value);
-            });
+            };
+            m_LuaListeners[slider] = call;
+            slider.onValueChanged.AddListener(call);
             #endregion
         }
 
@@ -881,6 +905,10 @@ namespace LuaFramework
                     func.Dispose();
                     func = null;
                     sliders.Remove(slider.name);
+                    Delegate call;
+                    if (m_LuaListeners.TryGetValue(slider, out call))
+                        slider.onValueChanged.RemoveListener((UnityEngine.Events.UnityAction<float>)call);
+                    m_LuaListeners.Remove(slider);
                 }
             }
         }
