@@ -2311,8 +2311,11 @@ namespace LuaFramework
         public static void SetParent(int pid, int compid, int parentpid)
         {
             LuaBehaviour luaBehaviourByID = GetLuaBehaviourByID(pid);
-            RectTransform parent = luaBehaviourByID.GetRectTransformById(parentpid);
-            SetParent(luaBehaviourByID, compid, parent);
+            if (luaBehaviourByID != null)
+            {
+                RectTransform parent = luaBehaviourByID.GetRectTransformById(parentpid);
+                SetParent(luaBehaviourByID, compid, parent);
+            }
         }
 
         public static void SetParent(int pid, int subpid, int compid, int parentpid)
@@ -2811,6 +2814,10 @@ namespace LuaFramework
             p_pos_x = 0f;
             p_pos_y = 0f;
             GameObject panelCompomentObj = GetPanelCompomentObj(pid, compid, gtype);
+            if (panelCompomentObj == null)
+            {
+                return;
+            }
             Canvas component = GameObject.Find("Canvas").GetComponent<Canvas>();
             CanvasScaler scaler = GameObject.Find("Canvas").GetComponent<CanvasScaler>();
             Vector2 screenPoint = RectTransformUtility.WorldToScreenPoint(component.worldCamera, panelCompomentObj.transform.position);
@@ -2834,7 +2841,8 @@ namespace LuaFramework
             GameObject gameObjectById = t_lua.GetGameObjectById(template_id);
             if (gameObjectById != null)
             {
-                GameObject gameObject = t_lua.GetControlLuaBehaviourByID(item_id).gameObject;
+                ControlLuaBehaviour itemLua = t_lua.GetControlLuaBehaviourByID(item_id);
+                GameObject gameObject = (itemLua != null) ? itemLua.gameObject : null;
                 if (gameObject != null)
                 {
                     Vector3 anchoredPosition3D = gameObjectById.GetComponent<RectTransform>().anchoredPosition3D;
@@ -2854,7 +2862,8 @@ namespace LuaFramework
 
         private static void SetCloneObjPositionByItem(LuaBehaviour t_lua, int item_id, float offset_x, float offset_y)
         {
-            GameObject gameObject = t_lua.GetControlLuaBehaviourByID(item_id).gameObject;
+            ControlLuaBehaviour itemLua = t_lua.GetControlLuaBehaviourByID(item_id);
+            GameObject gameObject = (itemLua != null) ? itemLua.gameObject : null;
             if (gameObject != null)
             {
                 Vector3 anchoredPosition3D = gameObject.GetComponent<RectTransform>().anchoredPosition3D;
@@ -2909,7 +2918,10 @@ namespace LuaFramework
                 if (controlLuaBehaviourByID != null)
                 {
                     DOTweenAnimation doTweenAnimationById = controlLuaBehaviourByID.GetDOTweenAnimationById(compid);
-                    SetSubUIPosition(doTweenAnimationById.gameObject, p_x, p_y);
+                    if (doTweenAnimationById != null)
+                    {
+                        SetSubUIPosition(doTweenAnimationById.gameObject, p_x, p_y);
+                    }
                 }
             }
         }
@@ -2958,7 +2970,10 @@ namespace LuaFramework
             if (luaBehaviourByID != null)
             {
                 DOTweenAnimation doTweenAnimationById = luaBehaviourByID.GetDOTweenAnimationById(compid);
-                SetUIScale(doTweenAnimationById.gameObject, s_x, s_y, s_z);
+                if (doTweenAnimationById != null)
+                {
+                    SetUIScale(doTweenAnimationById.gameObject, s_x, s_y, s_z);
+                }
             }
         }
 
@@ -3073,7 +3088,7 @@ namespace LuaFramework
             GameObject gameObjectById = t_lua.GetGameObjectById(template_id);
             if (gameObjectById != null)
             {
-                GameObject gameObject = t_lua.GetGameObjectById(item_id).gameObject;
+                GameObject gameObject = t_lua.GetGameObjectById(item_id);
                 if (gameObject != null)
                 {
                     Vector3 position = gameObject.transform.position;
@@ -3093,7 +3108,8 @@ namespace LuaFramework
 
         private static void SetCloneObjName(LuaBehaviour t_lua, int template_id, string name)
         {
-            GameObject gameObject = t_lua.GetControlLuaBehaviourByID(template_id).gameObject;
+            ControlLuaBehaviour itemLua = t_lua.GetControlLuaBehaviourByID(template_id);
+            GameObject gameObject = (itemLua != null) ? itemLua.gameObject : null;
             if (gameObject != null)
             {
                 gameObject.gameObject.name = name;
