@@ -180,12 +180,11 @@ namespace LuaFramework {
         }
 
         /// <summary>
-        /// defaultVal is used only when no store exists for this type pair; once the store exists,
-        /// a missing key yields default(TValue).
+        /// defaultVal is returned whenever the key is not stored for this type pair.
         /// </summary>
         public TValue Get<TKey, TValue>(TKey key, TValue defaultVal = default(TValue)) {
             var p = GetPair<KeyValuePair<TKey, TValue>>(false);
-            if (p != null) {
+            if (p != null && p.HasKey(key)) {
                 return p.Get(key);
             }
             return defaultVal;
@@ -204,14 +203,13 @@ namespace LuaFramework {
         }
 
         /// <summary>
-        /// Answers from the first store whose key type is TKey and looks no further, so the result
-        /// depends on which value type that store holds.
+        /// Checks every store whose key type is TKey, whatever value type it holds.
         /// </summary>
         public bool HasKey<TKey>(TKey key) {
             foreach (var pair in _pairs) {
                 var hasKeyPair = pair.Value as IKeyValuePair<TKey>;
-                if (hasKeyPair != null) {
-                    return hasKeyPair.HasKey(key);
+                if (hasKeyPair != null && hasKeyPair.HasKey(key)) {
+                    return true;
                 }
             }
             return false;
