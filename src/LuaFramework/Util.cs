@@ -102,7 +102,7 @@ namespace LuaFramework {
         {
             try
             {
-                FileStream fs = new FileStream(file, System.IO.FileMode.Open);
+                FileStream fs = new FileStream(file, System.IO.FileMode.Open, FileAccess.Read, FileShare.Read);
                 System.Security.Cryptography.MD5 md5 = new System.Security.Cryptography.MD5CryptoServiceProvider();
                 byte[] retVal = md5.ComputeHash(fs);
                 fs.Close();
@@ -569,6 +569,7 @@ namespace LuaFramework {
             screenShot.Apply();
 
             byte[] bytes = screenShot.EncodeToPNG();
+            GameObject.Destroy(screenShot);
 
             if (isfile)
             {
