@@ -179,7 +179,8 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
             yield break;
 
         }
-        catch (Exception) {
+        catch (Exception e) {
+            Debug.LogException(e);
             yield break;
         }
         finally {
@@ -322,8 +323,8 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
             UnLoadMapChunk(chunk);
         }
         gridContainer = null;
-        publicTriggers = null;
-        bluePrints = null;
+        publicTriggers = new List<GameObject>();
+        bluePrints = new List<GameObject>();
 
         _status.Clear();
         _gridIdxToIdxInList.Clear();
@@ -333,6 +334,9 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
         Array.Clear(_cachedChunkIdxes, 0, _cachedChunkIdxes.Length);
 
         _map = null;
+        _lastMidLoadChunkIdx = -1;
+        _centerIdx = -1;
+        _nextCenterIdx = -1;
         _maxLoadedGridIdxRow = -1;
         _maxLoadedGridIdxCol = -1;
         _minLoadedGridIdxRow = -1;
@@ -361,7 +365,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
     IEnumerator LoadMapStatusAsync(string statusId, MapDataLoader<PBMapStatus> loader) {
         PBMapStatus status;
         // 首先从缓存获取.
-        if (_status.TryGetValue(statusId, out status)) {
+        if (statusId != null && _status.TryGetValue(statusId, out status)) {
             loader._data = status;
             loader._keepWaiting = false;
             yield break;
@@ -391,6 +395,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
         yield return www;
 
         if (!www.isDone || !string.IsNullOrEmpty(www.error)) {
+            _loadingStatus.Remove(statusId);
             loader._keepWaiting = false;
             yield break;
         }
@@ -412,7 +417,8 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
                 _status.Add(statusId, loader._data);
             yield break;
         }
-        catch (Exception) {
+        catch (Exception e) {
+            Debug.LogException(e);
             yield break;
         }
         finally {
