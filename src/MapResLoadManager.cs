@@ -94,6 +94,7 @@ public class MapResLoadManager : MonoBehaviourSingle<MapResLoadManager>
                     }
                     else
                     {
+                        _pendingRequestByGrid[key].Discard = true;
                         _pendingRequestByGrid[key] = mapLoadRequest;
                     }
                 }
@@ -214,6 +215,14 @@ public class MapResLoadManager : MonoBehaviourSingle<MapResLoadManager>
         if (mapLoadRequest.Discard)
         {
             mapLoadRequest._keepWaiting = false;
+        }
+        else if (pool.Prefab == null)
+        {
+            mapLoadRequest._keepWaiting = false;
+            if (mapLoadRequest.OnCompleted != null)
+            {
+                mapLoadRequest.OnCompleted(null);
+            }
         }
         else
         {
