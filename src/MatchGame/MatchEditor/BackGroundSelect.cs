@@ -69,7 +69,7 @@ namespace MatchGame.MatchEditor
             image.texture = tex;
             for (int i = 0; i < backgrounds.options.Count; i++)
             {
-                if (backgrounds.options[i].text.Contains(m_cur_bg))
+                if (backgrounds.options[i].text == string.Format("{0}:{1}", i, m_cur_bg))
                 {
                     backgrounds.value = i;
                 }
