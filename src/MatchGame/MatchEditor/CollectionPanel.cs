@@ -108,8 +108,12 @@ namespace MatchGame.MatchEditor
                 return;
             }
 
-            uint number = Convert.ToUInt32(text_input.text);
-            uint weight = Convert.ToUInt32(weight_input.text);
+            uint number, weight;
+            if (!uint.TryParse(text_input.text, out number) || !uint.TryParse(weight_input.text, out weight))
+            {
+                Debug.LogError("invalid number or weight input");
+                return;
+            }
 
 
             if (LevelTargetDataManager.GetInstance()._current_collection != null)
