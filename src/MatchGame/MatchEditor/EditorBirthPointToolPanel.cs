@@ -100,8 +100,8 @@ namespace MatchGame.MatchEditor
             {
                 if (this.m_chip_menu.Count > 0)
                 {
-                    UnityEngine.Object.DestroyImmediate(this.m_chip_menu[0].gameObject);
-                    this.m_chip_menu.Remove(this.m_chip_menu[0]);
+                    UnityEngine.Object.DestroyImmediate(this.m_chip_menu[index].gameObject);
+                    this.m_chip_menu.Remove(this.m_chip_menu[index]);
                 }
                 for (int i = 0; i < this.m_chip_menu.Count; i++)
                 {
