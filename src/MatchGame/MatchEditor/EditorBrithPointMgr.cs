@@ -130,6 +130,7 @@ namespace MatchGame.MatchEditor
             {
                 return;
             }
+            current_selectgroup = null;
             if (newbrush.BrushType==EChipType.CT_BirthPoint)
             {
                 _currentBrushType = EChipType.CT_BirthPoint;
@@ -182,6 +183,13 @@ namespace MatchGame.MatchEditor
         public void DeleteWeightPoint(int index)
         {
             m_selectgroup.Remove(m_selectgroup[index]);
+            if (_currentBrushType == EChipType.CT_BirthPointLoop)
+            {
+                for (int i = 0; i < m_selectgroup.Count; i++)
+                {
+                    m_selectgroup[i].pattern_id = (uint)i;
+                }
+            }
             OnDeletePointWeight(index,
                                 _currentBrushType);
         }
@@ -231,31 +239,34 @@ namespace MatchGame.MatchEditor
             }
             if (_currentBrushType == EChipType.CT_BirthPointLoop)
             {
-                for (int i = 0; i < current_selectgroup.chips.Count; i++)
+                for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
                 {
                     if (current_selectgroup.chips[i].chip_id == chip_id)
                     {
                         current_selectgroup.chips.Remove(current_selectgroup.chips[i]);
+                        break;
                     }
                 }
             }
             else if (_currentBrushType == EChipType.CT_BirthPointWeight)
             {
-                for (int i = 0; i < current_selectgroup.chips.Count; i++)
+                for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
                 {
                     if (current_selectgroup.chips[i].chip_id == chip_id)
                     {
                         current_selectgroup.chips.Remove(current_selectgroup.chips[i]);
+                        break;
                     }
                 }
             }
             else if (_currentBrushType == EChipType.CT_Henhouse)
             {
-                for (int i = 0; i < current_selectgroup.chips.Count; i++)
+                for (int i = current_selectgroup.chips.Count - 1; i >= 0; i--)
                 {
                     if (current_selectgroup.chips[i].chip_id == chip_id)
                     {
                         current_selectgroup.chips.Remove(current_selectgroup.chips[i]);
+                        break;
                     }
                 }
             }
