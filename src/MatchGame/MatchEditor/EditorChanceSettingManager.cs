@@ -135,12 +135,12 @@ namespace MatchGame.MatchEditor
                 if (_chances.ContainsKey(bps[i].chip_id))
                 {
                     _chances[bps[i].chip_id] = bps[i].weight;
-                    _chancePercents[bps[i].chip_id] = bps[i].weight / (float)total;
+                    _chancePercents[bps[i].chip_id] = total > 0 ? bps[i].weight / (float)total : 0f;
                 }
                 else
                 {
                     _chances.Add(bps[i].chip_id, bps[i].weight);
-                    _chancePercents.Add(bps[i].chip_id, bps[i].weight / (float)total);
+                    _chancePercents.Add(bps[i].chip_id, total > 0 ? bps[i].weight / (float)total : 0f);
                 }
             }
 
