@@ -377,6 +377,8 @@ namespace MatchGame.MatchEditor
         
         static void InitMaterial()
         {
+            _screenWidth = Screen.width;
+            _screenHeight = Screen.height;
             if (_s_Material == null)
             {
                 _s_Material = new Material(Shader.Find("Custom/LineColored"));
@@ -385,6 +387,8 @@ namespace MatchGame.MatchEditor
 
         static void InitTexMaterial()
         {
+            _screenWidth = Screen.width;
+            _screenHeight = Screen.height;
             if (_s_TexMaterial == null)
             {
                 _s_TexMaterial = new Material(Shader.Find("Custom/GLTexture"));
