@@ -105,7 +105,7 @@ namespace MatchGame.MatchEditor
 
         public void RemovePortal(EPortalType type)
         {
-            if (portal_obj[type] == null)
+            if (!portal_obj.ContainsKey(type) || portal_obj[type] == null)
                 return;
             portal_obj[type].SetActive(false);
             portal_obj.Remove(type);
