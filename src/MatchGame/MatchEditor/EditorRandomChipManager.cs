@@ -104,6 +104,7 @@ public class EditorRandomChipManager: SingletonBase<EditorRandomChipManager>
            
             _currentBrushType = newbrush.BrushType;
             m_selectgroup = EditorLevelDataMgr.GetInstance().GetChipTypyList(_currentBrushType);
+            current_selectgroup = null;
         }
     }
     public void CreatRandomChip()
@@ -118,7 +119,16 @@ public class EditorRandomChipManager: SingletonBase<EditorRandomChipManager>
    
     public void DeleteRandomChip(int index)
     {
-        m_selectgroup.Remove(m_selectgroup[index]);
+        PBBirthPattern removed = m_selectgroup[index];
+        m_selectgroup.Remove(removed);
+        if (removed == current_selectgroup)
+        {
+            current_selectgroup = null;
+        }
+        else if (index < _select_index)
+        {
+            _select_index--;
+        }
         OnDeleteRandomChip(index,_currentBrushType);
     }
     public void SelectRandomChip(int p_index)
