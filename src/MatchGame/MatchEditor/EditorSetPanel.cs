@@ -52,11 +52,16 @@ namespace MatchGame.MatchEditor
 
 		void OnEnterClick()
 		{
-			_number = Convert.ToInt32(_numberInput.text);
-			_weight = Convert.ToInt32(_weightInput.text);
+			if (!int.TryParse(_numberInput.text, out _number) || !int.TryParse(_weightInput.text, out _weight))
+			{
+				return;
+			}
 			if (_gradeInput != null)
 			{
-                _grade = Convert.ToInt32(_gradeInput.text);
+                if (!int.TryParse(_gradeInput.text, out _grade))
+                {
+                    return;
+                }
 			}
 			foreach (var Group in SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.pattern_group)
 			{
@@ -138,7 +143,8 @@ namespace MatchGame.MatchEditor
 		/// <returns>The chance.</returns>
 		float GetChancePercent()
 		{
-			var current = Convert.ToUInt32(_weightInput.text);
+			uint current;
+			uint.TryParse(_weightInput.text, out current);
 			var total = current;
 			var chips = SingletonBase<EditorLevelDataMgr>.GetInstance().CurrentLevel.level_bp.chips;
 			foreach (var chip in chips)
