@@ -48,6 +48,7 @@ namespace MatchGame.MatchEditor
 				yield return 0;
 			}
             m_issecond = is_second;
+            m_event_id = -1;
             _content.text = tip_conten;
             yield return 0;
 		}
