@@ -156,6 +156,11 @@ namespace MatchGame.MatchEditor
             if (m_selectIndex >= m_heroData.Count)
             {
                 m_selectIndex = Math.Max(0, m_heroData.Count - 1);
+                if (m_heroData.Count > 0)
+                {
+                    _heroBtns[m_selectIndex].isOn = true;
+                    LevelSelectChange(_heroBtns[m_selectIndex]);
+                }
             }
         }
         void LevelSelectChange(Toggle p_toggle)
