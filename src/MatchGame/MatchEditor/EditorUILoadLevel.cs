@@ -55,7 +55,12 @@ namespace MatchGame.MatchEditor
         {
             _toggleGroup = FoldersRectTransform.GetComponent<ToggleGroup>();
             GameObject prefab = Resources.Load("Extension/LevelFolderToggle") as GameObject;
-            _pool = new EditorGameObjectPool(prefab);
+            if (_pool != null)
+            {
+                FoldersRectTransform.ForeachChild(child => { _pool.Push(child.gameObject); });
+                FoldersRectTransform.DetachChildren();
+            }
+            _pool = _pool ?? new EditorGameObjectPool(prefab);
 
             GameObject prefabFileItem = Resources.Load("Extension/LevelFileItem") as GameObject;
             _levelFilePool = new EditorGameObjectPool(prefabFileItem);
@@ -157,6 +162,7 @@ namespace MatchGame.MatchEditor
                             #endregion
 
                             string folderPath = string.Format("{0}Levels/{1}/{2}/", ResourcesPath.AppContentPath, DataManager.rootList.alias_name, m_curFolder);
+                            _files.Clear();
                             if (Directory.Exists(folderPath))
                             {
                                 string[] filePaths = Directory.GetFiles(folderPath);
@@ -175,6 +181,7 @@ namespace MatchGame.MatchEditor
                                         SelectLevel(folderPath, btnText.text);
                                     });
                                     file.SetActive(true);
+                                    _files.Add(file);
                                 }
                             }
                         }
