@@ -65,6 +65,10 @@ namespace MatchGame.MatchEditor
         public UIWaitInstructor CoroutineShowUI(string ui_name)
         {
             UIWaitInstructor waitIns=null;
+            if (totla_ui.ContainsKey(ui_name) && totla_ui[ui_name] == null)
+            {
+                totla_ui.Remove(ui_name);
+            }
             if (totla_ui.ContainsKey(ui_name))
             {
                 totla_ui[ui_name].gameObject.SetActive(true);
