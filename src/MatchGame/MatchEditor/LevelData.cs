@@ -382,6 +382,8 @@ namespace MatchGame.MatchEditor
                 _cell.collection_point = p_cell.collection_point;
                 _cell.teleporter = p_cell.teleporter;
                 _cell.drop_point = p_cell.drop_point;
+                _cell.right_wall = p_cell.right_wall;
+                _cell.bottom_wall = p_cell.bottom_wall;
                 _cell.BeltTranslatePos = p_cell.BeltTranslatePos;
                 _ret.chess_board.cells.Add(_cell);
             }
@@ -542,21 +544,32 @@ namespace MatchGame.MatchEditor
 
         public void Load(string loadfilepath)
         {
+            FileStream fs = null;
+            StreamReader sw = null;
             try
             {
-                FileStream fs = new FileStream(loadfilepath, FileMode.Open);
-                StreamReader sw = new StreamReader(fs, Encoding.UTF8);
+                fs = new FileStream(loadfilepath, FileMode.Open);
+                sw = new StreamReader(fs, Encoding.UTF8);
                 XmlSerializer xs = new XmlSerializer(typeof(PBLevelSetting));
                 // PBChessBoard
                 PBLevelSetting pb = xs.Deserialize(sw) as PBLevelSetting;
                 LoadFromPb(pb);
-                sw.Close();
-                fs.Close();
             }
             catch (System.Exception e)
             {
                 Debug.LogError("Load Error");
                 Debug.Log(e.ToString());
+            }
+            finally
+            {
+                if (sw != null)
+                {
+                    sw.Close();
+                }
+                if (fs != null)
+                {
+                    fs.Close();
+                }
             }
         }
     }
