@@ -47,6 +47,7 @@ namespace MatchGame.MatchEditor
         private void OnDestroy()
         {
             SingletonBase<EditorBrithPointMgr>.GetInstance().OnRemoveChip -= new EditorBrithPointMgr.RemovechipDelegate(this.OnRemoveChip);
+            SingletonBase<EditorBrithPointMgr>.GetInstance().OnWeightChaege -= new EditorBrithPointMgr.OnChipWeightChanegeDelegate(this.ChanegeWeight);
         }
 
         public void Init()
