@@ -47,7 +47,10 @@ namespace MatchGame.MatchEditor
             {
                 sid = 2;
             }
-            score = System.Convert.ToInt32(input.text);
+            if(!int.TryParse(input.text, out score))
+            {
+                return;
+            }
             SetScoreData(sid,score);
         }
         
