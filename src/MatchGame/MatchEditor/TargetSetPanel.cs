@@ -87,7 +87,7 @@ namespace MatchGame.MatchEditor
                 var target = Instantiate(add_btn, target_root);
                 target.gameObject.SetActive(true);
                 count += 1;
-                add_btn.name = (count).ToString();
+                target.name = (count).ToString();
                 Image icon = target.GetComponent<Image>();
                 icon.sprite = EditorChipResourceMgr.GetInstance().GetEditorChipMenuIcon(pc.chip_id);
                 target.onClick.AddListener(() =>
