@@ -72,7 +72,7 @@ public class MathUtils
             return height;
         }
 
-        float maxhight = 0;
+        float maxhight = result[0].point.y;
         // Takes the highest hit, so an object standing on terrain wins over the terrain below it.
         // The result is lifted by 0.01 above that surface.
         for (int i = 0; i < result.Length; i++)
