@@ -300,6 +300,7 @@ using LuaFramework;
             {
                 m_UIInfo.Remove(luaBehaviour.name);
             }
+            m_LoadingUI.Remove(luaBehaviour.name);
             GameObject.Destroy(luaBehaviour.gameObject);
         }
 
