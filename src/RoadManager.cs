@@ -28,6 +28,7 @@ public class RoadManager : MonoBehaviour
         yield return www;
         BinarySerialize serialize = new BinarySerialize();
         roadManifest = serialize.DeserializeFromMemory<RoadManifest>(www.bytes);
+        www.Dispose();
         foreach (var road in roadManifest.districtRoads)
         {
             districtRoadDic.Add(road.roadId,road);
