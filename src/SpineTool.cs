@@ -29,7 +29,8 @@ public class SpineTool : MonoBehaviour
 		m_anima_name = GUILayout.TextField(m_anima_name, GUILayout.Width(100), GUILayout.Height(20));
 		if (GUILayout.Button("播动画", GUILayout.Width(100), GUILayout.Height(30)))
 		{
-			m_spine.Play (m_anima_name, false);
+			if (m_spine != null)
+				m_spine.Play (m_anima_name, false);
 		}
 		GUILayout.EndHorizontal ();
 
@@ -41,8 +42,12 @@ public class SpineTool : MonoBehaviour
 		m_pos_z = GUILayout.TextField(m_pos_z, GUILayout.Width(30), GUILayout.Height(20));
 		if (GUILayout.Button("设置位置", GUILayout.Width(100), GUILayout.Height(30)))
 		{
-			Vector3 pos = new Vector3 (float.Parse (m_pos_x), float.Parse (m_pos_y), float.Parse (m_pos_z));
-			m_spine.SetPostion (pos);
+			float x, y, z;
+			if (m_spine != null && float.TryParse (m_pos_x, out x) && float.TryParse (m_pos_y, out y) && float.TryParse (m_pos_z, out z))
+			{
+				Vector3 pos = new Vector3 (x, y, z);
+				m_spine.SetPostion (pos);
+			}
 		}
 		GUILayout.EndHorizontal ();
 
