@@ -151,7 +151,10 @@ namespace TaskLogic
 				{
 					NodePort conn = nextPort.GetConnection(i);
 					TaskNode task = conn.node as TaskNode;
-					m_Data.next_task_id.Add(task.GetTaskId());
+					if (null != task)
+					{
+						m_Data.next_task_id.Add(task.GetTaskId());
+					}
 				}
 			}
 			return m_Data;
@@ -199,7 +202,15 @@ namespace TaskLogic
 					if (step.step_title == from.fieldName)
 					{
 						string nodeId = to.node.GetValue(to) as string;
-						step.sub_task_id = int.Parse(nodeId);
+						TaskNode subTask = to.node as TaskNode;
+						if (null == nodeId && null != subTask)
+						{
+							step.sub_task_id = subTask.GetTaskId();
+						}
+						else
+						{
+							step.sub_task_id = int.Parse(nodeId);
+						}
 					}
 				}
 			}
