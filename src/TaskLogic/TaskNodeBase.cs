@@ -34,7 +34,10 @@ namespace TaskLogic
 		{
 			PBGUIDCreateRequest data = new PBGUIDCreateRequest();
 			CharNodeBase node = base.AddNode(type) as CharNodeBase;
-			node.CreateDataNode();
+			if (null != node)
+			{
+				node.CreateDataNode();
+			}
 			return node;
 		}
 
