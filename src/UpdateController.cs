@@ -151,8 +151,10 @@ public class UpdateController : MonoBehaviour
                 Directory.CreateDirectory(bundlePath);
             }
         }
-        catch (Exception)
-        { }
+        catch (Exception ex)
+        {
+            Debug.LogWarning(ex.ToString());
+        }
         SendMessage("ShowOnMsg", "加载配置...");
         UpdateCtrlState(UpdateControlState.CC_LoadSrvList, -22521, string.Empty);
         ServiceManager.GetInstance().StartLoadServiceConf(LoadUpdateConfEnd);
@@ -383,6 +385,8 @@ public class UpdateController : MonoBehaviour
             fs.Close();
             reader = null;
             fs = null;
+            async._keepWaiting = false;
+            yield break;
         }
         async.Succeed = true;
         async._keepWaiting = false;
@@ -460,6 +464,7 @@ public class UpdateController : MonoBehaviour
         if (!string.IsNullOrEmpty(fileListWWW.error) || fileListWWW.assetBundle == null)
         {
             Debug.Log(fileListWWW.url.ToString() + " has error " + fileListWWW.error);
+            fileListWWW.Dispose();
             UpdateResEnd(false, -22509);
             yield break;
         }
