@@ -277,6 +277,10 @@ public class UpdateRes : MonoBehaviour
 		{
 			string ee = e.ToString();
 			Debug.Log(ee);
+			if (OnUpdateEnd != null)
+			{
+				OnUpdateEnd(false, -22512);
+			}
 			return;
 		}
 		
@@ -317,12 +321,14 @@ public class UpdateRes : MonoBehaviour
 		m_DownLoadedIndex++;
 		if (!string.IsNullOrEmpty(www.error))
 		{
+			www.Dispose();
 			FileDownLoaded(index, false);
 			yield break;
 		}
 		try
 		{
 			byte[] bytes = www.bytes;
+			www.Dispose();
 			int bytelen = bytes.Length;
 			using (FileStream fs = new FileStream(filePath, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
 			{
