@@ -110,13 +110,15 @@ public class XmlConfigManager
         {
             XmlSerializer xmlSerial = new XmlSerializer(obj.GetType());
             // FileMode.Create replaces any existing file of that name.
-            FileStream fileStream = new FileStream(fileName, FileMode.Create);
+            using (FileStream fileStream = new FileStream(fileName, FileMode.Create))
+            {
             StreamWriter streamWriter = new StreamWriter(fileStream, System.Text.Encoding.UTF8);
             XmlSerializerNamespaces xsn = new XmlSerializerNamespaces();
             xsn.Add(string.Empty, string.Empty);
             xmlSerial.Serialize(streamWriter, obj, xsn);
             fileStream.Close();
             streamWriter.Close();
+            }
         }
         catch (Exception ex)
         {
