@@ -46,10 +46,10 @@ public class AIManager
 
     public string GetAnimation()
     {
-        var rand = GetRandomValue(101);
+        var rand = GetRandomValue(100);
         foreach (var anim in anims)
         {
-            if (rand <= anim.m_Rate)
+            if (rand < anim.m_Rate)
             {
                 return anim.m_AnimName;
             }
@@ -60,10 +60,10 @@ public class AIManager
 
     public string GetGreet()
     {
-        var rand = GetRandomValue(101);
+        var rand = GetRandomValue(100);
         foreach (var greet in greets)
         {
-            if (rand <= greet.m_Rate)
+            if (rand < greet.m_Rate)
             {
                 return greet.m_Sentence;
             }
@@ -74,10 +74,10 @@ public class AIManager
 
     public TappedAction GetTappedAction()
     {
-        var rand = GetRandomValue(101);
+        var rand = GetRandomValue(100);
         foreach (var action in tappeds)
         {
-            if (rand <= action.m_Rate)
+            if (rand < action.m_Rate)
             {
                 return action;
             }
@@ -88,11 +88,11 @@ public class AIManager
 
     public Vector2 GetNavPoint()
     {
-        var rand = GetRandomValue(101);
+        var rand = GetRandomValue(100);
         foreach (var point in points)
         {
             var trans = MonoBehaviourSingle<NavigationPointManager>.GetInstance().GetNavPoint(point.m_PiontId);
-            if (trans != null && rand <= point.m_Rate && Vector2.Distance(character.transform.position, trans.position)>0.1f)
+            if (trans != null && rand < point.m_Rate && Vector2.Distance(character.transform.position, trans.position)>0.1f)
             {
                 return trans.position;
             }
