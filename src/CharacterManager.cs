@@ -232,7 +232,7 @@ public class CharacterManager : Manager {
     MonoBehaviourSingle<CameraController>.instance.MoveToPos(camPoint.position,false);
     MonoBehaviourSingle<CameraController>.instance.AutoScale();
     var characterConfig = GetLoginCharacter(initConfig.characters);
-    var rate = Random.Range(0, 101);
+    var rate = Random.Range(0, 100);
     bool isGreet = characterConfig != null && rate < characterConfig.greet_rate;
     int randomIndex = characterConfig == null ? 0 : Random.Range(0, characterConfig.characterId.Count);
     for (int i = 0; characterConfig != null && i < characterConfig.characterId.Count; i++)

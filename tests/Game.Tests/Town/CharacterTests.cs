@@ -10,9 +10,6 @@ namespace Game.Tests.Town
         [Fact]
         public void ResidentComesFromTheGraphAndWalksAroundTheFence()
         {
-            // the login resident is drawn from 0..100 against its display rate of 100, so one draw in 101 puts none at the
-            // login points: a fixed seed keeps to a draw that does
-            Random.InitState(1);
             Town.Start();
             Town.LoadMap();
             // entering the town (as its loading screen announces it) puts the residents at their login points
