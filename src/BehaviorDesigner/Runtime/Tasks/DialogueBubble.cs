@@ -49,6 +49,8 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnStartAction()
         {
+            end = false;
+            time = 0;
             if (_bubbleType.Value == 0)
             {
                 Debug.LogError(m_Character);

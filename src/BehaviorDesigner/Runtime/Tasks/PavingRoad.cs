@@ -27,6 +27,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnStartAction()
         {
+            this._end = false;
             MapManager.instance.StartCoroutine(this.StartActionAsync());
         }
 
