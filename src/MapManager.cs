@@ -159,6 +159,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
         var www = new WWW(path);
         yield return www;
         if (!www.isDone || !string.IsNullOrEmpty(www.error)) {
+            www.Dispose();
             loader._keepWaiting = false;
             yield break;
         }
@@ -184,6 +185,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
             yield break;
         }
         finally {
+            www.Dispose();
             loader._keepWaiting = false;
         }
     }
@@ -395,6 +397,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
         yield return www;
 
         if (!www.isDone || !string.IsNullOrEmpty(www.error)) {
+            www.Dispose();
             _loadingStatus.Remove(statusId);
             loader._keepWaiting = false;
             yield break;
@@ -428,6 +431,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
 
             if (ms != null)
                 ms.Close();
+            www.Dispose();
 
             _loadingStatus.Remove(statusId);
             loader._keepWaiting = false;

@@ -80,6 +80,7 @@ public class ShareManager : MonoBehaviour
         size = size / m_Scale;
         tQrCode = new Texture2D(size, size, TextureFormat.ARGB32, false);
         www.LoadImageIntoTexture(tQrCode);
+        www.Dispose();
 
         //创建截图纹理
         Texture2D screenShot = new Texture2D((int)m_Rect.width, (int)m_Rect.height, TextureFormat.RGB24, false);

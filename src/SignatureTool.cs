@@ -176,5 +176,6 @@ public class SignatureTool : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
             Texture.LoadImage(www.bytes);
             Texture.Apply();
         }
+        www.Dispose();
     }
 }
