@@ -355,7 +355,7 @@ public class MapManager : MonoBehaviourSingle<MapManager> {
     /// <returns></returns>
     public PBMapStatus GetMapStatus(string statusId) {
         PBMapStatus status;
-        if (_status.TryGetValue(statusId, out status))
+        if (statusId != null && _status.TryGetValue(statusId, out status))
             return status;
         return null;
     }
