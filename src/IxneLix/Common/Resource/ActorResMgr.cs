@@ -139,7 +139,11 @@ namespace IxneLix.Common.Resource {
             // A key that was already requested gets its existing batch back, so repeated or
             // concurrent loads share one request.
             if (m_LoadingBatch.TryGetValue(key, out batch)) {
-                return batch;
+                if (batch == null || !batch.isDone || !batch.isError) {
+                    return batch;
+                }
+                batch.RemoveReference();
+                m_LoadingBatch.Remove(key);
             }
             string[] strs = GetActorResPaths(key, foldName);
             if (strs == null || strs.Length < 1) {
