@@ -2986,7 +2986,10 @@ namespace LuaFramework
                 if (controlLuaBehaviourByID != null)
                 {
                     DOTweenAnimation doTweenAnimationById = controlLuaBehaviourByID.GetDOTweenAnimationById(compid);
-                    SetUIScale(doTweenAnimationById.gameObject, s_x, s_y, s_z);
+                    if (doTweenAnimationById != null)
+                    {
+                        SetUIScale(doTweenAnimationById.gameObject, s_x, s_y, s_z);
+                    }
                 }
             }
         }
@@ -3065,7 +3068,8 @@ namespace LuaFramework
             GameObject gameObjectById = t_lua.GetGameObjectById(template_id);
             if (gameObjectById != null)
             {
-                GameObject gameObject = t_lua.GetControlLuaBehaviourByID(item_id).gameObject;
+                ControlLuaBehaviour itemLua = t_lua.GetControlLuaBehaviourByID(item_id);
+                GameObject gameObject = (itemLua != null) ? itemLua.gameObject : null;
                 if (gameObject != null)
                 {
                     Vector3 position = gameObject.transform.position;
@@ -3145,7 +3149,8 @@ namespace LuaFramework
 
         private static void SetCloneObjSiblingIndex(LuaBehaviour t_lua, int template_id)
         {
-            GameObject gameObject = t_lua.GetControlLuaBehaviourByID(template_id).gameObject;
+            ControlLuaBehaviour itemLua = t_lua.GetControlLuaBehaviourByID(template_id);
+            GameObject gameObject = (itemLua != null) ? itemLua.gameObject : null;
             if (gameObject != null)
             {
                 gameObject.transform.SetAsFirstSibling();
@@ -3163,7 +3168,8 @@ namespace LuaFramework
 
         private static void SetCloneObjLastSibling(LuaBehaviour t_lua, int template_id)
         {
-            GameObject gameObject = t_lua.GetControlLuaBehaviourByID(template_id).gameObject;
+            ControlLuaBehaviour itemLua = t_lua.GetControlLuaBehaviourByID(template_id);
+            GameObject gameObject = (itemLua != null) ? itemLua.gameObject : null;
             if (gameObject != null)
             {
                 gameObject.transform.SetAsLastSibling();
