@@ -247,8 +247,9 @@ namespace IxneLix.Common.Game.Display
                     ICellChip collectChip = (ICellChip)values[0];
                     if ((bool)values[2])
                     {
-                        Vector3 target = Match3Game.Instance.GameCtrl.GetTargetPos(collectChip.ChipId);
-                        PlayCollectAnim(GetPos(bonusPosition), target, collectChip.ChipId, 1);
+                        uint collectChipId = SingletonDestroyOnLoad<LevelController>.Inst.Level.LevelGoal.GetCanCollectChipId(collectChip);
+                        Vector3 target = Match3Game.Instance.GameCtrl.GetTargetPos(collectChipId);
+                        PlayCollectAnim(GetPos(bonusPosition), target, collectChipId, 1);
                     }
                 }), new object[] { chip, displayChip, SingletonDestroyOnLoad<LevelController>.Inst.Level.LevelGoal.IsCanCollect(chip) });
                 Vector3 targetScale = Vector3.zero;
