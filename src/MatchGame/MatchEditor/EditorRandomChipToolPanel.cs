@@ -39,8 +39,8 @@ namespace MatchGame.MatchEditor
             }
             if (m_chip_menu.Count > 0)
             {
-                GameObject.DestroyImmediate(m_chip_menu[0].gameObject);
-                m_chip_menu.Remove(m_chip_menu[0]);
+                GameObject.DestroyImmediate(m_chip_menu[index].gameObject);
+                m_chip_menu.Remove(m_chip_menu[index]);
             }
             for (int i = 0; i < m_chip_menu.Count; i++)
             {
