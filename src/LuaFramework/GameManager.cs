@@ -485,6 +485,11 @@ namespace LuaFramework
             {
                 response = (HttpWebResponse)request.EndGetResponse(asyncResponse);
             }
+            catch (WebException e)
+            {
+                if (e.Response != null)
+                    e.Response.Close();
+            }
             catch (Exception)
             {
             }
@@ -717,6 +722,11 @@ namespace LuaFramework
             try
             {
                 response = (HttpWebResponse)request.EndGetResponse(asyncResponse);
+            }
+            catch (WebException e)
+            {
+                if (e.Response != null)
+                    e.Response.Close();
             }
             catch (Exception)
             {
