@@ -129,7 +129,10 @@ public abstract class CharacterBase : MonoBehaviour
     private IEnumerator CloseGreetBubble()
     {
         yield return new WaitForSeconds(3f);
-        CloseBubble();
+        if (AppFacade.Instance.CharacterManager.CurrentBubbleCharacter == this)
+        {
+            CloseBubble();
+        }
     }
 
     public void ShowBubble(int type, string content, string bgName, bool TalkAnim)
