@@ -49,7 +49,6 @@ namespace IxneLix.Match3
                 return false;
             }
 
-            m_Data = data;
             switch (m_Data.task_state)
             {
                 case ETaskXState.TS_Completed:
