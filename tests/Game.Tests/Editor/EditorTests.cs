@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using IxneLix.Common.Config;
 using IxneLix.Common.Game;
 using LuaFramework;
@@ -369,6 +370,34 @@ namespace Game.Tests.Editor
             Assert.Equal(file, Data.CurrentLevel.FullPath);
             Click(Find("LeftPanel/Next"));
             Assert.Equal(Library + "garden_Copy_.xml", Data.CurrentLevel.FullPath);
+        }
+
+        [Fact]
+        public void WallOfALoadedLevelIsKeptWhenTheLevelIsSavedAgain()
+        {
+            StartEditor();
+            NewLevel();
+            string file = SaveAs("fence");
+            // a level whose first cell has a wall on its right
+            File.WriteAllText(file, new Regex("<cells>").Replace(File.ReadAllText(file), "<cells right_wall=\"true\">", 1));
+            Data.LoadFileFromLocal(file);
+            Data.SaveCurrentToLocal();
+            Data.LoadFileFromLocal(file);
+            Assert.Contains(Data.CurrentLevel.level_chessboard.level_cells, cell => cell.right_wall);
+        }
+
+        [Fact]
+        public void LoopPatternMadeAfterADeleteTakesTheNextIndexAsItsId()
+        {
+            StartEditor();
+            NewLevel();
+            Select(EChipType.CT_BirthPointLoop);
+            var patterns = EditorBrithPointMgr.GetInstance();
+            patterns.CreatWeightPoint();
+            patterns.CreatWeightPoint();
+            patterns.DeleteWeightPoint(0);
+            patterns.CreatWeightPoint();
+            Assert.Equal(new uint[] { 0, 1 }, Data.CurrentLevel.level_order_bp.Select(pattern => pattern.pattern_id));
         }
 
         [Fact]
