@@ -118,6 +118,14 @@ namespace Game.Tests.Start
         });
 
         [Fact]
+        public void ProgramStartsInTheDevicesLanguage() => InNewProgram(() =>
+        {
+            EngineHost.SystemLanguage = SystemLanguage.ChineseSimplified;
+            StartProgram();
+            Assert.Equal("金币不足。", MonoBehaviourSingle<LocalizationAssistant>.GetInstance().GetStrById("dlg_nocoin"));
+        });
+
+        [Fact]
         public void TaskButtonOpensTheQuestPanelThroughLua() => InNewProgram(() =>
         {
             EnterTheTown();
