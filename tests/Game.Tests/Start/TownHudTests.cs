@@ -87,6 +87,22 @@ namespace Game.Tests.Start
         });
 
         [Fact]
+        public void PublicPanelOpensAndClosesOnceEveryAreaIsDone() => InNewProgram(() =>
+        {
+            string data = CopyOfTheData();
+            string newbie = Path.Combine(data, "Resources/xml/newbies_data.xml");
+            File.WriteAllText(newbie, File.ReadAllText(newbie).Replace("<public_datas id=\"1\"><unlockedTriggers>101</unlockedTriggers></public_datas>",
+                "<public_datas id=\"1\" milestone=\"100\" done=\"true\" />"));
+            EngineHost.DataPath = data;
+            EnterTheTown();
+            Click("GameView", "Anchor_BottomLeft/btn_public");
+            Opens("p_publicEditPanel");
+            Click("p_publicEditPanel", "close");
+            Closes("p_publicEditPanel");
+            Assert.True(HudWorks);
+        });
+
+        [Fact]
         public void ATapOnTheSquaresTriggerPutsItsBuildingUpAndTheSavedProfileHoldsIt() => InNewProgram(() =>
         {
             EnterTheTown();
