@@ -38,5 +38,17 @@ namespace Game.Tests.Town
             map.ChangeMapStatusStep("A1", 5);
             Assert.True(EngineHost.RunUntil(() => !MapManager.ChangeFlag.keepWaiting, 30));
         }
+
+        [Fact]
+        public void MapWithADecorationWhoseArtIsMissingStillLoads()
+        {
+            Town.Start();
+            string data = Start.ProgramTests.CopyOfTheData();
+            string file = System.IO.Path.Combine(data, "StreamingAssets/MapData/MapTest.map");
+            System.IO.File.WriteAllText(file, System.IO.File.ReadAllText(file).Replace("<grids grid_idx=\"11\" available=\"true\" />",
+                "<grids grid_idx=\"11\" available=\"true\"><layers id=\"0\" layer=\"ML_FirstDecorate\" type=\"MBT_Normal\" asset_path=\"Map/lost\" /></grids>"));
+            EngineHost.DataPath = data;
+            Town.LoadMap();
+        }
     }
 }
