@@ -40,5 +40,18 @@ namespace Game.Tests.Town
             Assert.Equal(125, player.BalanceLogic.GetMoney(ECurrencyXType.Currency_Coin));
             Assert.True(player.TaskLogic.GetPlayerTask(1008).IsState(ETaskXState.TS_Began));
         }
+
+        [Fact]
+        public void AQuestSavedFromAnOlderTaskSheetLeavesTheOthersRunning()
+        {
+            var looper = Town.Start();
+            // the profile holds a begun quest that the task sheet no longer has
+            LogicSingleton<PlayerLogic>.GetInstance().PlayerData.task_data.quests.Insert(0, new PBTaskRecord { task_id = 999999, task_state = ETaskXState.TS_Began });
+            LogicSingleton<LogicMain>.GetInstance().Release();
+            LogicSingleton<LogicMain>.GetInstance().Init(looper);
+            var tasks = LogicSingleton<PlayerLogic>.GetInstance().TaskLogic;
+            tasks.CheckAutoRunningTask(null);
+            Assert.True(tasks.GetPlayerTask(1001).IsState(ETaskXState.TS_Began));
+        }
     }
 }
