@@ -27,10 +27,10 @@ namespace IxneLix.Common.Game
             for(int i = 0; i < Data.Count; i++)
             {
                 var pbCamera = Data[i];
-                int x = pbCamera.pos_min.x - (int)chessBoard.offset_x;
-                int maxX = pbCamera.pos_max.x - (int)chessBoard.offset_x + 1;
-                int y = pbCamera.pos_min.y - (int)chessBoard.offset_y;
-                int maxY = pbCamera.pos_max.y - (int)chessBoard.offset_y + 1;
+                int x = pbCamera.pos_min.x - chessBoard.offset_x;
+                int maxX = pbCamera.pos_max.x - chessBoard.offset_x + 1;
+                int y = pbCamera.pos_min.y - chessBoard.offset_y;
+                int maxY = pbCamera.pos_max.y - chessBoard.offset_y + 1;
                 cameraRects[i] = new RectInt(x, y, maxX - x, maxY - y);
             }
             if (cameraRects.Length == 0)

@@ -1058,7 +1058,7 @@ namespace IxneLix.Common.Game
 
         public void SetFlag(int flag)
         {
-            _flag |= (int)flag;
+            _flag |= flag;
             if ((flag & (int)eCellFlag.KiteFly) != 0)
             {
                 (this.Container as ChessBoard).AddKiteFlyTargetCell(this);
@@ -1077,7 +1077,7 @@ namespace IxneLix.Common.Game
 
         public void RemoveFlag(int flag)
         {
-            _flag &= (~((int)flag));
+            _flag &= (~flag);
             if ((flag & (int)eCellFlag.KiteFly) != 0)
             {
                 (this.Container as ChessBoard).RemoveKiteFlyTargetCell(this);

@@ -219,7 +219,7 @@ namespace IxneLix.Common.Game
         void EnterInFilling()
         {
             OwnerCell.FallingProcess.FallingDist = OwnerCell.FallingProcess.FallingOverDist;
-            OwnerCell.FallingProcess.CompletedPercent = (float)(OwnerCell.FallingProcess.FallingDist) / ((float)Param.Length);
+            OwnerCell.FallingProcess.CompletedPercent = OwnerCell.FallingProcess.FallingDist / ((float)Param.Length);
         }
 
 		void BeginFrameInFilling()
@@ -248,7 +248,7 @@ namespace IxneLix.Common.Game
                 OwnerCell.FallingProcess.FallingDist += dist;
             }
 
-            OwnerCell.FallingProcess.CompletedPercent = (float)(OwnerCell.FallingProcess.FallingDist) / ((float)Param.Length);
+            OwnerCell.FallingProcess.CompletedPercent = OwnerCell.FallingProcess.FallingDist / ((float)Param.Length);
         }
     }
     #endregion

@@ -121,7 +121,7 @@ namespace IxneLix.Common.Game
 
             chessBoard.ClearSelectedPos(false);
 
-            SingletonDestroyOnLoad<ReplayWriter>.Inst.AddRecord(FrameSchedule.Inst.FrameCount, EMatch3RecordType.MR_Replace, (uint)cell.Pos.X, (uint)cell.Pos.Y, 0, 0, (uint)chipCfg.chip_id);
+            SingletonDestroyOnLoad<ReplayWriter>.Inst.AddRecord(FrameSchedule.Inst.FrameCount, EMatch3RecordType.MR_Replace, (uint)cell.Pos.X, (uint)cell.Pos.Y, 0, 0, chipCfg.chip_id);
         }
 
         public void OnClickReshuffle()

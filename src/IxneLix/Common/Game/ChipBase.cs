@@ -408,28 +408,28 @@ namespace IxneLix.Common.Game
         public int DestroyNeighbourCellsMatch(BonusTriggerList triggerList, ICell fromCell)
         {
             int score = 0;
-            Cell c = (Cell) fromCell.Container.GetCell(fromCell.Pos.Left);
+            Cell c = fromCell.Container.GetCell(fromCell.Pos.Left);
             if (c != null && c.FirstDestroyableChip != null && c.FirstDestroyableChip != this &&
                 c.FirstDestroyableChip.CouldDestroyByMatch)
             {
                 score += c.Destroy(new CellDestroyParam(eCellDestroyType.MatchingSpread), triggerList);
             }
 
-            Cell u = (Cell) fromCell.Container.GetCell(fromCell.Pos.Up);
+            Cell u = fromCell.Container.GetCell(fromCell.Pos.Up);
             if (u != null && u.FirstDestroyableChip != null && u.FirstDestroyableChip != this &&
                 u.FirstDestroyableChip.CouldDestroyByMatch)
             {
                 score += u.Destroy(new CellDestroyParam(eCellDestroyType.MatchingSpread), triggerList);
             }
 
-            Cell r = (Cell) fromCell.Container.GetCell(fromCell.Pos.Right);
+            Cell r = fromCell.Container.GetCell(fromCell.Pos.Right);
             if (r != null && r.FirstDestroyableChip != null && r.FirstDestroyableChip != this &&
                 r.FirstDestroyableChip.CouldDestroyByMatch)
             {
                 score += r.Destroy(new CellDestroyParam(eCellDestroyType.MatchingSpread), triggerList);
             }
 
-            Cell d = (Cell) fromCell.Container.GetCell(fromCell.Pos.Down);
+            Cell d = fromCell.Container.GetCell(fromCell.Pos.Down);
             if (d != null && d.FirstDestroyableChip != null && d.FirstDestroyableChip != this &&
                 d.FirstDestroyableChip.CouldDestroyByMatch)
             {
@@ -443,28 +443,28 @@ namespace IxneLix.Common.Game
         {
             int score = 0;
 
-            Cell c = (Cell) fromCell.Container.GetCell(fromCell.Pos.Left);
+            Cell c = fromCell.Container.GetCell(fromCell.Pos.Left);
             if (c != null && c.FirstDestroyableChip != null && c.FirstDestroyableChip != this &&
                 c.FirstDestroyableChip.CouldDestroyByBonusSpread)
             {
                 score += c.Destroy(new CellDestroyParam(eCellDestroyType.MatchingSpread), triggerList);
             }
 
-            Cell u = (Cell) fromCell.Container.GetCell(fromCell.Pos.Up);
+            Cell u = fromCell.Container.GetCell(fromCell.Pos.Up);
             if (u != null && u.FirstDestroyableChip != null && u.FirstDestroyableChip != this &&
                 u.FirstDestroyableChip.CouldDestroyByBonusSpread)
             {
                 score += u.Destroy(new CellDestroyParam(eCellDestroyType.MatchingSpread), triggerList);
             }
 
-            Cell r = (Cell) fromCell.Container.GetCell(fromCell.Pos.Right);
+            Cell r = fromCell.Container.GetCell(fromCell.Pos.Right);
             if (r != null && r.FirstDestroyableChip != null && r.FirstDestroyableChip != this &&
                 r.FirstDestroyableChip.CouldDestroyByBonusSpread)
             {
                 score += r.Destroy(new CellDestroyParam(eCellDestroyType.MatchingSpread), triggerList);
             }
 
-            Cell d = (Cell) fromCell.Container.GetCell(fromCell.Pos.Down);
+            Cell d = fromCell.Container.GetCell(fromCell.Pos.Down);
             if (d != null && d.FirstDestroyableChip != null && d.FirstDestroyableChip != this &&
                 d.FirstDestroyableChip.CouldDestroyByBonusSpread)
             {

@@ -86,12 +86,12 @@ namespace IxneLix.Common.Game
         public void randomSeed(uint seed)
         {
             this.mti = 0;
-            this.mt[0] = (uint)(seed & 0xffffffff);//保证结果在32位以下
+            this.mt[0] = seed & 0xffffffff;//保证结果在32位以下
 
             this.mti = 1;
             while (this.mti < N)
             {
-                this.mt[this.mti] = (uint)(this._multi(1812433253, (this.mt[this.mti - 1] ^ (this.mt[this.mti - 1] >> 30))) + this.mti);
+                this.mt[this.mti] = this._multi(1812433253, (this.mt[this.mti - 1] ^ (this.mt[this.mti - 1] >> 30))) + this.mti;
                 this.mt[this.mti] &= 0xffffffff;
                 this.mti++;
             }
@@ -135,10 +135,10 @@ namespace IxneLix.Common.Game
                 for (; kk < N - 1; ++kk)
                 {
                     y = (this.mt[kk] & UPPER_MASK) | (this.mt[kk + 1] & LOWER_MASK);
-                    this.mt[kk] = (uint)(this.mt[(uint)(kk + (M - N))] ^ (y >> 1) ^ ((y & 1) == 0 ? 0 : MATRIX_A));
+                    this.mt[kk] = this.mt[(uint)(kk + (M - N))] ^ (y >> 1) ^ ((y & 1) == 0 ? 0 : MATRIX_A);
                 }
                 y = (this.mt[(uint)(N - 1)] & UPPER_MASK) | (this.mt[0] & LOWER_MASK);
-                this.mt[(uint)(N - 1)] = (uint)(this.mt[(uint)(M - 1)] ^ (y >> 1) ^ ((y & 1) == 0 ? 0 : MATRIX_A));
+                this.mt[(uint)(N - 1)] = this.mt[(uint)(M - 1)] ^ (y >> 1) ^ ((y & 1) == 0 ? 0 : MATRIX_A);
                 this.mti = 0;
             }
 

@@ -67,7 +67,7 @@ namespace IxneLix.Common.Game
             for (int i = 0; i < goals.collections.Count; i++)
             {
                 PBCollection collect = goals.collections[i];
-                PBChip chip = LevelController.GetChipData((uint)collect.chip_id);
+                PBChip chip = LevelController.GetChipData(collect.chip_id);
                 if (chip == null || chip.grade_resource.Count < 1)
                     continue;
 

@@ -84,7 +84,7 @@ namespace IxneLix.Common.Game.Display
             var damagedPos = this.transform.position;
             SpawnDamageEffect(damagedPos);
             Spawner.Inst.DestroyChipImmediately(this);
-            var elem = Spawner.Inst.SpawnChip(ChipOwner, string.Empty) as DisplayChip;
+            var elem = Spawner.Inst.SpawnChip(ChipOwner, string.Empty);
             if (elem != null)
             {
                 int idx = 0;

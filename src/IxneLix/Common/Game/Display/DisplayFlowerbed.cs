@@ -48,7 +48,7 @@ namespace IxneLix.Common.Game.Display
                 Vector4 pos = corner.position;
                 string res = pos.z == 3 ? "wall_corner_3" : pos.z == 4 ? "wall_corner_4" : "wall_corner";
                 int layer = levelController.GetSortLayer(flowerbed, pos.x, pos.y) + 6;
-                var spine = Spawner.Inst.SpawnToChessBoard(res,  levelController.GetPos(pos.x, pos.y), (int)layer);
+                var spine = Spawner.Inst.SpawnToChessBoard(res,  levelController.GetPos(pos.x, pos.y), layer);
                 spine.SetRotation(Quaternion.Euler(0, 0, pos.w));
 
                 pipesController.AddCorners(corner, spine);
@@ -57,7 +57,7 @@ namespace IxneLix.Common.Game.Display
             foreach(JointData turn in allTurns)
             {
                 int layer = levelController.GetSortLayer(flowerbed, turn.position.x, turn.position.y) - 20;
-                var spine = Spawner.Inst.SpawnToChessBoard("wall_joint", levelController.GetPos(turn.position.x, turn.position.y), (int)layer);
+                var spine = Spawner.Inst.SpawnToChessBoard("wall_joint", levelController.GetPos(turn.position.x, turn.position.y), layer);
                 spine.SetRotation(Quaternion.Euler(0, 0, turn.position.w));
 
                 pipesController.AddJoint(turn, spine);
@@ -67,7 +67,7 @@ namespace IxneLix.Common.Game.Display
             {
                 Vector4 pos = source.position;
                 int layer = levelController.GetSortLayer(flowerbed, pos.x, pos.y) + 6;
-                var spine = Spawner.Inst.SpawnToChessBoard("wall_switch", levelController.GetPos(pos.x, pos.y), (int)layer);
+                var spine = Spawner.Inst.SpawnToChessBoard("wall_switch", levelController.GetPos(pos.x, pos.y), layer);
                 spine.SetRotation(Quaternion.Euler(0, 0, pos.w));
 
                 pipesController.AddWaterSources(source, spine);
@@ -76,7 +76,7 @@ namespace IxneLix.Common.Game.Display
             foreach(Vector4 jointEnd in jointEnds)
             {
                 int layer = levelController.GetSortLayer(flowerbed, jointEnd.x, jointEnd.y) + 2;
-                var spine = Spawner.Inst.SpawnToChessBoard("wall_end", levelController.GetPos(jointEnd.x, jointEnd.y), (int)layer);
+                var spine = Spawner.Inst.SpawnToChessBoard("wall_end", levelController.GetPos(jointEnd.x, jointEnd.y), layer);
                 spine.SetRotation(Quaternion.Euler(0, 0, jointEnd.w));
 
                 pipesController.AddJointEnds(flowerbed, spine);

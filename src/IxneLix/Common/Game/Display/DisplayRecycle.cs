@@ -48,7 +48,7 @@ namespace IxneLix.Common.Game.Display
             var factor = Vector2.Distance(this.transform.position, to) * 0.12f;
             var twoTween = spine.transform.DOMove(to, factor);
             twoTween.SetEase(Ease.InBack);
-            Sequence seq = DOTween.Sequence() as Sequence;
+            Sequence seq = DOTween.Sequence();
             seq.Append(firstTween);
             seq.AppendCallback(() =>
             {

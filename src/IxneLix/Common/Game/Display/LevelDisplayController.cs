@@ -108,7 +108,7 @@ namespace IxneLix.Common.Game.Display
                 return;
             }
             PBChipCollect collect = LevelController.GetCollectType(chipData.chip_id);
-            ECollectDisplayType displayType = collect == null ? default(ECollectDisplayType) : (ECollectDisplayType)collect.collect_type;
+            ECollectDisplayType displayType = collect == null ? default(ECollectDisplayType) : collect.collect_type;
             if (displayType == ECollectDisplayType.Collect_NoAnim)
             {
                 LuaFramework.Util.PlayEffSound("level_collect_goal");
@@ -149,7 +149,7 @@ namespace IxneLix.Common.Game.Display
         public void PlayCollectAnim(Vector3 from, Vector3 to, uint chipId, int num)
         {
             PBChipCollect collect = LevelController.GetCollectType(chipId);
-            ECollectDisplayType displayType = collect == null ? default(ECollectDisplayType) : (ECollectDisplayType)collect.collect_type;
+            ECollectDisplayType displayType = collect == null ? default(ECollectDisplayType) : collect.collect_type;
             if (displayType == ECollectDisplayType.Collect_NoAnim)
             {
                 return;
@@ -460,7 +460,7 @@ namespace IxneLix.Common.Game.Display
 
         public Vector3 GetPos(Position pos)
         {
-            return GetPos((float)pos.X, (float)pos.Y);
+            return GetPos(pos.X, pos.Y);
         }
 
         public Vector3 GetPos(float x, float y)
@@ -604,14 +604,14 @@ namespace IxneLix.Common.Game.Display
                     {
                         displayChip.Spawn();
                         SingletonDestroyOnLoad<DisplayContent>.Inst.AddChipObj(chip, displayChip);
-                        Vector3 center = GetPos((ICell)cell);
+                        Vector3 center = GetPos(cell);
                         if (chip.AdditionalCells != null && chip.AdditionalCells.Length > 0)
                         {
                             for (int i = 0; i < chip.AdditionalCells.Length; i++)
                             {
                                 center += GetPos(chip.AdditionalCells[i]);
                             }
-                            center /= (float)(chip.AdditionalCells.Length + 1);
+                            center /= chip.AdditionalCells.Length + 1;
                         }
                         displayChip.MoveController.ImmediatelyMoveTo(center);
                     }
@@ -632,7 +632,7 @@ namespace IxneLix.Common.Game.Display
                 }
                 if (cell.HasWall)
                 {
-                    Vector3 cellPos = GetPos((ICell)cell);
+                    Vector3 cellPos = GetPos(cell);
                     ChipPipes[] pipes = new ChipPipes[] { cell.PipesUp, cell.PipesRight, cell.PipesDown, cell.PipesLeft };
                     float[] angles = new float[] { 0f, 90f, 0f, 90f };
                     Vector3[] directions = new Vector3[] { Vector3.up, Vector3.right, Vector3.down, Vector3.left };
@@ -848,7 +848,7 @@ namespace IxneLix.Common.Game.Display
             float totalDuration = 0f;
             for (int i = 0; i < totalIterations; i++)
             {
-                float fraction = (float)(i + 1) / (float)totalIterations;
+                float fraction = (i + 1) / (float)totalIterations;
                 float stepDuration = duration * fraction;
                 totalDuration += stepDuration;
                 durations[i] = stepDuration;
@@ -1131,7 +1131,7 @@ namespace IxneLix.Common.Game.Display
                 damaged.MoveController.ImmediatelyMoveTo(point);
                 SingletonDestroyOnLoad<DisplayContent>.Inst.RemoveChipObj(pipes);
                 SingletonDestroyOnLoad<DisplayContent>.Inst.AddChipObj(pipes, damaged as DisplayChip);
-                damaged.transform.localRotation = Quaternion.Euler(0f, 0f, (float)pipes.Euler);
+                damaged.transform.localRotation = Quaternion.Euler(0f, 0f, pipes.Euler);
             }
         }
 
