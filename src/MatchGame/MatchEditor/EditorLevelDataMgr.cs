@@ -460,7 +460,7 @@ namespace MatchGame.MatchEditor
 
                         if (width > 0 && width > 0)
                         {
-                            var ismutex = SingletonBase<UtilLayer>.GetInstance().IsMutex((uint) chip.group_index, (uint) chip.group_index);
+                            var ismutex = SingletonBase<UtilLayer>.GetInstance().IsMutex(chip.group_index, chip.group_index);
                             if (!ismutex)
                             {
                                 LoadCase(x, y, width, height, chip);

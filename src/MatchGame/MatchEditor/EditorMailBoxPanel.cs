@@ -10,8 +10,8 @@ namespace MatchGame.MatchEditor
         // Use this for initialization
         void Awake()
         {
-            have_toggle = (Toggle)transform.Find("bg/door").GetComponent<Toggle>();
-            no_toggle = (Toggle)transform.Find("bg/no").GetComponent<Toggle>();
+            have_toggle = transform.Find("bg/door").GetComponent<Toggle>();
+            no_toggle = transform.Find("bg/no").GetComponent<Toggle>();
             have_toggle.onValueChanged.AddListener(OnToggleValueChange);
             no_toggle.onValueChanged.AddListener(OnToggleValueChange);
         }

@@ -814,8 +814,8 @@ namespace MatchGame.MatchEditor
 
             var offset = m_CaptureOffset;
             var size = m_CaptureSize;
-            var levelColors = fullScreenshot.GetPixels((int)offset.x, (int)offset.y, (int)size.x, (int)size.y);
-            m_LevelScreenShot = new Texture2D((int)size.x, (int)size.y);
+            var levelColors = fullScreenshot.GetPixels(offset.x, offset.y, size.x, size.y);
+            m_LevelScreenShot = new Texture2D(size.x, size.y);
             m_LevelScreenShot.SetPixels(levelColors);
             m_LevelScreenShot.Apply();
         }

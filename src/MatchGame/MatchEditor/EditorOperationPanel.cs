@@ -15,7 +15,7 @@ namespace MatchGame.MatchEditor
         {
             try
             {
-                m_countinfor = (Text)transform.Find("ShowCountInfor").GetComponent<Text>();
+                m_countinfor = transform.Find("ShowCountInfor").GetComponent<Text>();
             }
             catch(System.Exception e)
             {

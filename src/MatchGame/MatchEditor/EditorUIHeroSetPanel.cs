@@ -328,7 +328,7 @@ namespace MatchGame.MatchEditor
             t_btn.onValueChanged.AddListener((bool a) => { LevelSelectChange(t_btn); });
             LevelSelectChange(t_btn);
 
-            ((RectTransform)(_add_HeroBtn.transform.parent.GetComponent<RectTransform>())).SetAsLastSibling();
+            _add_HeroBtn.transform.parent.GetComponent<RectTransform>().SetAsLastSibling();
         }
         void OnCloseClick()
         {

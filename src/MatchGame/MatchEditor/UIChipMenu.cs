@@ -51,7 +51,7 @@ namespace MatchGame.MatchEditor
         }
         public virtual void OnUnSelect(EditorChipMenuPanel menu, MonoBehaviour from)
         {
-            if (EditorBrush.Current != null && EditorBrush.Current.BrushType == ChipTool.chip_type && (object)EditorBrush.Current.Chip_Tool == (object)ChipTool)
+            if (EditorBrush.Current != null && EditorBrush.Current.BrushType == ChipTool.chip_type && EditorBrush.Current.Chip_Tool == ChipTool)
             {
                 EditorBrush.ClearSelect();
             }
