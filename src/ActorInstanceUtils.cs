@@ -16,7 +16,7 @@ public class ActorInstanceUtils
         CharacterEntity characterEntity = SingletonBase<EntityManager>.GetInstance().GetEntity(c_data.entity_id) as CharacterEntity;
         var T_Instance = characterEntity.GetInstance();
         var ins = T_Instance as CK_CharacterInstance;
-        var creator = ins == null ? null : ins.creator as ActorCreator;
+        var creator = ins == null ? null : ins.creator;
 
         ActorResData resData = null;
         CK_ActorInstance instance = null;
@@ -390,7 +390,7 @@ public class ActorInstanceUtils
         }
         ConfPlayerTemplete template_data = Util.LoadConfigByID<ConfPlayerTemplete>(id);
         ActorElementData resData = null;
-        resData = new ActorElementData(template_data.actormesh, template_data.actormat, (Color[])null);
+        resData = new ActorElementData(template_data.actormesh, template_data.actormat, null);
         return resData;
     }
     #endregion

@@ -58,7 +58,7 @@ public class AttachedFX
             return;
         }
         this.entityId = entityId;
-        playDelay = Time.time + (float)mConf.delay * 0.001f;
+        playDelay = Time.time + mConf.delay * 0.001f;
         isStart = false;
     }
 

@@ -139,7 +139,7 @@ public class EntityAnimationFsmManager
             return;
         }
 
-        QueueAnimation(fsmStateInfo.animation, 0.001f * (float)fsmStateInfo.crossFadeTime);
+        QueueAnimation(fsmStateInfo.animation, 0.001f * fsmStateInfo.crossFadeTime);
     }
 
     /// <summary> 外部没有配置动作的情况下，直接排队动作 </summary>

@@ -69,7 +69,7 @@ public class EntityManager : SingletonBase<EntityManager>
         {
             entityData.position = new Vector3(pbEntity.position.x, pbEntity.position.y, pbEntity.position.z);
         }
-        entityData.entity_type = (JALDATIX.EEntityType)pbEntity.entity_type;
+        entityData.entity_type = pbEntity.entity_type;
         entityData.feature = pbEntity.feature;
         entityData.accessory = pbEntity.accessory;
 

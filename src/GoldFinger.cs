@@ -83,7 +83,7 @@ public class GoldFinger : MonoBehaviour
             return;
         }
 
-        ClientEventManager.instance.PushEvent(GameEventID.E_Task_StartAction, false, 0f, new[] { (object)0, (object)id });
+        ClientEventManager.instance.PushEvent(GameEventID.E_Task_StartAction, false, 0f, new[] { 0, (object)id });
         canvas.gameObject.SetActive(false);
     }
 }

@@ -325,7 +325,7 @@ public class NetManagertoLua : Manager {
         PBChipDefinition chips = AppFacade.Instance.gameConfigManager.GetXmlByName<PBChipDefinition>("chips_definition");
         foreach (PBChip chip in chips.chips)
         {
-            if ((long)chip.chip_id == p_id)
+            if (chip.chip_id == p_id)
             {
                 return chip.grade_resource[0];
             }

@@ -26,7 +26,7 @@ public class UIWarpContent : MonoBehaviour
         goItemPrefab.SetActive(false);
         while (m_Items.Count < count)
         {
-            GameObject item = (GameObject)Instantiate(goItemPrefab, parent, false);
+            GameObject item = Instantiate(goItemPrefab, parent, false);
             item.name = goItemPrefab.name + m_Items.Count;
             m_Items.Add(item);
         }

@@ -135,7 +135,7 @@ namespace DisplayResolution
         /// <returns></returns>
         public static float GetLeftPoint()
 	    {
-		    float EntryPointX = (float) EditorDisplayWidth / 2 - (float) DisplayColumn * MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize / 2 + MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize/2f;
+		    float EntryPointX = (float) EditorDisplayWidth / 2 - DisplayColumn * MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize / 2 + MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize/2f;
 		    return EntryPointX ;
 	    }
 
@@ -145,7 +145,7 @@ namespace DisplayResolution
         /// <returns></returns>
         public static float GetRightEndPoint()
         {
-	        float EntryPointX = (float) EditorDisplayWidth / 2 + (float) DisplayColumn * MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize / 2 + MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize/2f;
+	        float EntryPointX = (float) EditorDisplayWidth / 2 + DisplayColumn * MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize / 2 + MatchGame.MatchEditor.EditorUIConfig.Inst.GridSize/2f;
 	        return EntryPointX;
         }
         

@@ -37,7 +37,7 @@ namespace LuaFramework
                 {
                     this.DisposeAssociated(panelName, panelInfo, active);
                     this.DisposeExclusion(panelName, panelInfo, active);
-                    base.SetPanelActive(panelName, active, (System.Action<string, GameObject>) ((objName, obj) => this.OnUILoadComplete(objName, obj, active, func)));
+                    base.SetPanelActive(panelName, active, (objName, obj) => this.OnUILoadComplete(objName, obj, active, func));
                 }
             }
         }
@@ -111,7 +111,7 @@ namespace LuaFramework
         public void LoadPrefabid(int pid, string abName, LuaFunction func)
         {
             abName = abName.ToLower();
-            MonoBehaviourSingle<UIResMgr>.GetInstance().LoadPanel(abName, (System.Action<string, GameObject>)((objName, obj) => this.OnPrefabLoadComplete(obj, pid, func)));
+            MonoBehaviourSingle<UIResMgr>.GetInstance().LoadPanel(abName, (objName, obj) => this.OnPrefabLoadComplete(obj, pid, func));
         }
         private void OnPrefabLoadComplete(GameObject go, int pid, LuaFunction func = null)
         {
@@ -216,7 +216,7 @@ namespace LuaFramework
                 GameObject gameObjectById = luaBehaviourByID.GetGameObjectById(compid);
                 if (gameObjectById != null)
                 {
-                    GameObject obj = UnityEngine.Object.Instantiate(gameObjectById) as GameObject;
+                    GameObject obj = UnityEngine.Object.Instantiate(gameObjectById);
                     obj.SetActive(true);
                     obj.layer = LayerMask.NameToLayer("UI");
                     RectTransform component = obj.GetComponent<RectTransform>();
@@ -247,7 +247,7 @@ namespace LuaFramework
                 GameObject gameObjectById = luaBehaviourByID.GetGameObjectById(compid);
                 if (gameObjectById != null)
                 {
-                    GameObject obj = UnityEngine.Object.Instantiate(gameObjectById) as GameObject;
+                    GameObject obj = UnityEngine.Object.Instantiate(gameObjectById);
                     obj.SetActive(true);
                     obj.layer = LayerMask.NameToLayer("UI");
                     RectTransform component = obj.GetComponent<RectTransform>();
@@ -3238,7 +3238,7 @@ namespace LuaFramework
             {
                 gameObject = gameObjectById.transform.parent.gameObject;
             }
-            GameObject obj = UnityEngine.Object.Instantiate(gameObjectById) as GameObject;
+            GameObject obj = UnityEngine.Object.Instantiate(gameObjectById);
             if (obj == null)
             {
                 return -1;

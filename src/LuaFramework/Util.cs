@@ -804,7 +804,7 @@ namespace LuaFramework {
             int hours = 0;
             int minutes = 0;
             int seconds = 0;
-            int tempSecond = (int)m_s;
+            int tempSecond = m_s;
 
 
             //小时

@@ -17,7 +17,7 @@ namespace IxneLix.Match3
 		{
 			if (LogicSingleton<T>.s_Instance == null)
 				return;
-			LogicSingleton<T>.s_Instance = (T)null;
+			LogicSingleton<T>.s_Instance = null;
 		}
 		
 		public virtual void InitLogic()

@@ -55,7 +55,7 @@ namespace IxneLix.Match3
 
 		public bool HasFlag(EPlayerFlag flag)
 		{
-			return (((int)m_PlayerData.flag) & (int)flag) != 0;
+			return (m_PlayerData.flag & (int)flag) != 0;
 		}
 
 		public void SetFlag(EPlayerFlag flag)

@@ -145,7 +145,7 @@ namespace IxneLix.Match3
                 PBEventTrigger treasureEvent = new PBEventTrigger();
                 treasureEvent.event_code = ETriggerEvent.Event_TaskProgressPoint;
                 treasureEvent.relate_id = eventRelateId;
-                treasureEvent.amount = (int)pack.unit_num;
+                treasureEvent.amount = pack.unit_num;
                 LogicSingleton<PlayerLogic>.GetInstance().TaskLogic.DispatchTriggerEvent(treasureEvent);
             }
         }

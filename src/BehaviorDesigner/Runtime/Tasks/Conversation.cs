@@ -55,7 +55,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
 		public void FinishConversation(IxneLix.Common.ClientEvents.ClientEvent evt)
 		{
-			int dialogId = (int)evt.GetParameter<int>(0);
+			int dialogId = evt.GetParameter<int>(0);
 			if(dialogId != m_ConversationData.GetDialogId())
 				return;
 

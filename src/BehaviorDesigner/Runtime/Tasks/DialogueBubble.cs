@@ -108,7 +108,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public void ShowImageBubble(IxneLix.Common.ClientEvents.ClientEvent args)
         {
-            int characterId = (int) args.GetParameter<int>(0);
+            int characterId = args.GetParameter<int>(0);
 
             CharacterBase character = AppFacade.Instance.CharacterManager.GetCharacter(characterId);
             if(character != null)
@@ -118,7 +118,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         }
         public void FinishConversation(IxneLix.Common.ClientEvents.ClientEvent args)
         {
-            int characterId = (int) args.GetParameter<int>(0);
+            int characterId = args.GetParameter<int>(0);
 
             end = true;
         }

@@ -129,8 +129,8 @@ namespace BehaviorDesigner.Runtime.Tasks
         /// <param name="evt"></param>
         public void CancelBuildingAppearanceEvent(IxneLix.Common.ClientEvents.ClientEvent evt)
         {
-            int taskId = (int)evt.GetParameter<int>(0);
-            int buildId = (int)evt.GetParameter<int>(1);
+            int taskId = evt.GetParameter<int>(0);
+            int buildId = evt.GetParameter<int>(1);
             if(taskId == TaskId && buildId == _buildId.Value)
             {
                 SavedStatus = eNodeSavedStatus.InActive;
@@ -143,7 +143,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         /// <param name="evt"></param>
         public void CompleteConstruct(IxneLix.Common.ClientEvents.ClientEvent evt)
         {
-            int taskId = (int)evt.GetParameter<int>(0);
+            int taskId = evt.GetParameter<int>(0);
             if (taskId == TaskId)
             {
                 PBBuildingConfig data = AppFacade.Instance.gameConfigManager.GetISheetById<PBBuildingConfig>(_buildId.Value);
@@ -165,8 +165,8 @@ namespace BehaviorDesigner.Runtime.Tasks
         /// <param name="evt"></param>
         public void FinishBuildingAppearanceEvent(IxneLix.Common.ClientEvents.ClientEvent evt)
         {
-            int taskId = (int)evt.GetParameter<int>(0);
-            int buildId = (int)evt.GetParameter<int>(1);
+            int taskId = evt.GetParameter<int>(0);
+            int buildId = evt.GetParameter<int>(1);
             if (taskId == TaskId && buildId == _buildId.Value)
             {
                 PBBuildingConfig data = AppFacade.Instance.BuildingManager.GetBuildingConfig(_buildId.Value);

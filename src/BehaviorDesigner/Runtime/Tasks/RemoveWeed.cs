@@ -124,7 +124,7 @@ namespace BehaviorDesigner.Runtime.Tasks
                                 a.element.gameObject.SetActive(false);
                         });
 
-                        mask.SetLayer(((Renderer)mask.renderer).sortingOrder + 100);
+                        mask.SetLayer(mask.renderer.sortingOrder + 100);
                     }
                 }
             }

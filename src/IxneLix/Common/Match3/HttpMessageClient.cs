@@ -224,16 +224,16 @@ namespace IxneLix.Common.Match3
                 yield break;
             }
 
-            if (header.ret_code != (int)0)
+            if (header.ret_code != 0)
             {
-                EditorUIMgr.GetInstance().ShowTip(string.Format("[{0}] request failed code {1}", Convert.ToString((int)header.msg_id, 16), Convert.ToString((int)header.ret_code, 16)), true);
+                EditorUIMgr.GetInstance().ShowTip(string.Format("[{0}] request failed code {1}", Convert.ToString(header.msg_id, 16), Convert.ToString(header.ret_code, 16)), true);
 
                 yield break;
             }
 
 
             MemoryStreamDelegate callback;
-            if (!m_MsgCallbacks.TryGetValue((int)header.msg_id, out callback))
+            if (!m_MsgCallbacks.TryGetValue(header.msg_id, out callback))
             {
                 yield break;
             }

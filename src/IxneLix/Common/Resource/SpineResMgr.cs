@@ -274,7 +274,7 @@ namespace IxneLix.Common.Resource
                 return null;
             }
 
-            gObj = MonoBehaviour.Instantiate(templete) as GameObject;
+            gObj = MonoBehaviour.Instantiate(templete);
             gObj.name = key;
             gObj.SetActive(true);
 
