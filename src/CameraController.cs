@@ -107,7 +107,7 @@ public class CameraController : MonoBehaviourSingle<CameraController>
         map = FindObjectOfType<MapManager>();
         camera= GetComponent<Camera>();
         tangent = Mathf.Tan(MapEditor.tileRad);
-        ClientEventManager.GetInstance().RegisterEvent(100003, LockCamera);
+        ClientEventManager.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.LockCamera, LockCamera);
     }
     private void Update()
     {

@@ -41,13 +41,13 @@ public class CharacterManager : Manager {
 
   public void Awake() {
     //显示角色气泡
-    ClientEventManager.GetInstance().RegisterEvent(4013, ShowImageBubble);
+    ClientEventManager.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Task_SetConversionBubble, ShowImageBubble);
     //关闭角色气泡
-    ClientEventManager.GetInstance().RegisterEvent(4011, CloseImageBubble);
+    ClientEventManager.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Task_FinishConversation, CloseImageBubble);
     //角色播放动画
-    ClientEventManager.GetInstance().RegisterEvent(4016, CharacterConversationAnim);
+    ClientEventManager.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Task_DialogAnim, CharacterConversationAnim);
     //刷新角色列表
-    ClientEventManager.GetInstance().RegisterEvent(4103, (ClientEvent a) => { InitCharacters(); });
+    ClientEventManager.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_EnterGame, (ClientEvent a) => { InitCharacters(); });
   }
 
   public void Start()

@@ -164,7 +164,7 @@ namespace LuaFramework
             ///加载大厅
             this.loadMetaGameEnd = false;
             MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.GetInstance()
-                .RegisterEvent(4100, HandleLoadMetaGameFinished);
+                .RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadFinished, HandleLoadMetaGameFinished);
                 var loader = AppFacade.Instance.SceneLoaderManager.LoadScene("MetaGame", true);
                 UIMetaGameLoading.loader = loader;
                 yield return loader;
@@ -174,7 +174,7 @@ namespace LuaFramework
                 yield return new WaitForSeconds(0.5f);
 
             MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.GetInstance()
-                .UnRegisterEvent(4100, HandleLoadMetaGameFinished);
+                .UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadFinished, HandleLoadMetaGameFinished);
 
             yield return MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.instance.OpenUI("Login");
             MonoBehaviourSingle<IxneLix.Common.Game.UIManager>.GetInstance().CloseUI("MetaGameLoading");
@@ -349,7 +349,7 @@ namespace LuaFramework
             ///加载大厅
             this.loadMetaGameEnd = false;
             MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.GetInstance()
-                .RegisterEvent(4100, HandleLoadMetaGameFinished);
+                .RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadFinished, HandleLoadMetaGameFinished);
             var loader = AppFacade.Instance.SceneLoaderManager.LoadScene("MetaGame", true);
             Util.PlayBgMusic("meta_background_music");
             UIMetaGameLoading.loader = loader;
@@ -359,7 +359,7 @@ namespace LuaFramework
                 yield return new WaitForSeconds(0.5f);
 
             MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.GetInstance()
-                .UnRegisterEvent(4100, HandleLoadMetaGameFinished);
+                .UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadFinished, HandleLoadMetaGameFinished);
 
             MonoBehaviourSingle<UIManager>.GetInstance().OpenUI("GameView");
 

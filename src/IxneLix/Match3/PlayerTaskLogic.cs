@@ -60,8 +60,8 @@ namespace IxneLix.Match3
         protected override void RegisterMessages()
         {
             MsgRegister<PBQuestListRequest>(EMessageId.MSG_QuestList_Request, OnQuestListRequest);
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(4001, SubTaskCompleted);
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(4103, this.CheckAutoRunningTask);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Task_Finish, SubTaskCompleted);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_EnterGame, this.CheckAutoRunningTask);
         }
         public void SubTaskCompleted(ClientEvent eve)
         {

@@ -28,7 +28,7 @@ namespace IxneLix.MetaGame
 
         public void Init()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(4009, StartAction);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Task_StartAction, StartAction);
         }
 
         public override void OnUpdate(float deltaTime)
@@ -54,7 +54,7 @@ namespace IxneLix.MetaGame
 
         public override void Clear()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(4009, StartAction, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Task_StartAction, StartAction, true);
         }
 
         private void OnApplicationQuit()

@@ -35,7 +35,7 @@ namespace MatchGame.MatchEditor
             {
                OnBackSelect(backgrounds);
             });
-            IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.instance.RegisterEvent(1000, OnLevelLoaed);
+            IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_LoadEnd, OnLevelLoaed);
         }
 
         void OnBackSelect(Dropdown value)
@@ -78,7 +78,7 @@ namespace MatchGame.MatchEditor
 
         void OnDestroy()
         {
-            IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.instance.UnRegisterEvent(1000, OnLevelLoaed, true);
+            IxneLix.Common.Utility.MonoBehaviourSingle<IxneLix.Common.ClientEvents.ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_LoadEnd, OnLevelLoaed, true);
         }
     }
 

@@ -34,7 +34,7 @@ namespace MatchGame.MatchEditor
 
         void Start()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(1001, SetGravitySide);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_SetGravitySide, SetGravitySide);
             SingletonBase<EditorLevelDataMgr>.GetInstance().OnPlaceChip += AddChipObject;
             SingletonBase<EditorLevelDataMgr>.GetInstance().OnRemoveChip += RemoveChipObject;
             SingletonBase<EditorLevelDataMgr>.GetInstance().OnShowGravity += ShowGravity;
@@ -56,7 +56,7 @@ namespace MatchGame.MatchEditor
 
         void OnDestroy()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(1001, SetGravitySide, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_SetGravitySide, SetGravitySide, true);
             SingletonBase<EditorLevelDataMgr>.GetInstance().OnPlaceChip -= AddChipObject;
             SingletonBase<EditorLevelDataMgr>.GetInstance().OnRemoveChip -= RemoveChipObject;
             SingletonBase<EditorLevelDataMgr>.GetInstance().OnShowGravity -= ShowGravity;

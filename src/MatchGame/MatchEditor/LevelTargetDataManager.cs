@@ -27,15 +27,15 @@ namespace MatchGame.MatchEditor
         public void Init()
         {
             EditorLevelDataMgr.GetInstance().OnReflectionTarget += ReflectCollectDate;
-            MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(1012,AutoTargetSet);
-            MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(1014, AutoTargetSet_Temp);
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_UpdateTarget,AutoTargetSet);
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_UpdateTarget_Temp, AutoTargetSet_Temp);
         }
 
         public void Clear()
         {
             EditorLevelDataMgr.GetInstance().OnReflectionTarget -= ReflectCollectDate;
-            MonoBehaviourSingle<ClientEventManager>.GetInstance().UnRegisterEvent(1012, AutoTargetSet);
-            MonoBehaviourSingle<ClientEventManager>.GetInstance().UnRegisterEvent(1014, AutoTargetSet_Temp);
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_UpdateTarget, AutoTargetSet);
+            MonoBehaviourSingle<ClientEventManager>.GetInstance().UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Editor_UpdateTarget_Temp, AutoTargetSet_Temp);
         }
 
         private void AutoTargetSet_Temp(ClientEvent eve)

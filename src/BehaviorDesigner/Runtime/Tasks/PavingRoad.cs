@@ -33,7 +33,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         private IEnumerator StartActionAsync()
         {
-            ClientEventManager.GetInstance().RegisterEvent(9001, ConfirmName);
+            ClientEventManager.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Road_Complete, ConfirmName);
             this.config = AppFacade.Instance.gameConfigManager.GetISheetById<PBRoadConfig>(this.id.Value);
             if (this.config != null)
             {
@@ -187,7 +187,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnEnd()
         {
-            ClientEventManager.GetInstance().UnRegisterEvent(9001, ConfirmName);
+            ClientEventManager.GetInstance().UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Road_Complete, ConfirmName);
         }
 
         private void ConfirmName(ClientEvent evt)

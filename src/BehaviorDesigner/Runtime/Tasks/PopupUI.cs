@@ -24,7 +24,7 @@ namespace BehaviorDesigner.Runtime.Tasks
         public override void OnStartAction()
         {
             confirm = false;
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(4015, EndPopupNode);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Task_ConfirmPopup, EndPopupNode);
             MonoBehaviourSingle<UIManager>.GetInstance().OpenUI("p_popupPanel", "popup_open", (int)type, texName.Value, title.Value);
         }
 
@@ -44,7 +44,7 @@ namespace BehaviorDesigner.Runtime.Tasks
 
         public override void OnEnd()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(4015, EndPopupNode);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Task_ConfirmPopup, EndPopupNode);
         }
 
         public override void PreExport()

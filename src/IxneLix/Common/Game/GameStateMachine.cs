@@ -174,7 +174,7 @@ namespace IxneLix.Common.Game
         public void Enter()
         {
             _executed = false;
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(3000, OnSelect);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Game_AddStep_Select, OnSelect);
             int adEnergyTimes = SingletonDestroyOnLoad<LevelController>.Inst.Level.Boosters.addStepsTimes;
             var product = BoostersConfigManager.Instance.GetAddStepsProducts(adEnergyTimes);
             MonoBehaviourSingle<UIManager>.instance.OpenUI("LevelContinue", product);
@@ -216,7 +216,7 @@ namespace IxneLix.Common.Game
 
         public void Exit()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(3000, OnSelect, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Game_AddStep_Select, OnSelect, true);
         }
 
         public void Update()

@@ -17,14 +17,14 @@ namespace IxneLix.Common.Game
         PBTutorialSteps _nextStep;
         void Awake()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(3011, OnLevelFinishCameraPreview);
-            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent(3012, OnLevelUseStep);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Game_LevelFinishCameraPreview, OnLevelFinishCameraPreview);
+            MonoBehaviourSingle<ClientEventManager>.instance.RegisterEvent((int)NetManagertoLua.GameEventID.E_Game_LevelUseStep, OnLevelUseStep);
         }
 
         void OnDestroy()
         {
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(3011, OnLevelFinishCameraPreview, true);
-            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent(3012, OnLevelUseStep, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Game_LevelFinishCameraPreview, OnLevelFinishCameraPreview, true);
+            MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)NetManagertoLua.GameEventID.E_Game_LevelUseStep, OnLevelUseStep, true);
         }
 
         void Update()

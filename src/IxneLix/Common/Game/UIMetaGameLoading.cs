@@ -41,8 +41,8 @@ namespace IxneLix.Common.Game
 
         public override void OnInit()
         {
-            IxneLix.Common.Utility.MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(4101, HandleProgressUpdate);
-            IxneLix.Common.Utility.MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent(4100, HandleMapLoadFinish);
+            IxneLix.Common.Utility.MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadProgress, HandleProgressUpdate);
+            IxneLix.Common.Utility.MonoBehaviourSingle<ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_Map_LoadFinished, HandleMapLoadFinish);
         }
         
         public void HandleProgressUpdate(ClientEvent evt)
