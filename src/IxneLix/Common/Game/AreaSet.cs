@@ -30,27 +30,27 @@ namespace IxneLix.Common.Game
                 var cell = c1;
                 Cell c2 = areaList[(int) SingletonDestroyOnLoad<LevelController>.Inst.Random.NextInt(count)];
                 var chips = cell.CouldSwapChips;
-                var cheidleanchips = c2.CouldSwapChips;
+                var otherChips = c2.CouldSwapChips;
                 for (int i = 0; i < chips.Length; ++i)
                 {
                     cell.RemoveChip(chips[i]);
                 }
 
-                for (int i = 0; i < cheidleanchips.Length; ++i)
+                for (int i = 0; i < otherChips.Length; ++i)
                 {
-                    c2.RemoveChip(cheidleanchips[i]);
+                    c2.RemoveChip(otherChips[i]);
                 }
 
-                if (!HasMutexChip(cell, cheidleanchips) && !HasMutexChip(c2, chips))
+                if (!HasMutexChip(cell, otherChips) && !HasMutexChip(c2, chips))
                 {
                     for (int i = 0; i < chips.Length; ++i)
                     {
                         c2.AddChip(chips[i]);
                     }
 
-                    for (int i = 0; i < cheidleanchips.Length; ++i)
+                    for (int i = 0; i < otherChips.Length; ++i)
                     {
-                        cell.AddChip(cheidleanchips[i]);
+                        cell.AddChip(otherChips[i]);
                     }
                 }
                 else
@@ -60,9 +60,9 @@ namespace IxneLix.Common.Game
                         cell.AddChip(chips[i]);
                     }
 
-                    for (int i = 0; i < cheidleanchips.Length; ++i)
+                    for (int i = 0; i < otherChips.Length; ++i)
                     {
-                        c2.AddChip(cheidleanchips[i]);
+                        c2.AddChip(otherChips[i]);
                     }
                 }
             }
