@@ -47,6 +47,7 @@ public class BirthPointSetting
 
         level_weight_bp = new List<PBBirthPattern>();
         level_order_bp = new List<PBBirthPattern>();
+        dictLimitCount.Clear();
 
         foreach (var data in allDropBitrhPattern)
         {
@@ -96,7 +97,7 @@ public class BirthPointSetting
                 {
                     foreach (var cd in element.chips)
                     {
-                        dictLimitCount.Add(cd.chip_id, element.link);
+                        dictLimitCount[cd.chip_id] = element.link;
                     }
                 }
             }
@@ -107,7 +108,7 @@ public class BirthPointSetting
                 {
                     foreach (var cd in element.chips)
                     {
-                        dictLimitCount.Add(cd.chip_id, element.link);
+                        dictLimitCount[cd.chip_id] = element.link;
                     }
                 }
             }
@@ -415,11 +416,11 @@ public class BirthPointSetting
     {
         PBBirthPatternGroup itemBirthPattern = null;
         if(type == EChipType.CT_InitGroup){
-            itemBirthPattern = rand_group;
+            itemBirthPattern = group_rand;
         }
         else if(type == EChipType.CT_InitRandom)
         {
-            itemBirthPattern = group_rand;
+            itemBirthPattern = rand_group;
         }
         if (itemBirthPattern != null)
         {

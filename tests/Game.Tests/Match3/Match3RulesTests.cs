@@ -440,6 +440,31 @@ namespace Game.Tests.Match3
         }
 
         [Fact]
+        public void BirthPatternGroupsAreReadByTheirOwnType()
+        {
+            PBBirthPatternGroup Group(EChipType type, int link, params uint[] chips)
+            {
+                var pattern = new PBBirthPattern { pattern_id = 0, link = link };
+                pattern.chips.AddRange(chips.Select(id => new PBChipInfo { chip_id = id }));
+                var group = new PBBirthPatternGroup { birth_type = type };
+                group.birth_pattern.Add(pattern);
+                return group;
+            }
+            // the same chip limited in the collection and the block group, and the setting read twice
+            var groups = new List<PBBirthPatternGroup>
+            {
+                Group(EChipType.CT_InitGroup, -1, 1, 2, 3), Group(EChipType.CT_InitRandom, -1, 4),
+                Group(EChipType.CT_Collection, 2, 5), Group(EChipType.CT_Block, 3, 5),
+            };
+            var setting = new BirthPointSetting();
+            setting.Init(new List<PBBirthPattern>(), groups, max => 0);
+            setting.Init(new List<PBBirthPattern>(), groups, max => 0);
+
+            Assert.Equal(3, setting.GetRandElementCount(EChipType.CT_InitGroup, 0));
+            Assert.Equal(1, setting.GetRandElementCount(EChipType.CT_InitRandom, 0));
+        }
+
+        [Fact]
         public void ReplayPlaysBackToTheSameBoard()
         {
             ChessBoard board = StartLevel(1);
