@@ -89,8 +89,8 @@ public class GlobalProfileData : SingletonBase<GlobalProfileData>
         // xsi and xsd declarations to the root element.
         t_xmlSerializerNamespaces.Add(string.Empty, string.Empty);
         t_xmlSerializer.Serialize(t_streamWriter, p_pb, t_xmlSerializerNamespaces);
-        t_fileStream.Close();
         t_streamWriter.Close();
+        t_fileStream.Close();
     }
 
     public PBLevelSetting GetData()
