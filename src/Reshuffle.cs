@@ -684,6 +684,7 @@ public class Reshuffle
             return true;
         }
 
+        list = null;
         return false;
     }
     private bool IsChipInSquare(int x, int y, out List<Mechanism.int2> list, List<Cell> targetChip)
