@@ -20,6 +20,8 @@ public class HttpAccessor : MonoBehaviour{
     private WWW mHttpHandler = null;
     private bool mDownloading = false;
     private bool mRetryOnce = false;
+    private int mTimeout = 0;
+    private System.DateTime mStartTime;
 
     private WWWForm m_PostForm = null;
 
@@ -72,6 +74,7 @@ public class HttpAccessor : MonoBehaviour{
         mDownloading = true;
         m_PostForm = postForm;
         mRetryOnce = retryOnce;
+        mTimeout = timeout;
 
         mCurrentCallback = callback;
         NewHttpRequst();
@@ -81,6 +84,7 @@ public class HttpAccessor : MonoBehaviour{
     //新建一个Http的请求
     void NewHttpRequst()
     {
+        mStartTime = System.DateTime.Now;
         StartCoroutine(NewHttpRequstThroughWWW());
     }
 
@@ -161,7 +165,16 @@ public class HttpAccessor : MonoBehaviour{
             return;
 
         if (mHttpHandler.isDone == false)
+        {
+            if (mTimeout > 0 && (System.DateTime.Now - mStartTime).TotalMilliseconds > mTimeout)
+            {
+                mLastError = "[error] " + THTTPCode.err_TimeOut;
+                CallbackEvent(mLastError);
+                mRetryOnce = false;
+                mDownloading = false;
+            }
             return;
+        }
 
         if (!string.IsNullOrEmpty(mHttpHandler.error))
         {
