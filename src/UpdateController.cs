@@ -514,6 +514,11 @@ public class UpdateController : MonoBehaviour
    
     private void UpdateResEnd(bool complete, int errorCode)
     {
+        if (!complete)
+        {
+            UpdateCtrlState(UpdateControlState.CC_LoadConf, errorCode, string.Empty);
+            return;
+        }
         SendMessage("ShowOnMsg", "资源更新完成...");
        
         Debug.Log(string.Format("UpdateResEnd {0} {1}", complete, errorCode));

@@ -128,5 +128,51 @@ namespace Game.Tests.Network
             }
             Directory.Delete(root, true);
         }
+
+        [Fact]
+        public void FailedUpdateShowsItsErrorAndRetriesInsteadOfStartingTheGame()
+        {
+            EngineHost.Reset();
+            string root = Path.Combine(Path.GetTempPath(), "update-" + Guid.NewGuid().ToString("N"));
+            EngineHost.PersistentDataPath = Path.Combine(root, "device");
+            var silent = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            silent.Start();
+            using (var server = new GameServer.Server { HttpPort = 0, SocketPort = 0, FilesRoot = root })
+            {
+                server.Start();
+                int app = ServiceManager.PackResVersion.AppVersionInt;
+                // a newer resource version whose file list is not on the server
+                Write(Path.Combine(root, "update_control.xml"), string.Format("<update_control version=\"1\"><public_info data_addr=\"http://127.0.0.1:{0}/res\"/><version_control>" +
+                    "<available client_top=\"{1}\"><version_info client_version=\"{1}\" data_version=\"{2}\"/></available></version_control></update_control>", server.HttpPort, app, app + 1));
+                Write(ResourcesPath.localBundlePath + "filelist.txt", JsonMapper.ToJson(List()));
+                PlayerPrefs.SetInt(ServiceManager.ResVersionKey, app);
+                ServiceManager.StartUpdate = true;
+                var panel = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Update/UpdatePanel"), new GameObject("Canvas0").transform);
+                panel.AddComponent<UIUpdateInfoPanel>();
+                var states = new List<(State, int)>();
+                UpdateController.instance.AddCtrlDelegate((state, err, info) => states.Add((state, err)));
+
+                // the update control's server takes the request and never answers: the request times out
+                ServiceManager.UpdateControlUrl = string.Format("http://127.0.0.1:{0}/update_control.xml", ((System.Net.IPEndPoint)silent.LocalEndpoint).Port);
+                UpdateController.instance.BeginUpdate();
+                for (int i = 0; i < 2000 && states.Count < 2; i++) { EngineHost.Frame(); Thread.Sleep(5); }
+                Assert.Equal((State.CC_LoadConf, -22506), states[states.Count - 1]);
+
+                // retried against the server, the missing file list is shown as an error and the game does not start
+                ServiceManager.UpdateControlUrl = string.Format("http://127.0.0.1:{0}/update_control.xml", server.HttpPort);
+                int shown = states.Count;
+                panel.transform.Find("MsgBox/SingleOK").GetComponent<Button>().onClick.Invoke();
+                for (int i = 0; i < 500 && (states.Count == shown || states[states.Count - 1].Item1 != State.CC_LoadConf); i++) { EngineHost.Frame(); Thread.Sleep(5); }
+                Assert.Equal((State.CC_LoadConf, -22509), states[states.Count - 1]);
+                Assert.DoesNotContain(states, s => s.Item1 == State.CC_UpdateEnd);
+                Assert.True(panel.transform.Find("MsgBox").gameObject.activeSelf);
+                Assert.Equal(app, PlayerPrefs.GetInt(ServiceManager.ResVersionKey));
+                UpdateController.instance.Free();
+                ServiceManager.StartUpdate = false;
+                ServiceManager.UpdateControlUrl = string.Empty;
+            }
+            silent.Stop();
+            Directory.Delete(root, true);
+        }
     }
 }
