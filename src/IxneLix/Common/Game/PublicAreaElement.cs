@@ -38,6 +38,11 @@ namespace IxneLix.Common.Game
             MonoBehaviourSingle<ClientEvents.ClientEventManager>.GetInstance().RegisterEvent((int)NetManagertoLua.GameEventID.E_PublicEdit_Complete, PublicComplete);
         }
 
+        void OnDestroy()
+        {
+            MonoBehaviourSingle<ClientEvents.ClientEventManager>.GetInstance().UnRegisterEvent((int)NetManagertoLua.GameEventID.E_PublicEdit_Complete, PublicComplete);
+        }
+
 
         public void Init(int id, Action<PublicAreaElement> onClick)
         {
