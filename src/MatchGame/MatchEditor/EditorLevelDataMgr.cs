@@ -2059,8 +2059,9 @@ namespace MatchGame.MatchEditor
                 MonoBehaviourSingle<ClientEventManager>.instance.PushEvent(NetManagertoLua.GameEventID.E_Editor_InitFalling);
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                SingletonBase<EditorUIMgr>.GetInstance().ShowTip(string.Format("load {0} failed! {1}", Path.GetFileName(filePath), ex.Message));
             }
         }
 

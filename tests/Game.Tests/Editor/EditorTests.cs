@@ -370,6 +370,12 @@ namespace Game.Tests.Editor
             Assert.Equal(file, Data.CurrentLevel.FullPath);
             Click(Find("LeftPanel/Next"));
             Assert.Equal(Library + "garden_Copy_.xml", Data.CurrentLevel.FullPath);
+
+            // a level file without the underscore before its id is not loaded, and the editor says so
+            File.Copy(file, Library + "garden.xml");
+            Data.LoadFileFromLocal(Library + "garden.xml");
+            EngineHost.RunFrames(2);
+            Assert.StartsWith("load garden.xml failed!", GameObject.Find("UITipPanel").transform.Find("Background/Text").GetComponent<Text>().text);
         }
 
         [Fact]
