@@ -252,17 +252,17 @@ public class ActorInstanceUtils
 
         if (feature != null)
         {
-            if (feature.face != null)
+            if (feature.face != null && feature.face.face_id != 0)
             {
                 ConfPlayerTemplete t_data = Util.LoadConfigByID<ConfPlayerTemplete>((int)feature.face.face_id);
                 SetData(ref c_data, t_data, feature.face.RGB_color);
             }
-            if (feature.fashions != null)
+            if (feature.fashions != null && feature.fashions.fashion_id != 0)
             {
                 ConfPlayerTemplete t_data = Util.LoadConfigByID<ConfPlayerTemplete>((int)feature.fashions.fashion_id);
                 SetData(ref c_data, t_data, feature.fashions.RGB_color);
             }
-            if (feature.hair != null)
+            if (feature.hair != null && feature.hair.hair_id != 0)
             {
                 ConfPlayerTemplete t_data = Util.LoadConfigByID<ConfPlayerTemplete>((int)feature.hair.hair_id);
                 SetData(ref c_data, t_data, feature.hair.RGB_color);

@@ -38,6 +38,13 @@ namespace Game.Tests.Start
             Assert.True((user.GetPosition() - new Vector3(3, 0, 4)).magnitude <= 0.1f);
             Assert.Equal(true, Util.CallMethod("EntityScript", "Arrived")[0]);
             Assert.NotNull(user.GetInstance().ActorObj);
+
+            // the same id again changes the entity; a feature part with id 0 leaves the template's part as it is
+            var change = new MemoryStream();
+            ProtoBuf.Serializer.Serialize(change, new PBEntityInfo { entity_id = 7, entity_type = EEntityType.ET_User, sheet_id = 1, speed = 2,
+                feature = new PBCharFeature { hair = new PBHair { hair_id = 0 } } });
+            LuaHelper.GetNetManager().AddRoleEntity(new LuaByteBuffer(change.ToArray()), 0, 3, 0, 4);
+            Assert.NotNull(user.GetInstance().ActorObj);
         });
     
         [Fact]
