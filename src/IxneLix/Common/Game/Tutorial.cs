@@ -22,6 +22,7 @@ namespace IxneLix.Common.Game
         struct UIOverrideMaterial
         {
             public UnityEngine.UI.Graphic Graphic;
+            public Material Material;
             public string RenderType;
         }
 
@@ -308,8 +309,9 @@ namespace IxneLix.Common.Game
                             }
 
                             UnityEngine.UI.Graphic graphic = t.GetComponent<UnityEngine.UI.Graphic>();
-                            if (graphic != null)
+                            if (graphic != null && graphic.material != ReplacedUIMat)
                             {
+                                AddUIOverrideMaterials(graphic);
                                 graphic.material = ReplacedUIMat;
                             }
                         }
@@ -331,6 +333,7 @@ namespace IxneLix.Common.Game
             Material material = graphics.material;
             UIOverrideMaterial om = new UIOverrideMaterial();
             om.Graphic = graphics;
+            om.Material = material;
             om.RenderType = graphics.material.GetTag("RenderType", false);
             graphics.material.SetOverrideTag("RenderType", "Mask");
 
@@ -343,6 +346,7 @@ namespace IxneLix.Common.Game
             {
                 for (int i = 0; i < _uiOverrideMaterials.Count; ++i)
                 {
+                    _uiOverrideMaterials[i].Graphic.material = _uiOverrideMaterials[i].Material;
                     _uiOverrideMaterials[i].Graphic.material.SetOverrideTag("RenderType", _uiOverrideMaterials[i].RenderType);
                 }
                 _uiOverrideMaterials.Clear();
