@@ -61,6 +61,13 @@ namespace Game.Tests.Start
         public void SettingsSwitchTheMusicOff() => InNewProgram(() =>
         {
             EnterTheTown();
+            // a screen whose view is missing is closed with a callback; the screens opened after it still open
+            bool closed = false;
+            UIManager.instance.OpenUI("NoSuchPanel");
+            EngineHost.RunFrames(5);
+            UIManager.instance.CloseUI("NoSuchPanel", () => closed = true);
+            EngineHost.RunFrames(2);
+            Assert.True(closed);
             Click("GameView", "Anchor_TopRight/btn_settings");
             Opens("Setting");
             View("Setting").Find("bg/music_toggle").GetComponent<Toggle>().isOn = true;

@@ -206,6 +206,10 @@ namespace IxneLix.Common.Game
 
             public bool Update(UIManager manager)
             {
+                if (_yield == null)
+                {
+                    return true;
+                }
                 if(CloseYield != null && !CloseYield._keepWating)
                 {
                     EndClose(manager);
