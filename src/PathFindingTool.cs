@@ -58,6 +58,11 @@ public class PathFindingTool {
                 }
                 if (Open.Contains(item))
                 {
+                    if (CalculateG(this[item], current) < this[item].g)
+                    {
+                        this[item].SetParent(current);
+                        CalculateValue(this[item]);
+                    }
                     continue;
                 }
                 Open.Add(item);

@@ -1,5 +1,6 @@
 using IxneLix.Common.Utility;
 using IxneLix.Common.ClientEvents;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -33,6 +34,10 @@ namespace Game.Tests.Town
             Assert.False(crossedFence);
             Assert.Equal(14, grids.GetGridIndexByPos(bob.transform.position));
             Assert.True(Vector2.Distance(bob.transform.position, target) < 0.05f);
+
+            // from grid 0 the way round the fence to grid 14 is the shortest, along the first row
+            var path = new PathFindingTool(grids[0].pivot, grids[14].pivot, grids).GetPath();
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 14 }, path.Select(g => grids.GetGridIndexByPos(g.pivot)));
         }
     }
 }
