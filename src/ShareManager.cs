@@ -81,30 +81,40 @@ public class ShareManager : MonoBehaviour
         tQrCode = new Texture2D(size, size, TextureFormat.ARGB32, false);
         www.LoadImageIntoTexture(tQrCode);
         www.Dispose();
+        Color[] scaled = new Color[size * size];
+        for (int i = 0; i < scaled.Length; i++)
+        {
+            scaled[i] = tQrCode.GetPixelBilinear((i % size + 0.5f) / size, (i / size + 0.5f) / size);
+        }
+        tQrCode.Resize(size, size);
+        tQrCode.SetPixels(scaled);
+
+        //读取帧缓冲前等到帧末
+        yield return new WaitForEndOfFrame();
 
         //创建截图纹理
         Texture2D screenShot = new Texture2D((int)m_Rect.width, (int)m_Rect.height, TextureFormat.RGB24, false);
         screenShot.ReadPixels(m_Rect, 0, 0);
 
-        //左上
+        //左上 (纹理原点在左下)
         if (m_QrCodeDir == 1)
         {
-            screenShot.SetPixels(0, 0, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
+            screenShot.SetPixels(0, screenShot.height - size, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
         }
         //左下
         if (m_QrCodeDir == 2)
         {
-            screenShot.SetPixels(0, Screen.height - size, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
+            screenShot.SetPixels(0, 0, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
         }
         //右下
         if (m_QrCodeDir == 3)
         {
-            screenShot.SetPixels(Screen.width - size, Screen.height - size, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
+            screenShot.SetPixels(screenShot.width - size, 0, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
         }
         //右上
         if (m_QrCodeDir == 4)
         {
-            screenShot.SetPixels(Screen.width - size, 0, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
+            screenShot.SetPixels(screenShot.width - size, screenShot.height - size, tQrCode.width, tQrCode.height, tQrCode.GetPixels());
         }
 
         screenShot.Apply();

@@ -266,6 +266,21 @@ namespace Game.Tests.Start
                 end");
 
             Assert.Equal(new object[] { 2.0, 1.0, 1.0 }, Util.CallMethod("SdkScript", "Ask"));
+
+            // a QR code of 80 x 80 goes down to a quarter of a 100 x 50 capture's height, in its bottom right corner (3)
+            var qr = new Texture2D(80, 80);
+            qr.SetPixels(Enumerable.Repeat(Color.red, 80 * 80).ToArray());
+            string qrFile = Path.Combine(Application.persistentDataPath, "qr.png");
+            File.WriteAllBytes(qrFile, qr.EncodeToPNG());
+            Require("QrScript", @"
+                QrScript = {}
+                function QrScript.Ask(url) LuaFramework.LuaHelper.GetNetManager():SDKShareScreenShot('wechat', 0, 0, 100, 50, url, 2, 3, function(state) answers.qr = state end) end
+                function QrScript.Answer() return answers.qr end");
+            Util.CallMethod("QrScript", "Ask", "file://" + qrFile);
+            Assert.True(Run(() => Util.CallMethod("QrScript", "Answer")[0] != null, 60));
+            var shot = new Texture2D(2, 2);
+            shot.LoadImage(File.ReadAllBytes(Path.Combine(Application.persistentDataPath, "ScreenCapture.jpg")));
+            Assert.Equal(new[] { Color.red, Color.red, Color.clear, Color.clear }, new[] { shot.GetPixel(75, 0), shot.GetPixel(99, 24), shot.GetPixel(99, 30), shot.GetPixel(70, 0) });
         });
 
         [Fact]
