@@ -112,7 +112,7 @@ namespace IxneLix.Match3
 
             if (response.milstone == null)
             {
-                response.milstone = milestones.Last();
+                response.milstone = milestones.LastOrDefault();
             }
 
             for (int i = 0; i < this.m_PlayerData.task_data.quests.Count; i++)

@@ -137,6 +137,21 @@ namespace Game.Tests.Start
         });
 
         [Fact]
+        public void QuestPanelListsTheQuestsOfAPlayerWithNoMilestoneYet() => InNewProgram(() =>
+        {
+            string data = CopyOfTheData();
+            string newbie = Path.Combine(data, "Resources/xml/newbies_data.xml");
+            File.WriteAllText(newbie, File.ReadAllText(newbie).Replace("<newbie_task_id>1</newbie_task_id>", "<newbie_task_id>1001</newbie_task_id>"));
+            EngineHost.DataPath = data;
+            EnterTheTown();
+            Click("GameView", "Anchor_BottomLeft/btn_task");
+
+            Assert.True(Run(() => GameObject.Find("p_taskPanel") != null && GameObject.Find("p_taskPanel").activeInHierarchy, 60));
+            var panel = GameObject.Find("p_taskPanel").GetComponent<TaskUIPanel>();
+            Assert.Equal("Clear the weeds", panel.m_QuestElements[0].GetComponent<TaskScrollElement>().m_Description.text);
+        });
+
+        [Fact]
         public void LuaChoosesTheShopsLookInTheEditModeAndFinishesItsBuild() => InNewProgram(() =>
         {
             EnterTheTown();
