@@ -509,17 +509,17 @@ public class NetManagertoLua : Manager {
     public void Modify_Face(string url, int pid, int sub_pid) {
         LuaFramework.LuaBehaviour luatable = PanelCoreManager.GetLuaBehaviourByID(pid);
         m_faceimage = luatable.GetImageById(sub_pid);
-        StartCoroutine("GetWWWFACE", url);
+        StartCoroutine(GetWWWFACE(url, m_faceimage));
     }
 
-    private void SetFaceSprite(Texture2D v){
+    private void SetFaceSprite(Texture2D v, UnityEngine.UI.Image faceimage){
         if (v != null){
             Sprite tempSprite = Sprite.Create(v, new Rect(0, 0, v.width, v.height), new Vector2(0.5f, 0.5f));
-            m_faceimage.sprite = tempSprite;
+            faceimage.sprite = tempSprite;
         }
     }
 
-    IEnumerator GetWWWFACE(string url){
+    IEnumerator GetWWWFACE(string url, UnityEngine.UI.Image faceimage){
         if (url == string.Empty) {
             yield break;
         }
@@ -528,7 +528,7 @@ public class NetManagertoLua : Manager {
         yield return www;
 
         if (www.isDone && www.error == null) {
-            SetFaceSprite(www.texture);
+            SetFaceSprite(www.texture, faceimage);
         }
 
         www.Dispose();

@@ -299,6 +299,36 @@ namespace Game.Tests.Start
         });
 
         [Fact]
+        public void FacesAskedTogetherLandOnTheirOwnImages() => InNewProgram(() =>
+        {
+            StartProgram();
+            Require("FaceScript", @"
+                FaceScript = {}
+                function FaceScript.Show() LuaFramework.LuaHelper.GetPanelManager():ShowPanel('p_loading', 1, function(id) FaceScript.id = id end) end
+                function FaceScript.Id() return FaceScript.id end
+                function FaceScript.Ask(url, pid, id) LuaFramework.LuaHelper.GetNetManager():Modify_Face(url, pid, id) end");
+            Util.CallMethod("FaceScript", "Show");
+            Assert.True(Run(() => Util.CallMethod("FaceScript", "Id")[0] != null, 30));
+            LuaBehaviour panel = PanelCoreManager.GetLuaBehaviourByID((int)(double)Util.CallMethod("FaceScript", "Id")[0]);
+            string Face(string name, Color color)
+            {
+                var face = new Texture2D(4, 4);
+                face.SetPixels(Enumerable.Repeat(color, 16).ToArray());
+                string file = Path.Combine(Application.persistentDataPath, name);
+                File.WriteAllBytes(file, face.EncodeToPNG());
+                return "file://" + file;
+            }
+            var first = new GameObject("first", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+            var second = new GameObject("second", typeof(RectTransform), typeof(UnityEngine.UI.Image)).GetComponent<UnityEngine.UI.Image>();
+            Util.CallMethod("FaceScript", "Ask", Face("red.png", Color.red), panel.PanelId, panel.AddImage(first));
+            Util.CallMethod("FaceScript", "Ask", Face("blue.png", Color.blue), panel.PanelId, panel.AddImage(second));
+
+            Assert.True(Run(() => first.sprite != null && second.sprite != null, 60));
+            Assert.Equal(Color.red, first.sprite.texture.GetPixel(0, 0));
+            Assert.Equal(Color.blue, second.sprite.texture.GetPixel(0, 0));
+        });
+
+        [Fact]
         public void LuaGetsTheResourceManager() => InNewProgram(() =>
         {
             StartProgram();
