@@ -32,6 +32,12 @@ public class TownHall : NormalBuilding
         }
     }
 
+    void OnDestroy()
+    {
+        MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_NetMessage_NewCharacter, HandleEvent);
+        MonoBehaviourSingle<ClientEventManager>.instance.UnRegisterEvent((int)GameEventID.E_Player_Unlock_Townhall, UnlockTownHall);
+    }
+
     public void HandleEvent(ClientEvent evt)
     {
         if (LuaFramework.PlayerDataProxy.HasNewCharacter())
