@@ -61,13 +61,16 @@ namespace Game.Tests.Start
         public void SettingsSwitchTheMusicOff() => InNewProgram(() =>
         {
             EnterTheTown();
-            // a screen whose view is missing is closed with a callback; the screens opened after it still open
+            // a screen whose view is missing is closed with a callback that opens another; the screens opened after it still open
             bool closed = false;
+            string thrown = null;
+            Application.logMessageReceived += (text, stack, type) => { if (type == LogType.Exception) thrown = text; };
             UIManager.instance.OpenUI("NoSuchPanel");
             EngineHost.RunFrames(5);
-            UIManager.instance.CloseUI("NoSuchPanel", () => closed = true);
+            UIManager.instance.CloseUI("NoSuchPanel", () => { closed = true; UIManager.instance.OpenUI("NoOtherPanel"); });
             EngineHost.RunFrames(2);
             Assert.True(closed);
+            Assert.Null(thrown);
             Click("GameView", "Anchor_TopRight/btn_settings");
             Opens("Setting");
             View("Setting").Find("bg/music_toggle").GetComponent<Toggle>().isOn = true;

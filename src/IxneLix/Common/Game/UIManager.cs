@@ -386,7 +386,7 @@ namespace IxneLix.Common.Game
 
         public override void OnUpdate(float deltaTime)
         {
-            foreach(var pair in _cmds)
+            foreach(var pair in new List<KeyValuePair<string, LinkedList<IUICommand>>>(_cmds))
             {
                 var list = pair.Value;
                 if(list.First != null)
