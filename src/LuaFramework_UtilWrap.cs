@@ -631,8 +631,9 @@ public class LuaFramework_UtilWrap
 			else if (count == 1)
 			{
 				int p_entityid = (int)LuaDLL.luaL_checknumber(L, 1);
-				LuaFramework.Util.GetAnimationLength(p_entityid);
-				return 0;
+				float result = LuaFramework.Util.GetAnimationLength(p_entityid);
+				LuaDLL.lua_pushnumber(L, result);
+				return 1;
 			}
 			else
 			{

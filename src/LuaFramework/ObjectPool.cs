@@ -144,6 +144,16 @@ namespace LuaFramework
             return null;
         }
 
+        /// <summary>An object taken out of any of the pools, by its id (ids are not repeated across the pools).</summary>
+        public GameObject GetObjById(int id)
+        {
+            GameObject go;
+            foreach (Pool pool in m_Pools.Values)
+                if (pool.used.TryGetValue(id, out go))
+                    return go;
+            return null;
+        }
+
         public void ReleaseObj(string poolName, int id)
         {
             Pool pool;

@@ -521,10 +521,10 @@ namespace LuaFramework {
             return -100;
         }
         //获得动画播放时长
-        public static void GetAnimationLength(int p_entityid)
+        public static float GetAnimationLength(int p_entityid)
         {
             PlayerEntity entity = (PlayerEntity)SingletonBase<EntityManager>.GetInstance().GetEntity(p_entityid);
-            entity.GetAnimationLength();
+            return entity.GetAnimationLength();
         }
 
         //设置旋转
@@ -880,7 +880,7 @@ namespace LuaFramework {
         public static void SetParent(string p_parent, int p_id)
         {
             GameObject parent = GetObj(p_parent);
-            GameObject obj = AppFacade.Instance.ObjPoolManager.GetObjById(p_parent, p_id);
+            GameObject obj = AppFacade.Instance.ObjPoolManager.GetObjById(p_id);
             if (obj != null)
             {
                 SetParent(parent, obj);

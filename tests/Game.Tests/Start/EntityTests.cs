@@ -23,7 +23,8 @@ namespace Game.Tests.Start
                     EntityManagerToLua.AutoMove(0, 3, 0, 4, 0.1, function() arrived = true end)
                     return EntityManagerToLua.GetUserEntityID()
                 end
-                function EntityScript.Arrived() return arrived end");
+                function EntityScript.Arrived() return arrived end
+                function EntityScript.Length() return LuaFramework.Util.GetAnimationLength(7) end");
             var info = new MemoryStream();
             ProtoBuf.Serializer.Serialize(info, new PBEntityInfo { entity_id = 7, entity_type = EEntityType.ET_User, sheet_id = 1, speed = 2 });
 
@@ -38,6 +39,7 @@ namespace Game.Tests.Start
             Assert.True((user.GetPosition() - new Vector3(3, 0, 4)).magnitude <= 0.1f);
             Assert.Equal(true, Util.CallMethod("EntityScript", "Arrived")[0]);
             Assert.NotNull(user.GetInstance().ActorObj);
+            Assert.Equal((double)((CharacterEntity)user).GetAnimationLength(), Util.CallMethod("EntityScript", "Length")[0]);
 
             // the same id again changes the entity; a feature part with id 0 leaves the template's part as it is
             var change = new MemoryStream();
@@ -58,13 +60,17 @@ namespace Game.Tests.Start
                     net:CreatePool('weeds', net:CreateItemEntity(8, 2), 1, 2)
                 end
                 function PoolScript.Take() return LuaFramework.Util.GetObjByPoolName('weeds') end
-                function PoolScript.Give(id) LuaFramework.Util.ReleaseObjByPoolName('weeds', id) end");
+                function PoolScript.Give(id) LuaFramework.Util.ReleaseObjByPoolName('weeds', id) end
+                function PoolScript.Move(parent, id) LuaFramework.Util.SetParent(parent, id) end");
             ObjectPoolManager pools = AppFacade.Instance.ObjPoolManager;
             Util.CallMethod("PoolScript", "Create");
 
             int id = (int)(double)Util.CallMethod("PoolScript", "Take")[0];
             GameObject taken = pools.GetObjById("weeds", id);
             Assert.True(taken.activeSelf);
+            var parent = new GameObject("WeedsParent");
+            Util.CallMethod("PoolScript", "Move", "WeedsParent", id);
+            Assert.Same(parent.transform, taken.transform.parent);
             Util.CallMethod("PoolScript", "Give", id);
             Assert.False(taken.activeSelf);
             Assert.Null(pools.GetObjById("weeds", id));
