@@ -648,6 +648,7 @@ public class Reshuffle
     // 7.在不在直线上的时候，检查4个田
     private bool CanCellFormMatch(int x, int y, out List<Mechanism.int2> list, List<Cell> cells, int exceptX = -1, int exceptY = -1)
     {
+        cells = cells.FindAll(c => c.x != exceptX || c.y != exceptY);
         if (IsValidForMatch(x - 1, y, cells) && IsValidForMatch(x + 1, y, cells))
         {
             list = new List<Mechanism.int2>() { new Mechanism.int2(x - 1, y), new Mechanism.int2(x + 1, y) };
