@@ -43,6 +43,7 @@ namespace IxneLix.Common.Game.Display
                         var displayCarpetPath = list[i];
                         var sprite = displayCarpetPath.m_spine.SpineObj.GetComponent<SpriteRenderer>();
                         var tweener = sprite.DOFade(0, duringInterval).SetDelay(delay + (duringInterval * (i + 1)));
+                        tweener.onComplete = displayCarpetPath.DestroyFaded;
                     }
                 }
             }
@@ -56,6 +57,11 @@ namespace IxneLix.Common.Game.Display
                     list.Clear();
                 };
             }
+        }
+
+        private void DestroyFaded()
+        {
+            base.OnDestroyed();
         }
     }
 }
