@@ -453,6 +453,7 @@ public class BuildingManager : Manager
         if (_publicTriggers.TryGetValue(id, out trigger))
         {
             _publicTriggers.Remove(id);
+            _buildingTriggerDic.Remove(trigger.publicTrigger.buildingId);
         }
     }
 
