@@ -947,6 +947,7 @@ namespace MatchGame.MatchEditor
                         Remove(t_item.cell_pos.x,t_item.cell_pos.y,chip);
                     }
                     gnomesGroups.Remove(m_gnomesgroup);
+                    m_gnomesgroup = null;
                 }
             }
         }
@@ -1380,6 +1381,7 @@ namespace MatchGame.MatchEditor
                         Remove(t_item.cell_pos.x, t_item.cell_pos.y, chip);
                     }
                     redpathGroups.Remove(m_redpathgroup);
+                    return;
                 }
             }
             if (redpathGroups == null || redpathGroups.Count < 1)
@@ -2072,7 +2074,7 @@ namespace MatchGame.MatchEditor
 
             var newMemStream1 = new MemoryStream();
             Serializer.Serialize<PBLevelSummary>(newMemStream1, m_LevelSummary);
-            PlayerPrefs.SetString("level", Encoding.UTF8.GetString(newMemStream1.GetBuffer()));
+            PlayerPrefs.SetString("level", Convert.ToBase64String(newMemStream1.ToArray()));
         }
 
         /// <summary>

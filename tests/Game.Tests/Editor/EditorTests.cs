@@ -244,6 +244,18 @@ namespace Game.Tests.Editor
             Press(508, -505, PointerEventData.InputButton.Right);
             Assert.False(Has(508, -505, EChipType.CT_ConveyorBelt));
 
+            // a path broken by a jump is taken off, and the cells dragged over after it start no path
+            Select(EChipType.CT_Gnomes);
+            Drag((506, -509), (507, -509), (509, -509), (508, -509));
+            Assert.DoesNotContain(new[] { 506, 507, 508 }, x => Has(x, -509, EChipType.CT_Gnomes));
+            // a red carpet path of one cell is taken off and leaves the earlier path's carpet where it is
+            Select(EChipType.CT_RedCarpetPath);
+            Drag((506, -501), (507, -501), (508, -501));
+            Assert.True(Has(506, -501, EChipType.CT_RedCarpet) && Has(508, -501, EChipType.CT_RedCarpetEnd));
+            Press(510, -501);
+            Assert.False(Has(510, -501, EChipType.CT_RedCarpetPath));
+            Assert.True(Has(506, -501, EChipType.CT_RedCarpet) && Has(508, -501, EChipType.CT_RedCarpetEnd));
+
             Select(EChipType.CT_Portal);
             Drag((504, -506), (512, -506));
             Assert.Equal(512, Data.GetBoardCell(504, -506).teleporter.x);
